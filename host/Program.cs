@@ -93,7 +93,7 @@ public static class Program
 	public static GameObject Find(string path)
 	{
 		string[] names = path.Split('/');
-		foreach (Transform t in Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().OrderBy(t => Depth(t))) {
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().OrderBy(t => Depth(t))) {
 			if (!t.gameObject.activeInHierarchy) continue;
 			Transform at = t;
 			int i = names.Length - 1;
@@ -120,7 +120,7 @@ public static class Program
 			Show(go.transform, 0, sb);
 			return sb.ToString();
 		}
-		foreach (Transform t in Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>()) {
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>()) {
 			if (t.parent == null && t.gameObject.activeInHierarchy) Show(t, 0, sb);
 		}
 		return sb.ToString();

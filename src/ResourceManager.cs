@@ -301,7 +301,7 @@ public class ResourceManager : Singleton<ResourceManager>
 			}, (progress) => {
                 downloading_command.Progress = progress;
 			}, (wwwList, error_code) => {
-				if(error_code != ErrorCode.OK || wwwList == null || wwwList.Count <= 0) {
+				if(error_code != ErrorCode.NON_ERROR || wwwList == null || wwwList.Count <= 0) {
                     downloading_command.errorMessage = error_code.ToString();
                     Debug.Log("Complete CCCCCCCC");
                     downloading_command.Complete();

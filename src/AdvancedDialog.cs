@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// The advanced account dialog. Opened with m_EncourageFlag set, it urges the player to take an advanced
+/// account; the flag is cleared when it closes.
+/// </summary>
+public class AdvancedDialog : DialogBase
+{
+	public static bool m_EncourageFlag;
+
+	public TextMeshHelper m_Text;
+
+	protected override void StartOpen()
+	{
+		m_Text.SetTextByKeyString(m_EncourageFlag ? "ADVANCED_ENCOURAGE" : "ADVANCED_ACCOUNT", true);
+	}
+
+	protected override void FinishClose()
+	{
+		m_EncourageFlag = false;
+		gameObject.SetActive(false);
+	}
+
+	public override void ButtonReleased(ButtonManager iButton)
+	{
+		if (iButton.name == "CloseButton")
+			UIController.CloseDialog(name);
+	}
+
+	public override bool IsMoneyEnable()
+	{
+		return false;
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class AssetBundleModel
+{
+	public string name;
+	public int version;
+}

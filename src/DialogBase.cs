@@ -1,0 +1,162 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Base of every dialog. Open: StartOpen, then Open each frame while the open animation plays, FinishOpen,
+/// then Opened each frame. Close: StartClose, then Close each frame while the close animation plays,
+/// FinishClose, then the close callback. The dialog that calls CheckTouch holds the touch: only its own
+/// buttons take taps until it closes.
+/// </summary>
+public abstract class DialogBase : MonoBehaviour
+{
+	enum State
+	{
+		NONE,
+		OPEN,
+		OPENED,
+		CLOSE,
+	}
+
+	static DialogBase sTouchDialog;
+
+	State m_State = State.NONE;
+	Animation m_Animation;
+	string m_OpenClip;
+	string m_CloseClip;
+	Action m_CloseCallback;
+
+	public virtual bool IsPanelStackEnable
+	{
+		get { return true; }
+	}
+
+	protected virtual bool DontPlayOpenAnimation
+	{
+		get { return false; }
+	}
+
+	protected virtual bool DontPlayCloseAnimation
+	{
+		get { return false; }
+	}
+
+	protected virtual bool IsCloseAnimationPlaying
+	{
+		get { return !DontPlayCloseAnimation && IsPlaying(m_CloseClip); }
+	}
+
+	public static void ResetStaticValues()
+	{
+		sTouchDialog = null;
+	}
+
+	/// <summary>Whether a tap may reach this object: no dialog holds the touch, or the object is in it.</summary>
+	public static bool IsTouchable(Transform target)
+	{
+		return sTouchDialog == null || !sTouchDialog.gameObject.activeInHierarchy || target.IsChildOf(sTouchDialog.transform);
+	}
+
+	/// <summary>Opens the dialog, playing clipName on the animation of animationOwner.</summary>
+	public void PlayOpenAnimation(string clipName, Component animationOwner)
+	{
+		gameObject.SetActive(true);
+		m_State = State.OPEN;
+		m_Animation = animationOwner.animation;
+		m_OpenClip = clipName;
+		StartOpen();
+		if (!DontPlayOpenAnimation && m_Animation != null)
+			m_Animation.Play(clipName);
+	}
+
+	/// <summary>Closes the dialog, playing clipName on the animation of animationOwner; callback runs once it is closed.</summary>
+	public void PlayCloseAnimation(string clipName, Component animationOwner, Action callback = null)
+	{
+		if (sTouchDialog == this)
+			sTouchDialog = null;
+		m_State = State.CLOSE;
+		m_Animation = animationOwner.animation;
+		m_CloseClip = clipName;
+		m_CloseCallback = callback;
+		StartClose();
+		if (!DontPlayCloseAnimation && m_Animation != null)
+			m_Animation.Play(clipName);
+	}
+
+	void Update()
+	{
+		switch (m_State)
+		{
+		case State.OPEN:
+			Open();
+			if (DontPlayOpenAnimation || !IsPlaying(m_OpenClip))
+			{
+				m_State = State.OPENED;
+				FinishOpen();
+			}
+			break;
+		case State.OPENED:
+			Opened();
+			break;
+		case State.CLOSE:
+			Close();
+			if (!IsCloseAnimationPlaying)
+			{
+				m_State = State.NONE;
+				FinishClose();
+				Action callback = m_CloseCallback;
+				m_CloseCallback = null;
+				if (callback != null)
+					callback();
+			}
+			break;
+		}
+	}
+
+	bool IsPlaying(string clipName)
+	{
+		return m_Animation != null && m_Animation.IsPlaying(clipName);
+	}
+
+	protected void CheckTouch()
+	{
+		sTouchDialog = this;
+	}
+
+	protected virtual void StartOpen()
+	{
+	}
+
+	protected virtual void Open()
+	{
+	}
+
+	protected virtual void FinishOpen()
+	{
+	}
+
+	protected virtual void Opened()
+	{
+		CheckTouch();
+	}
+
+	protected virtual void StartClose()
+	{
+	}
+
+	protected virtual void Close()
+	{
+	}
+
+	protected virtual void FinishClose()
+	{
+		gameObject.SetActive(false);
+	}
+
+	public void ButtonPressed(ButtonManager iButton)
+	{
+	}
+
+	public abstract void ButtonReleased(ButtonManager iButton);
+
+	public abstract bool IsMoneyEnable();
+}

@@ -1,0 +1,4 @@
+public enum ErrorCode
+{
+	NON_ERROR,
+}

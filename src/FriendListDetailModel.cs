@@ -1,0 +1,6 @@
+/// <summary>
+/// A friend's details as the friend list gives them.
+/// </summary>
+public class FriendListDetailModel
+{
+}

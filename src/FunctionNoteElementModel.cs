@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class FunctionNoteElementModel
+{
+	public string functionKey;
+	public bool isEnable;
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// The values the game keeps in PlayerPrefs.
+/// </summary>
+public static class PrefsAccessor
+{
+	const string FIRST_ACTIVE = "FirstActive";
+	const string USER_CREATE_SUCCESS = "UserCreateSuccess";
+	const string FUNCTION_NOTE = "FunctionNote";
+
+	/// <summary>True on the first start of the game only: the start is recorded as it is asked.</summary>
+	public static bool GetFirstActive()
+	{
+		bool first = !PlayerPrefs.HasKey(FIRST_ACTIVE);
+		PlayerPrefs.SetInt(FIRST_ACTIVE, 1);
+		return first;
+	}
+
+	public static bool GetUserCreateSccess()
+	{
+		return PlayerPrefs.GetInt(USER_CREATE_SUCCESS, 0) == 1;
+	}
+
+	public static void SetUserCreateSccess(bool success)
+	{
+		PlayerPrefs.SetInt(USER_CREATE_SUCCESS, success ? 1 : 0);
+	}
+
+	public static string GetFunctionNote()
+	{
+		return PlayerPrefs.GetString(FUNCTION_NOTE, string.Empty);
+	}
+
+	public static void SetFunctionNote(string json)
+	{
+		PlayerPrefs.SetString(FUNCTION_NOTE, json);
+	}
+}

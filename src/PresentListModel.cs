@@ -1,0 +1,8 @@
+using System;
+using System.Collections.Generic;
+
+[Serializable]
+public class PresentListModel
+{
+	public List<PresentModel> presents = new List<PresentModel>();
+}

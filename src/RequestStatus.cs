@@ -1,0 +1,9 @@
+public enum RequestStatus
+{
+	INIT,
+	CONNECTING,
+	TIMEOUT,
+	ERROR_UNKNOWN,
+	ERROR_FATAL,
+	DONE,
+}

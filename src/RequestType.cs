@@ -1,0 +1,6 @@
+public enum RequestType
+{
+	GENERAL,
+	IMAGE,
+	ASSETBUNDLE,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The tutorial guide line; StopTutorial holds tutorials back (the boot sets it).
+/// </summary>
+public class TutorialLine : MonoBehaviour
+{
+	public static bool StopTutorial;
+}

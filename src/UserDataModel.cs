@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class UserDataModel
+{
+	public string userId;
+	public int ruby;
+}

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void WWWJSONResponce<T>(WWW www, T data);

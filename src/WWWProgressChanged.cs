@@ -1,0 +1,1 @@
+public delegate void WWWProgressChanged(float progress);
