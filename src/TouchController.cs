@@ -13,9 +13,27 @@ public class TouchController : MonoBehaviour
 
 	public Camera m_Camera;
 
+	GameObject m_MovingObject;
+
 	void Awake()
 	{
 		sInstance = this;
+	}
+
+	public static bool GetMovingModeFlag()
+	{
+		return sInstance != null && sInstance.m_MovingObject != null;
+	}
+
+	public GameObject GetMovingObject()
+	{
+		return m_MovingObject;
+	}
+
+	/// <summary>Move mode holds obj while it is moved on the map; null ends it.</summary>
+	public void SetMovingObject(GameObject obj)
+	{
+		m_MovingObject = obj;
 	}
 
 	void Update()

@@ -1,0 +1,152 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A cat on the field. While idle it asks the decorations for a use (given only near a free entry
+/// point), runs the routine of the state it gets and calls the decoration's Finish, which frees the
+/// place.
+/// </summary>
+public class Character : MonoBehaviour {
+	public enum DIRECTION {
+		LEFT = 0,
+		RIGHT = 1
+	}
+
+	[SerializeField] private float m_Speed = 2.0f;
+	[SerializeField] private float m_UseInterval = 10.0f;
+	[SerializeField] private float m_WateringTime = 3.0f;
+
+	public CharacterState m_State = CharacterState.None;
+	public DIRECTION m_Direction = DIRECTION.LEFT;
+	private float m_NextUseTime;
+
+	void Update() {
+		if (this.m_State != CharacterState.None || Time.time < this.m_NextUseTime) {
+			return;
+		}
+		foreach (DecopartsManager deco in FindObjectsOfType(typeof(DecopartsManager))) {
+			if (deco.IsAllBusy()) {
+				continue;
+			}
+			DecopartsManager.Param param = deco.GetUseParam(this);
+			if (param != null) {
+				StartCoroutine(this._Use(param));
+				return;
+			}
+		}
+	}
+
+	IEnumerator _Use(DecopartsManager.Param param) {
+		this.m_State = param.state;
+		switch (param.state) {
+		case CharacterState.Decoparts_Fountain2:
+			yield return StartCoroutine(this._Fountain2((Fountain2)param.decoparts, (Fountain2.RoutineParam)param.routineParam));
+			break;
+		case CharacterState.Decoparts_Fountain3:
+			yield return StartCoroutine(this._Fountain3((Fountain3)param.decoparts, (Fountain3.RoutineParam)param.routineParam));
+			break;
+		case CharacterState.Decoparts_FirePlace:
+			yield return StartCoroutine(this._FirePlace((FirePlace)param.decoparts, (FirePlace.RoutineParam)param.routineParam));
+			break;
+		case CharacterState.Decoparts_Flower:
+			yield return StartCoroutine(this._Flower((Flower)param.decoparts, (Flower.RoutineParam)param.routineParam));
+			break;
+		}
+		this.m_State = CharacterState.None;
+		this.m_NextUseTime = Time.time + this.m_UseInterval;
+	}
+
+	IEnumerator _MoveTo(Vector3 point, float speed) {
+		while (this.transform.localPosition != point) {
+			Vector3 pos = this.transform.localPosition;
+			if (point.x != pos.x) {
+				this.m_Direction = (point.x < pos.x) ? DIRECTION.LEFT : DIRECTION.RIGHT;
+			}
+			this.transform.localPosition = Vector3.MoveTowards(pos, point, speed * Time.deltaTime);
+			yield return null;
+		}
+	}
+
+	// Index drawn by weight.
+	static int _Lot(List<int> ratios) {
+		int total = 0;
+		foreach (int ratio in ratios) {
+			total += ratio;
+		}
+		int value = Random.Range(0, total);
+		for (int i = 0; i < ratios.Count; i++) {
+			value -= ratios[i];
+			if (value < 0) {
+				return i;
+			}
+		}
+		return 0;
+	}
+
+	IEnumerator _Fountain2(Fountain2 deco, Fountain2.RoutineParam param) {
+		yield return StartCoroutine(this._MoveTo(param.entryPoint, this.m_Speed));
+		int index = param.movePointIndex;
+		while (true) {
+			Fountain2.MovePoint point = deco.movePoints[index];
+			yield return StartCoroutine(this._MoveTo(deco.TransformPoint(point.point), this.m_Speed * (1 + (int)point.method)));
+			if (point.exit) {
+				break;
+			}
+			Fountain2.Action action = deco.actions[_Lot(point.actionRatios)];
+			this.m_Direction = deco.IsTurned() ? (DIRECTION)(1 - (int)action.direction) : action.direction;
+			if (action.type == Fountain2.ActionType.Touch) {
+				deco.CreateTouchRipple(this);
+			} else if (action.type == Fountain2.ActionType.Glad) {
+				deco.CreateFrolicRipple(this);
+			}
+			yield return new WaitForSeconds(action.type == Fountain2.ActionType.Sit ? Random.Range(action.floatParam1, action.floatParam2) : action.floatParam1);
+			index = _Lot(point.moveRatio);
+		}
+		deco.Finish(param);
+	}
+
+	IEnumerator _Fountain3(Fountain3 deco, Fountain3.RoutineParam param) {
+		yield return StartCoroutine(this._MoveTo(param.entryPoint, this.m_Speed));
+		yield return StartCoroutine(this._MoveTo(param.middlePoint, this.m_Speed));
+		yield return new WaitForSeconds(param.actionStartTiming);
+		// The jump to the action point takes actionTime.
+		float jump = Vector3.Distance(param.middlePoint, param.actionPoint) / Mathf.Max(param.actionTime, Time.deltaTime);
+		yield return StartCoroutine(this._MoveTo(param.actionPoint, jump));
+		GameObject ripple = null;
+		if (param.actionType == Fountain3.ActionType.PlayInPool && param.ripple != null) {
+			ripple = (GameObject)Instantiate(param.ripple, this.transform.position, Quaternion.identity);
+			ripple.transform.parent = deco.transform;
+		}
+		yield return new WaitForSeconds(Random.Range(param.minSitTime, param.maxSitTime));
+		if (ripple != null) {
+			Destroy(ripple);
+		}
+		yield return StartCoroutine(this._MoveTo(param.middlePoint, jump));
+		yield return StartCoroutine(this._MoveTo(param.entryPoint, this.m_Speed));
+		deco.Finish(param.useFlag);
+	}
+
+	// The fireplace and the flower bed give their points from the decoration's position.
+	IEnumerator _FirePlace(FirePlace deco, FirePlace.RoutineParam param) {
+		Vector3 origin = deco.transform.localPosition;
+		yield return StartCoroutine(this._MoveTo(origin + param.entryPoint, this.m_Speed));
+		yield return StartCoroutine(this._MoveTo(origin + param.sitPoint, this.m_Speed));
+		float time = Random.Range(param.minActionTime, param.maxActionTime);
+		// A cat that falls asleep stays twice as long.
+		if (Random.Range(0, 100) < param.sleepPro) {
+			time *= 2;
+		}
+		yield return new WaitForSeconds(time);
+		yield return StartCoroutine(this._MoveTo(origin + param.entryPoint, this.m_Speed));
+		deco.Finish(param.useMask);
+	}
+
+	IEnumerator _Flower(Flower deco, Flower.RoutineParam param) {
+		Vector3 origin = deco.transform.localPosition;
+		yield return StartCoroutine(this._MoveTo(origin + param.entryPoint, this.m_Speed));
+		yield return StartCoroutine(this._MoveTo(origin + param.wateringPoint, this.m_Speed));
+		yield return new WaitForSeconds(this.m_WateringTime);
+		deco.Finish();
+	}
+}

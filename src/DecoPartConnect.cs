@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// A deco part that joins the parts next to it under the same DecoPartConnectManager; its sprite
+/// is chosen by the join mask (1 up, 2 right, 4 down, 8 left).
+/// </summary>
+public class DecoPartConnect : MonoBehaviour {
+	public ObjectManager objManager;
+	public int m_ConnectMask;
+
+	[SerializeField] private exSprite m_Sprite;
+	[SerializeField] private string[] m_SpriteNames = new string[16];
+
+	/// <summary>
+	/// A part being moved joins nothing and is left out of its neighbours' joins.
+	/// </summary>
+	public void CheckConnect(DecoPartConnect movingTarget) {
+		int mask = 0;
+		if (movingTarget != this) {
+			int id = this.objManager.m_MapId;
+			int w = MapController.m_Width;
+			foreach (Transform child in this.transform.parent) {
+				DecoPartConnect part = child.GetComponent<DecoPartConnect>();
+				if (part == null || part == this || part == movingTarget) {
+					continue;
+				}
+				int other = part.objManager.m_MapId;
+				if (other == id + w) mask |= 1;
+				if (other == id + 1 && other % w != 0) mask |= 2;
+				if (other == id - w) mask |= 4;
+				if (other == id - 1 && id % w != 0) mask |= 8;
+			}
+		}
+		this.m_ConnectMask = mask;
+		this.m_Sprite.SetSprite(this.m_Sprite.atlas, this.m_Sprite.atlas.GetIndexByName(this.m_SpriteNames[mask]), false);
+	}
+}
