@@ -131,7 +131,7 @@ public static class Program
 		sb.Append(' ', depth * 2).Append(t.name);
 		TextMesh text = t.GetComponent<TextMesh>();
 		if (text != null && !string.IsNullOrEmpty(text.text)) sb.Append(" \"").Append(text.text.Replace("\r", "").Replace("\n", "\\n")).Append('"');
-		exSprite sprite = t.GetComponent<exSprite>();
+		exSpriteBase sprite = t.GetComponent<exSpriteBase>();
 		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [").Append(sprite.spriteName).Append(']');
 		sb.Append('\n');
 		foreach (Transform child in t) {

@@ -27,8 +27,11 @@ public static class Harness
 	public static void StartServer()
 	{
 		if (server != null) return;
-		server = new Server(ServerDir);
-		server.Start();
+		for (int i = 0; ; i++) {
+			// Another run on this machine may hold the port for a moment.
+			server = new Server(ServerDir);
+			try { server.Start(); break; } catch (System.Net.Sockets.SocketException) { if (i == 50) throw; System.Threading.Thread.Sleep(200); }
+		}
 	}
 
 	public static void StopServer()
