@@ -12,6 +12,7 @@ public static class BootScene
 	public static void Register()
 	{
 		Application.RegisterScene("Boot", Build);
+		SoundAssets.Register();
 	}
 
 	static void Build()
@@ -31,9 +32,7 @@ public static class BootScene
 		Button("CloseButton", advanced.transform, advanced, "CLOSE");
 		Node("UIController", uiCamera.transform, typeof(UIController)).GetComponent<UIController>().m_Dialogs = new[] { advanced };
 
-		Title title = Node("Title", null, typeof(Title), typeof(AudioSource)).GetComponent<Title>();
-		title.audio.clip = AudioClip.Create("BGM_Title", 60);
-		title.audio.loop = true;
+		Title title = Node("Title", null, typeof(Title)).GetComponent<Title>();
 		title.m_TitleObjects = new[] { Sprite("TitleBg", title.transform), Sprite("TitleLogo", title.transform) };
 		title.m_ShootingStar = Node("ShootingStar", title.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 		title.m_UI = Node("TitleUI", title.transform);
@@ -76,6 +75,8 @@ public static class BootScene
 		Node("GameString", null, typeof(GameString)).GetComponent<GameString>().Strings = ReadStrings(Path.Combine(Program.DataPath, "strings.tsv"));
 		Node("HTTP", null, typeof(HTTP)).GetComponent<HTTP>().HttpHostType = HTTP_HOST.LOCAL;
 		Node("TouchController", null, typeof(TouchController)).GetComponent<TouchController>().m_Camera = uiCamera;
+		SoundAssets.Build();
+		NetworkParts.Build(uiCamera.transform, boot.NetWorkIcon);
 	}
 
 	/// <summary>A new object under parent (or at the root) with the given components.</summary>

@@ -36,4 +36,16 @@ public static class PrefsAccessor
 	{
 		PlayerPrefs.SetString(FUNCTION_NOTE, json);
 	}
+
+	/// <summary>Music on (the default) or off.</summary>
+	public static bool GetUseBGM()
+	{
+		return PlayerPrefs.GetInt("UseBGM", 1) == 1;
+	}
+
+	/// <summary>Sound effects on (the default) or off.</summary>
+	public static bool GetUseSE()
+	{
+		return PlayerPrefs.GetInt("UseSE", 1) == 1;
+	}
 }

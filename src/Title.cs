@@ -32,7 +32,7 @@ public class Title : MonoBehaviour
 
 	public void PlayBGM()
 	{
-		audio.Play();
+		SoundManager.GetInstance().PlayBGM(BGMClips.BGM_MainTitle);
 	}
 
 	public void StopShootingStarEmit()

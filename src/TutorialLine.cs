@@ -6,4 +6,7 @@ using UnityEngine;
 public class TutorialLine : MonoBehaviour
 {
 	public static bool StopTutorial;
+
+	// Held while the news is open.
+	public static bool StopTutorialByNews;
 }

@@ -32,6 +32,14 @@ public class UIController : MonoBehaviour
 		dialog.PlayCloseAnimation("CloseDialog", dialog, callback);
 	}
 
+	/// <summary>Opens "DialogNetworkError" with the general network error text and code.</summary>
+	public static void OpenNetworkErrorDialog()
+	{
+		NetworkErrorDialog dialog = GetDialog<NetworkErrorDialog>();
+		dialog.SetErrorText();
+		OpenDialog(dialog.name);
+	}
+
 	public static T GetDialog<T>() where T : DialogBase
 	{
 		foreach (GameObject go in DialogList)

@@ -63,12 +63,14 @@ public class Server
 		if (Directory.Exists(Path.Combine(dir, SoundPath)))
 			return;
 		JObject versions = new JObject();
-		foreach (string name in "BGM_Fishing_DL BGM_FishFight_DL BGM_FishDictionary_DL BGM_FriendIsland_DL BGM_Game_DL JIN000_DL JIN001_DL JIN002_DL".Split(' '))
+		// The downloaded sounds: the music, the sound effects SE000_DL to SE132_DL and the jingles.
+		foreach (string name in "BGM_Fishing_DL BGM_FishFight_DL BGM_FishDictionary_DL BGM_FriendIsland_DL BGM_Game_DL JIN000_DL JIN001_DL JIN002_DL".Split(' ')
+			.Concat(Enumerable.Range(0, 133).Select(i => "SE" + i.ToString("D3") + "_DL")))
 		{
-			bool bgm = name.StartsWith("BGM");
-			string file = Path.Combine(dir, SoundPath, bgm ? "bgm" : "jingle", name + BundleExt);
+			string kind = name.StartsWith("BGM") ? "bgm" : name.StartsWith("SE") ? "se" : "jingle";
+			string file = Path.Combine(dir, SoundPath, kind, name + BundleExt);
 			Directory.CreateDirectory(Path.GetDirectoryName(file));
-			File.WriteAllText(file, "AssetBundle 1\nclip " + name + (bgm ? " 60" : " 3") + "\n");
+			File.WriteAllText(file, "AssetBundle 1\nclip " + name + (kind == "bgm" ? " 60" : kind == "se" ? " 1" : " 3") + "\n");
 			versions[name] = 0;
 		}
 		Save("versions.json", versions);

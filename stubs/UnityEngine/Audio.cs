@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.AudioClip, AudioSource and AudioListener: nothing is heard; Play prints
-// "[audio] <clip name>" and a clip plays for its length in game time.
+// "[audio] <clip name>" (with the volume when not 1 and "(muted)" when muted), so does a change of volume or
+// mute while playing; a clip plays for its length in game time.
 using System;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -17,13 +19,23 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
+		[SerializeField] float m_Volume = 1f;
+		[SerializeField] bool m_Mute;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		bool m_Playing;
 		float m_Start, m_End;
+
+		public float volume { get { return m_Volume; } set { if (m_Volume != value) { m_Volume = value; Changed(); } } }
+		public bool mute { get { return m_Mute; } set { if (m_Mute != value) { m_Mute = value; Changed(); } } }
+
+		void Changed() { if (isPlaying && clip != null) Print(clip); }
+
+		void Print(AudioClip c)
+		{
+			Console.Out.WriteLine("[audio] " + c.name + (m_Volume != 1f ? " volume " + m_Volume.ToString(CultureInfo.InvariantCulture) : "") + (m_Mute ? " (muted)" : ""));
+		}
 
 		public bool isPlaying { get { return m_Playing && (loop || Time.time < m_End); } }
 
@@ -44,14 +56,14 @@ namespace UnityEngine
 		public void Play()
 		{
 			if (clip == null) return;
-			Console.Out.WriteLine("[audio] " + clip.name);
+			Print(clip);
 			Begin(clip, 0f);
 		}
 
 		public void PlayOneShot(AudioClip c, float volumeScale = 1f)
 		{
 			if (c == null) return;
-			Console.Out.WriteLine("[audio] " + c.name);
+			Print(c);
 			if (!isPlaying) Begin(c, 0f);
 		}
 

@@ -1,0 +1,166 @@
+// Cookies, requests, the image cache, AssetBundleManager, network trouble and GameService.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+public class NetworkTests : IDisposable
+{
+	public NetworkTests()
+	{
+		Harness.New();
+		FunctionCheckState.m_HasServerParamLoaded = false;
+	}
+
+	public void Dispose()
+	{
+		PlayerLoop.Reset();
+		Harness.StopServer();
+	}
+
+	/// <summary>Quits the game and starts it again on the same prefs: a later play.</summary>
+	public static string Restart()
+	{
+		PlayerLoop.Quit();
+		FunctionCheckState.m_HasServerParamLoaded = false;
+		return Harness.Start(false);
+	}
+
+	/// <summary>What the game prints while the call runs, then frames for seconds.</summary>
+	public static string Output(Action call, float seconds = 0)
+	{
+		TextWriter was = Console.Out;
+		StringWriter sw = new StringWriter();
+		Console.SetOut(sw);
+		try { call(); PlayerLoop.Run(seconds); } finally { Console.SetOut(was); }
+		return sw.ToString().Replace("\r", "");
+	}
+
+	static bool Shown(string path)
+	{
+		return Program.Find(path) != null;
+	}
+
+	[Fact]
+	public void TheServersCookieIsSentWithLaterRequestsAndKeptAcrossRuns()
+	{
+		Harness.Start(true);
+		Harness.Run("tap AgreeButton", "wait 3");
+		string cookie = PlayerPrefs.GetString(CookieManager.COOKIE_STORE_KEY);
+		Assert.Contains("nyankouspt=1%3A", cookie);
+		Restart();
+		Assert.Equal(cookie, CookieManager.GetCookie());
+		UserDataModel data = null;
+		WebRequest.sInstance.GetUserData(d => data = d, null, false);
+		Harness.Run("wait 1");
+		Assert.Equal("1", data.userId);
+	}
+
+	[Fact]
+	public void ACookieOfAnotherDomainOrExpiredIsRefused()
+	{
+		Harness.Start(true);
+		CookieManager cookies = Singleton<CookieManager>.I;
+		string later = DateTime.UtcNow.AddDays(1).ToString("R"), earlier = DateTime.UtcNow.AddDays(-1).ToString("R");
+		Assert.True(cookies.IsValidCookie("nyankouspt=1%3Aa; domain=localhost; expires=" + later + "; path=/"));
+		Assert.False(cookies.IsValidCookie("nyankouspt=1%3Aa; domain=game.example; expires=" + later + "; path=/"));
+		Assert.False(cookies.IsValidCookie("nyankouspt=1%3Aa; domain=localhost; expires=" + earlier + "; path=/"));
+		Assert.False(cookies.IsValidCookie("nyankouspt=1%3Aa; path=/"));
+	}
+
+	static int Tries(string output, string api)
+	{
+		return Regex.Matches(output, "URL:http://localhost:8110" + api + " LEFT TRY").Count;
+	}
+
+	[Fact]
+	public void ARequestFailsAtOnceOn404And403AndIsRetriedWhenTheServerIsDown()
+	{
+		Harness.Start(true);
+		Harness.Run("wait 15");
+		List<string> failed = new List<string>();
+		string output = Output(() => {
+			HTTP.RequestJson<RegisterModel>("/user/none", false, null, null, null, e => failed.Add(e));
+			HTTP.RequestJson<RegisterModel>("/user/data", false, null, null, null, e => failed.Add(e));
+		});
+		Assert.Equal(new[] { "404 Not Found", "403 Forbidden" }, failed);
+		Assert.Equal(1, Tries(output, "/user/none"));
+		Harness.StopServer();
+		bool down = false;
+		output = Output(() => Singleton<HTTPRequest2>.I.RequestAPI<RegisterModel>("/user/checkadvanced", r => { }, () => down = true), 4);
+		Assert.False(down);
+		output += Harness.Run("wait 3");
+		Assert.True(down);
+		Assert.Equal(11, Tries(output, "/user/checkadvanced"));
+	}
+
+	[Fact]
+	public void AnImageIsCachedAndReadBackFromTheCache()
+	{
+		Harness.Start(true);
+		string image = Path.Combine(Harness.ServerDir, "images", "cat.png");
+		Directory.CreateDirectory(Path.GetDirectoryName(image));
+		File.WriteAllBytes(image, new byte[] { 1, 2, 3 });
+		List<string> urls = new List<string>();
+		WWWResponce got = (www, bytes) => { urls.Add(www.url); Assert.Equal(new byte[] { 1, 2, 3 }, bytes); };
+		HTTP.Request("http://localhost:8110/images/cat.png", null, null, got, null);
+		File.Delete(image);
+		HTTP.Request("http://localhost:8110/images/cat.png", null, null, got, null);
+		Harness.Run("wait 1");
+		Assert.Equal(new[] { "http://localhost:8110/images/cat.png", ImageCache.URLToFileUrl("http://localhost:8110/images/cat.png") }, urls);
+	}
+
+	[Fact]
+	public void LoadAssetBundleTakesBundlesFromTheServerMemoryOrFileAndKeepsTheirVersions()
+	{
+		Harness.Start(true);
+		Harness.Run("wait 15");
+		File.WriteAllText(Path.Combine(Harness.ServerDir, "assets/dev/4.5/Shop01.android.unity3d"), "AssetBundle 1\ntext Sign aGk=\n");
+		Func<float, string> load = version => Output(() => AssetBundleManager.LoadAssetBundle(new List<AssetVersion> { new AssetVersion("Shop01", version) }, null, null, (bundles, code) => {
+			Assert.Equal(ErrorCode.NON_ERROR, code);
+			Assert.Equal("hi", ((TextAsset)bundles["Shop01"].Load("Sign")).text);
+		}), 1);
+		Assert.Contains("GET /assets/dev/4.5/Shop01.android.unity3d?v=1 200", load(1));
+		Assert.Equal(1f, PlayerPrefs.GetFloat("Shop01"));
+		Assert.True(AssetBundleManager.IsFileCached("Shop01"));
+		Assert.DoesNotContain("GET", load(1));
+		AssetBundleManager.UnLoadAsset("Shop01");
+		Assert.Contains("URL:file://", load(1));
+		Assert.Contains("GET /assets/dev/4.5/Shop01.android.unity3d?v=2 200", load(2));
+		Assert.Equal(2f, PlayerPrefs.GetFloat("Shop01"));
+	}
+
+	[Fact]
+	public void WithTheServerDownTheIconAndTheErrorDialogShowAndClosingItLetsTheGameGoOn()
+	{
+		Harness.Start(true);
+		Harness.Run("tap AgreeButton", "wait 15");
+		Harness.StopServer();
+		Restart();
+		Assert.Contains("NetworkIcon\n  Text \"Connecting...\"", Harness.Run("show NetworkIcon").Replace("\r", ""));
+		Harness.Run("wait 6");
+		Assert.False(Shown("NetworkIcon"));
+		string dialog = Harness.Run("show DialogNetworkError");
+		Assert.Contains("A network error occurred", dialog);
+		Assert.Contains("1001\"", dialog);
+		Harness.Run("tap DialogNetworkError/CloseButton", "wait 1");
+		Assert.False(Shown("DialogNetworkError"));
+		Harness.Run("tap StartButton", "wait 30");
+		Assert.True(BootController.QuitBootScene);
+	}
+
+	[Fact]
+	public void GameServiceKeepsTheAutoLoginChoiceAndNeverHasASignedInUser()
+	{
+		Harness.Start(true);
+		GameService.I.OnSignInSucceeded();
+		Restart();
+		Assert.True(GameService.I.IsAutoLoginEnable());
+		Assert.False(GameService.I.IsUserAuthenticated());
+		GameService.I.OnSignInFailed();
+		Assert.Equal(0, PlayerPrefs.GetInt("GS_AUTOLOGIN", -1));
+	}
+}
