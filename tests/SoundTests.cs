@@ -65,4 +65,17 @@ public class SoundTests : IDisposable
 		Assert.Contains("[audio] BGM_MainTitle (muted)", played);
 		Assert.Contains("[audio] SE043_DL volume 0.8 (muted)", played);
 	}
+
+	[Fact]
+	public void ACachedBundleIsCurrentUnlessItsRecordedVersionIsLower()
+	{
+		Harness.Start(true);
+		Harness.Run("wait 15");
+		ResourceManager resources = Singleton<ResourceManager>.I;
+		Assert.True(resources.CheckFileExists("JIN001_DL", 0));
+		Assert.False(resources.CheckFileExists("JIN001_DL", 1));
+		PlayerPrefs.DeleteKey("JIN001_DL");
+		Assert.True(resources.CheckFileExists("JIN001_DL", 1));
+		Assert.False(resources.CheckFileExists("JIN009_DL", 0));
+	}
 }
