@@ -8,6 +8,8 @@ public static class PrefsAccessor
 	const string FIRST_ACTIVE = "FirstActive";
 	const string USER_CREATE_SUCCESS = "UserCreateSuccess";
 	const string FUNCTION_NOTE = "FunctionNote";
+	const string SNOOPY_BADGE_SHOWN = "SnoopyBadgeShown";
+	const string SHOP_DECO_PARTS_LIST = "ShopDecoPartsList";
 
 	/// <summary>True on the first start of the game only: the start is recorded as it is asked.</summary>
 	public static bool GetFirstActive()
@@ -25,6 +27,27 @@ public static class PrefsAccessor
 	public static void SetUserCreateSccess(bool success)
 	{
 		PlayerPrefs.SetInt(USER_CREATE_SUCCESS, success ? 1 : 0);
+	}
+
+	public static bool HasSnoopyBadgeShown()
+	{
+		return PlayerPrefs.GetInt(SNOOPY_BADGE_SHOWN, 0) == 1;
+	}
+
+	public static void EnableSnoopyBadgeShown()
+	{
+		PlayerPrefs.SetInt(SNOOPY_BADGE_SHOWN, 1);
+	}
+
+	/// <summary>The shop deco parts the server last sent, as JSON entries.</summary>
+	public static string GetShopDecoPartsList()
+	{
+		return PlayerPrefs.GetString(SHOP_DECO_PARTS_LIST, string.Empty);
+	}
+
+	public static void SetShopDecoPartsList(string list)
+	{
+		PlayerPrefs.SetString(SHOP_DECO_PARTS_LIST, list);
 	}
 
 	public static string GetFunctionNote()

@@ -14,10 +14,45 @@ public class UIController : MonoBehaviour
 
 	public GameObject[] m_Dialogs = new GameObject[0];
 
+	public GameObject m_ShopSnoopyBadge;
+
 	void Awake()
 	{
 		sInstance = this;
 		DialogList = new List<GameObject>(m_Dialogs);
+	}
+
+	public static void ShopSnoopyBadgeOn()
+	{
+		sInstance.m_ShopSnoopyBadge.SetActive(true);
+	}
+
+	/// <summary>The event currency counter shows while an event with a currency runs.</summary>
+	public void SetEventCurrencyUI()
+	{
+		EventCurrencyCounterManager counter = EventCurrencyCounterManager.sInstance;
+		if (counter == null)
+			return;
+		counter.gameObject.SetActive(IsEventCurrencyShown());
+		if (EventController.IS_SNOOPY_COIN_CAMPAIGN)
+			SetEventCurrency(EventController.TICKET_EVENT_ID);
+	}
+
+	public void DisableEventCurrencyUI()
+	{
+		if (EventCurrencyCounterManager.sInstance != null && !IsEventCurrencyShown())
+			EventCurrencyCounterManager.sInstance.gameObject.SetActive(false);
+	}
+
+	static bool IsEventCurrencyShown()
+	{
+		return EventController.IS_SNOOPY_COIN_CAMPAIGN || EventController.IsFlowerPointEventEnable() || EventController.IsExplorerPointEventEnable();
+	}
+
+	public static void SetEventCurrency(int id)
+	{
+		if (EventCurrencyCounterManager.sInstance != null)
+			EventCurrencyCounterManager.sInstance.SetEventCurrencyText(EventController.GetEventCurrency(id).ToString());
 	}
 
 	public static void OpenDialog(string name)

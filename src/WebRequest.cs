@@ -39,6 +39,12 @@ public class WebRequest : Singleton<WebRequest>
 		Singleton<HTTPRequest2>.I.RequestAPI<UserDataModel>("/user/data", success, failure);
 	}
 
+	/// <summary>The event parameters (the server's event_campaign.json); without the server the shop deco parts kept last apply.</summary>
+	public void GetEventParameters()
+	{
+		Singleton<HTTPRequest2>.I.RequestAPI<ServerParameterModel>("/event/campaign", EventController.SetServerEventParameters, EventController.sInstance.ShopDecoPartsUpdateForOffline);
+	}
+
 	public void GetPresentList(Action<PresentListModel> success, Action failure)
 	{
 		Singleton<HTTPRequest2>.I.RequestAPI<PresentListModel>("/present/list", success, failure);

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// The fishing place: the fishing event's signboard and the event the player's score counts for.
+/// </summary>
+public class FishingController : MonoBehaviour
+{
+	public static FishingController sInstance;
+
+	public Transform m_SignBoard;
+
+	private static int sEventNumber;
+
+	private void Awake()
+	{
+		sInstance = this;
+	}
+
+	/// <summary>
+	/// A new fishing event starts its score from zero.
+	/// </summary>
+	public static void CheckFishingEventNumber(int version)
+	{
+		if (sEventNumber != version)
+		{
+			sEventNumber = version;
+			EventController.Fishing_Event_Score = 0;
+		}
+	}
+
+	public static Transform GetSignBoard()
+	{
+		return sInstance != null ? sInstance.m_SignBoard : null;
+	}
+
+	/// <summary>
+	/// Moves the game camera over the signboard.
+	/// </summary>
+	public static void EventMoveCamera()
+	{
+		Transform camera = Camera.main.transform;
+		Vector3 sign = GetSignBoard().position;
+		camera.position = new Vector3(sign.x, sign.y, camera.position.z);
+	}
+}
