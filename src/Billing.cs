@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Stands in for the app store's billing service: no purchase is ever paid.
+/// </summary>
+public static class Billing
+{
+	public static void Purchase(string productId, Action<bool> onResult)
+	{
+		Debug.Log("[billing] " + productId + " unpaid");
+		onResult(false);
+	}
+}

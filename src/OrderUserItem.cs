@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// An order item slot of the order dialog: it shows how many of the item the player has; a tap hands over what the order
+/// asks for, or opens the caution when the player has too few.
+/// </summary>
+public class OrderUserItem : MonoBehaviour
+{
+	public ItemList m_Item = ItemList.NONE;
+	public TextMeshHelper m_CountText;
+
+	private int m_NeedCount;
+	private int m_OrderNum;
+
+	public void SetItemParam(ItemList item, int needCount, int orderNum)
+	{
+		m_Item = item;
+		m_NeedCount = needCount;
+		m_OrderNum = orderNum;
+		m_CountText.SetText(PlayerController.GetItemCount(item).ToString());
+	}
+
+	public void ResetItemParam()
+	{
+		m_Item = ItemList.NONE;
+	}
+
+	public void ButtonReleased(ButtonManager iButton)
+	{
+		if (PlayerController.GetItemCount(m_Item) < m_NeedCount)
+		{
+			UIController.OpenCautionDialog(m_Item, m_NeedCount);
+			return;
+		}
+		ShopOrderManager.sInstance.AddItem(m_OrderNum, m_Item, m_NeedCount);
+		m_CountText.SetText(PlayerController.GetItemCount(m_Item).ToString());
+	}
+}

@@ -1,0 +1,4 @@
+public class ShopDialog
+{
+	public static bool m_BuyExtendShop;
+}

@@ -1,0 +1,6 @@
+public enum ShopType
+{
+	NONE,
+	FISH,
+	FLOWER
+}

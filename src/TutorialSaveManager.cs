@@ -1,0 +1,6 @@
+public static class TutorialSaveManager
+{
+	public static void SetShopOpenData()
+	{
+	}
+}

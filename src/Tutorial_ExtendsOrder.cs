@@ -1,0 +1,6 @@
+public class Tutorial_ExtendsOrder
+{
+	public static void SetOrder(OrderShopCatManager cat)
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class Tutorial_FishingOrderComplete
+{
+	public static void OnFinishFishingOrder()
+	{
+	}
+}

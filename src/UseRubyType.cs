@@ -1,0 +1,4 @@
+public enum UseRubyType
+{
+	skiptime_visitor
+}
