@@ -317,9 +317,8 @@ public class EventController : EL_Singleton<EventController>
             }
         }
 
-        // Entries are joined with commas, but the offline reader splits on whitespace, so the two
-        // formats must agree for the reload to work.
-        PrefsAccessor.SetShopDecoPartsList(String.Join(",", jsonList.ToArray()));
+        // Entries are joined with white space, which the offline reader splits on.
+        PrefsAccessor.SetShopDecoPartsList(String.Join(" ", jsonList.ToArray()));
         
         FLOWER_POINT_EVENT = parameters.FLOWER_POINT_EVENT;
         EXPLORER_POINT_EVENT = parameters.EXPLORER_POINT_EVENT;

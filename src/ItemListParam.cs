@@ -11,6 +11,7 @@ public class ItemListParam : DataClassBase
 	public class InnerClass
 	{
 		public ItemList ObjectName = ItemList.NONE;
+		public int ObjectId;
 		public ShopType ShopType;
 		public FunctionType FunctionType;
 		public int EventId;

@@ -2,5 +2,7 @@ public enum ShopType
 {
 	NONE,
 	FISH,
-	FLOWER
+	FLOWER,
+	SEASON,
+	NONSEASON
 }
