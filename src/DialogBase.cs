@@ -25,6 +25,10 @@ public abstract class DialogBase : MonoBehaviour
 	string m_CloseClip;
 	Action m_CloseCallback;
 
+	// A scrolling dialog's list: it springs back between m_ScrollLimit and 0 on x.
+	public GameObject m_ScrollObj;
+	float m_ScrollLimit;
+
 	public virtual bool IsPanelStackEnable
 	{
 		get { return true; }
@@ -120,6 +124,30 @@ public abstract class DialogBase : MonoBehaviour
 	protected void CheckTouch()
 	{
 		sTouchDialog = this;
+	}
+
+	protected void SetLimit(float limit)
+	{
+		m_ScrollLimit = limit;
+	}
+
+	protected void UpdateReverb()
+	{
+		Vector3 pos = m_ScrollObj.transform.localPosition;
+		pos.x = Mathf.Lerp(pos.x, Mathf.Clamp(pos.x, m_ScrollLimit, 0f), 0.3f);
+		m_ScrollObj.transform.localPosition = pos;
+	}
+
+	protected void OverLimitCheck()
+	{
+		Vector3 pos = m_ScrollObj.transform.localPosition;
+		pos.x = Mathf.Clamp(pos.x, m_ScrollLimit - 380f, 380f);
+		m_ScrollObj.transform.localPosition = pos;
+	}
+
+	protected void _UnloadTexture()
+	{
+		Resources.UnloadUnusedAssets();
 	}
 
 	protected virtual void StartOpen()

@@ -140,7 +140,7 @@ public class ShopLineManager : MonoBehaviour
 		{
 			var cat = obj.GetComponent<OrderShopCatManager>();
 			//設定情報を調べて空いてるかどうか調べる
-			if (cat != null && cat.GetCatParam() == OrderShopCatManager.CatState.RESTING)
+			if (cat != null && cat.GetCatParam() == OrderShopCatManager.CatState.WAITDEFAULT)
 			{
 				//空いてたら設定して来る
 				m_VisitCatList.Add (obj);

@@ -13,6 +13,9 @@ public class TouchController : MonoBehaviour
 
 	public Camera m_Camera;
 
+	// Whether an object of the field is being moved.
+	public static bool m_MovingModeFlag;
+
 	void Awake()
 	{
 		sInstance = this;
@@ -44,5 +47,24 @@ public class TouchController : MonoBehaviour
 			button.OnTouchEndCallBack();
 			button.StartAnimation("Release");
 		}
+	}
+
+	public static bool GetMovingModeFlag()
+	{
+		return m_MovingModeFlag;
+	}
+
+	/// <summary>Shows text at position over target for 2 s ("Prefabs/FieldCaution").</summary>
+	public void CreateFieldCaution(Transform target, string text, Color color, int fontSize, Vector3 position)
+	{
+		GameObject caution = (GameObject)Instantiate(Resources.Load("Prefabs/FieldCaution"));
+		caution.transform.parent = target;
+		caution.transform.position = position;
+		TextMeshHelper helper = caution.GetComponent<TextMeshHelper>();
+		helper.SetText(text);
+		helper.SetColor(color);
+		if (fontSize > 0)
+			caution.GetComponent<TextMesh>().fontSize = fontSize;
+		Destroy(caution, 2f);
 	}
 }

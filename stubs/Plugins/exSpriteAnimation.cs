@@ -32,7 +32,7 @@ public class exSpriteAnimation : MonoBehaviour {
 	}
 
 	// An empty name asks whether any clip is playing.
-	public bool IsPlaying(string name) {
+	public bool IsPlaying(string name = null) {
 		return state != null && (string.IsNullOrEmpty(name) || state.name == name);
 	}
 
