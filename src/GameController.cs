@@ -41,6 +41,9 @@ public class GameController : MonoBehaviour
 		public PlayerController.SaveData Player = new PlayerController.SaveData();
 		public OrderShopModel OrderShop = new OrderShopModel();
 		public FunctionNoteSaveModel Function = new FunctionNoteSaveModel();
+		// The event currency; EventCurrency is the old form, converted on load.
+		public EventCurrencyModel EventCurrency = new EventCurrencyModel();
+		public NewEventCurrencyModel NewEventCurrency = new NewEventCurrencyModel();
 	}
 
 	/// <summary>
@@ -55,6 +58,10 @@ public class GameController : MonoBehaviour
 		ShopLevelController.Initialize(shop.MaxShopLevel, shop.Opened, shop.TotalExperience, null, shop.YetCountItems);
 		FunctionController.I.m_FunctionNoteSaveData = data.Function;
 		FunctionController.I.OnSaveDataLoaded();
+		EventController.SetEventCurrencyModel(data.EventCurrency);
+		EventController.SetNewEventCurrencyModel(data.NewEventCurrency);
+		EventController.ConvertRecord();
+		WebRequest.sInstance.GetEventParameters();
 		foreach (OrderShopModel.VisitorData visitor in shop.Visitors)
 		{
 			ShopLineManager.sInstance.SetVisitor(new Vector3(visitor.x, visitor.y, visitor.z), visitor.OrderId, true,
@@ -79,6 +86,7 @@ public class GameController : MonoBehaviour
 			shop.Visitors.Add(cat.GetComponent<OrderShopCatManager>().GetSaveData());
 		}
 		data.Function = FunctionController.I.m_FunctionNoteSaveData;
+		data.NewEventCurrency = EventController.GetNewEventCurrencyModel();
 		PlayerPrefs.SetString(SAVE_KEY, JSONSerializer.Serialize(data));
 		PlayerPrefs.Save();
 	}
