@@ -61,9 +61,9 @@ public class Server
 			Save("settings.json", JObject.Parse(@"{'newUser': {'password': '0000', 'advanced': false, 'ruby': 0, 'functionNotes': {'EXPLORER': true},
 				'presents': [{'id': 1, 'item': 'RUBY', 'count': 5, 'message': 'Welcome'}]}, 'news': [{'title': 'Welcome', 'text': 'The shop is open.'}]}"));
 		if (!File.Exists(Path.Combine(dir, "event_campaign.json")))
-			Save("event_campaign.json", JObject.Parse(@"{'IS_CAMPAIGN': true, 'MIN_RATE': 0.1, 'MAX_RATE': 0.5, 'LEVEL_ENABLE_TO_PARTICIPATE_CAMPAIGN': 5, 'TIME_REMAINING': 3600,
+			Save("event_campaign.json", JObject.Parse(@"{'IS_CAMPAIGN': true, 'MIN_RATE': 0.1, 'MAX_RATE': 0.5, 'LEVEL_ENABLE_TO_PARTICIPATE_CAMPAIGN': 10, 'TIME_REMAINING': 3600,
 				'IS_FISHING_CAMPAIGN': true, 'FISHING_EVENT_VERSION': 1, 'FISHING_EVENT_TIME_REMAINING': 3600,
-				'IS_ORDER_REWARD_BONUS_EVENT': true, 'ORDER_REWARD_BONUS_EVENT_REMAINING': 3600, 'ORDER_REWARD_BONUS_TARGET_ITEMS': [{'id': 1}],
+				'IS_ORDER_REWARD_BONUS_EVENT': true, 'ORDER_REWARD_BONUS_EVENT_REMAINING': 3600, 'ORDER_REWARD_BONUS_TARGET_ITEMS': [{'id': 1300}],
 				'SHOP_DECOPARTS': [{'id': 38, 'isSeason': false}, {'id': 45, 'isSeason': true}],
 				'FLOWER_POINT_EVENT': {'key': 'flower1', 'e_remaining': 3600, 'b_remaining': 3600},
 				'EXPLORER_POINT_EVENT': {'key': 'explorer1', 'e_remaining': 3600, 'b_remaining': 3600}}"));
