@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 
 /// <summary>
 /// Calls into the device. Here the device is the machine the game runs on: files are its files, and no
@@ -9,6 +10,12 @@ public static class Native
 	public static bool CheckReferrerSendToAppBrowser()
 	{
 		return false;
+	}
+
+	/// <summary>The page view the analytics service would count, printed.</summary>
+	public static void TrackPageView(string page)
+	{
+		Debug.Log("[track] " + page);
 	}
 
 	public static bool FileExists(string path)

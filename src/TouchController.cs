@@ -18,6 +18,12 @@ public class TouchController : MonoBehaviour
 		sInstance = this;
 	}
 
+	/// <summary>Lets taps through again after a dialog took them.</summary>
+	public void ResetUITouchFlags()
+	{
+		m_TouchableFlag = true;
+	}
+
 	void Update()
 	{
 		if (!BootController.QuitBootScene)

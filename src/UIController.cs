@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,6 +14,11 @@ public class UIController : MonoBehaviour
 	public static List<GameObject> DialogList = new List<GameObject>();
 
 	public GameObject[] m_Dialogs = new GameObject[0];
+
+	// Shown over the field when a facility is tapped; the caution leaves the shutter alone while it shows.
+	public GameObject m_FacilityPopUp;
+
+	public ParticleSystem m_ClackerParticle;
 
 	void Awake()
 	{
@@ -30,6 +36,41 @@ public class UIController : MonoBehaviour
 	{
 		DialogBase dialog = FindDialog(name);
 		dialog.PlayCloseAnimation("CloseDialog", dialog, callback);
+	}
+
+	/// <summary>Closes the dialog playing clipName; callback runs once it has closed.</summary>
+	public static void CloseDialog(string name, string clipName, Action callback)
+	{
+		DialogBase dialog = FindDialog(name);
+		dialog.PlayCloseAnimation(clipName, dialog, callback);
+	}
+
+	/// <summary>Opens "DialogOk" with the message (line feeds by autoLineFeed) once it is free; action runs on its OK.</summary>
+	public static void OpenOkDialogStartCoroutine(string title, string message, Action action, Action cancel, bool autoLineFeed = true)
+	{
+		sInstance.StartCoroutine(OpenOkDialog(message, action, autoLineFeed));
+	}
+
+	static IEnumerator OpenOkDialog(string message, Action action, bool autoLineFeed)
+	{
+		OkDialog dialog = GetDialog<OkDialog>();
+		while (dialog.gameObject.activeSelf)
+			yield return null;
+		dialog.SetMessage(message, autoLineFeed);
+		dialog.SetAction(action);
+		OpenDialog(dialog.name);
+	}
+
+	public void ShowClackerParticle()
+	{
+		m_ClackerParticle.gameObject.SetActive(true);
+		m_ClackerParticle.Play();
+	}
+
+	public void HideClackerParticle()
+	{
+		m_ClackerParticle.Stop();
+		m_ClackerParticle.gameObject.SetActive(false);
 	}
 
 	public static T GetDialog<T>() where T : DialogBase

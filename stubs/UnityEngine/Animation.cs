@@ -14,13 +14,24 @@ namespace UnityEngine
 		public WrapMode wrapMode { get; set; }
 
 		public AnimationClip(string name, float length) { this.name = name; this.length = length; }
+
+		internal readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+		public AnimationEvent[] events { get { return m_Events.ToArray(); } }
+		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
+	}
+
+	// An event of a clip: when the clip passes its time, functionName is sent to the animation's object.
+	public class AnimationEvent
+	{
+		public string functionName;
+		public float time;
 	}
 
 	public class AnimationState
 	{
 		readonly Animation m_Owner;
 		bool m_Enabled;
-		float m_Time, m_Stamp;
+		float m_Time, m_Stamp, m_Fired = -1f;
 		WrapMode m_Wrap;
 
 		internal AnimationState(Animation owner, AnimationClip clip, string name) { m_Owner = owner; this.clip = clip; this.name = name; speed = 1f; }
@@ -45,7 +56,16 @@ namespace UnityEngine
 		public float time
 		{
 			get { return m_Enabled && Finished ? 0f : RawTime; }
-			set { m_Time = value; m_Stamp = Time.time; }
+			set { m_Time = value; m_Stamp = Time.time; m_Fired = value - 1e-4f; }
+		}
+
+		internal void SendEvents(GameObject target)
+		{
+			if (!m_Enabled || m_Fired >= length) return;
+			float t = Mathf.Min(RawTime, length);
+			foreach (AnimationEvent e in clip.m_Events)
+				if (e.time > m_Fired && e.time <= t) target.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+			m_Fired = t;
 		}
 
 		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
@@ -117,6 +137,8 @@ namespace UnityEngine
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) Stop(s); }
 
 		static void Stop(AnimationState s) { s.enabled = false; s.time = 0f; }
+
+		void Update() { foreach (AnimationState s in States.Values) s.SendEvents(gameObject); }
 
 		public IEnumerator GetEnumerator() { return States.Values.GetEnumerator(); }
 	}

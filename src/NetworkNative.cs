@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Calls into the device for the network. Here the device is the machine the game runs on.
+/// </summary>
+public static class NetworkNative
+{
+	/// <summary>The app's version code: each part of Application.version as two digits ("1.0" gives 100).</summary>
+	public static int getNativeVersionCode()
+	{
+		int code = 0;
+		foreach (string part in Application.version.Split('.'))
+			code = code * 100 + int.Parse(part);
+		return code;
+	}
+}
