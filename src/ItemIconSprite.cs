@@ -3,7 +3,6 @@ using UnityEngine;
 /// <summary>
 /// An item's icon: the sprite "Item" and the item's four-digit number in the sprite's atlas.
 /// </summary>
-[RequireComponent(typeof(exSprite))]
 public class ItemIconSprite : MonoBehaviour
 {
 	public void SetSprite(ItemList item, Vector2? size = null)

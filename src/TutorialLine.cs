@@ -6,4 +6,7 @@ using UnityEngine;
 public class TutorialLine : MonoBehaviour
 {
 	public static bool StopTutorial;
+
+	// Set while the news dialog holds tutorials back; cleared when it closes.
+	public static bool StopTutorialByNews;
 }

@@ -59,7 +59,8 @@ public class Server
 		Directory.CreateDirectory(dir);
 		if (!File.Exists(Path.Combine(dir, "settings.json")))
 			Save("settings.json", JObject.Parse(@"{'newUser': {'password': '0000', 'advanced': false, 'ruby': 0, 'functionNotes': {'EXPLORER': true},
-				'presents': [{'id': 1, 'item': 'RUBY', 'count': 5, 'message': 'Welcome'}]}, 'news': [{'title': 'Welcome', 'text': 'The shop is open.'}]}"));
+				'presents': [{'id': 1, 'item': 'RUBY', 'count': 5, 'message': 'Welcome'}]},
+				'catfood': [{'itemId': 33, 'count': 3}, {'itemId': 34, 'count': 100}], 'news': [{'title': 'Welcome', 'text': 'The shop is open.'}]}"));
 		if (Directory.Exists(Path.Combine(dir, SoundPath)))
 			return;
 		JObject versions = new JObject();
@@ -165,7 +166,21 @@ public class Server
 			return new JObject { ["status"] = "OK", ["presents"] = known()["presents"] };
 		case "/event/campaign":
 			return File.ReadAllBytes(Existing("event_campaign.json"));
+		case "/catfood/get":
+			// The user's cans go round the list; a ruby (item 33) reward adds to the user's rubies.
+			JArray cans = (JArray)Load("settings.json")["catfood"];
+			int taken = (int?)known()["cans"] ?? 0;
+			JToken can = cans[taken % cans.Count];
+			user["cans"] = taken + 1;
+			if ((int)can["itemId"] == 33)
+				user["ruby"] = (int)user["ruby"] + (int)can["count"];
+			Save("users.json", users);
+			return new JObject { ["status"] = "OK", ["itemId"] = can["itemId"], ["count"] = can["count"] };
 		case "/news":
+			// The page is for a signed-in user of a known app version (cookie X-Apv).
+			known();
+			if (!Regex.IsMatch(cookie, @"\bX-Apv=\d+"))
+				throw new HttpError(400);
 			res.ContentType = "text/html";
 			return "<html><head><title>News</title></head><body>" + string.Concat(Load("settings.json")["news"].Select(n =>
 				"<h2>" + WebUtility.HtmlEncode((string)n["title"]) + "</h2><p>" + WebUtility.HtmlEncode((string)n["text"]) + "</p>")) + "</body></html>";
