@@ -18,8 +18,6 @@ public class UIController : MonoBehaviour
 	// Shown over the field when a facility is tapped; the caution leaves the shutter alone while it shows.
 	public GameObject m_FacilityPopUp;
 
-	public ParticleSystem m_ClackerParticle;
-
 	void Awake()
 	{
 		sInstance = this;
@@ -59,18 +57,6 @@ public class UIController : MonoBehaviour
 		dialog.SetMessage(message, autoLineFeed);
 		dialog.SetAction(action);
 		OpenDialog(dialog.name);
-	}
-
-	public void ShowClackerParticle()
-	{
-		m_ClackerParticle.gameObject.SetActive(true);
-		m_ClackerParticle.Play();
-	}
-
-	public void HideClackerParticle()
-	{
-		m_ClackerParticle.Stop();
-		m_ClackerParticle.gameObject.SetActive(false);
 	}
 
 	public static T GetDialog<T>() where T : DialogBase
