@@ -4,13 +4,19 @@ using System;
 using UnityEngine;
 using Xunit;
 
-public class DialogTests
+public class DialogTests : IDisposable
 {
-	static void ToGame()
+	public DialogTests()
 	{
 		Harness.New();
 		Harness.Start(true);
-		Harness.Run("tap AgreeButton", "wait 2", "tap StartButton", "wait 20");
+		Harness.Run("tap AgreeButton", "wait 3", "tap StartButton", "wait 30");
+	}
+
+	public void Dispose()
+	{
+		PlayerLoop.Reset();
+		Harness.StopServer();
 	}
 
 	static string Text(string path)
@@ -21,7 +27,6 @@ public class DialogTests
 	[Fact]
 	public void OkDialogShowsItsMessageAndRunsItsActionOnOk()
 	{
-		ToGame();
 		bool done = false;
 		UIController.OpenOkDialogStartCoroutine(null, "Twenty-five letters here: ok", () => done = true, null);
 		Harness.Run("wait 1");
@@ -34,7 +39,6 @@ public class DialogTests
 	[Fact]
 	public void NewsDialogLoadsThePageWithTheCookiesAndClosingAsksForPresents()
 	{
-		ToGame();
 		NewsDialog news = UIController.GetDialog<NewsDialog>();
 		news.OpenURL("/news");
 		string log = Harness.Run("wait 2");
