@@ -31,6 +31,9 @@ public class GameController : MonoBehaviour
 	public SpecialPresentRateParam m_SpecialPresentRateList;
 	public Camera m_MainCamera;
 	public GameObject m_OpenEffectsPrefab;
+	// The atlases holding the items' "Item####" sprites, and their "_SimpleColor" materials.
+	public exAtlas[] itemAtlasList = new exAtlas[0];
+	public Material[] itemSimpleColorMaterialList = new Material[0];
 
 	/// <summary>
 	/// What SaveAll keeps: the player, the order shop and the functions unlocked.
@@ -134,6 +137,32 @@ public class GameController : MonoBehaviour
 	public static ItemListParam.InnerClass GetItemParam(ItemList item)
 	{
 		return sInstance.m_ItemList.Param[(int)item];
+	}
+
+	public static ItemListParam.InnerClass GetItemParamByObjectId(int objectId)
+	{
+		return sInstance.m_ItemList.Param.First(row => row != null && row.ObjectId == objectId);
+	}
+
+	/// <summary>
+	/// How many of the item stand on the field: the active objects named after it.
+	/// </summary>
+	public static int GetFieldItemCount(ItemList item)
+	{
+		return FindObjectsOfType(typeof(Transform)).Count(t => t.name == item.ToString() && ((Transform)t).gameObject.activeInHierarchy);
+	}
+
+	public static int GetEventCurrencyPrice(ItemList item)
+	{
+		return GetItemParam(item).EventCurrencyPrice;
+	}
+
+	/// <summary>
+	/// Tints the sprite of a decoration shown in one of its colour variations.
+	/// </summary>
+	public static void ColorVariationDeco(ItemList item, exSprite sprite)
+	{
+		sprite.color = GetItemParam(item).VariationColor;
 	}
 
 	public static int GetCoinPrice(ItemList item)

@@ -1,29 +1,47 @@
 using UnityEngine;
 
 /// <summary>
-/// An item's icon: the sprite "Item" and the item's four-digit number in the sprite's atlas.
+/// An item's icon on the exSprite of its object: the item's sprite, or a sprite by name, from the item atlases.
 /// </summary>
 public class ItemIconSprite : MonoBehaviour
 {
-	public void SetSprite(ItemList item, Vector2? size = null)
+	exSprite Sprite
 	{
-		SetImage("Item" + ((int)item).ToString("0000"), size);
+		get { return GetComponent<exSprite>(); }
 	}
 
-	public void SetImage(string name, Vector2? size = null)
+	public void SetSprite(ItemList item, Vector2? size = null)
 	{
-		exSprite sprite = GetComponent<exSprite>();
-		sprite.SetSprite(sprite.atlas, sprite.atlas.GetIndexByName(name), false);
+		SpriteUtility.SetItemSprite(Sprite, item, ItemMaterialType.Default);
 		if (size != null)
 		{
 			SetScale(size.Value);
 		}
 	}
 
+	public void SetImage(string name, Vector2? size = null)
+	{
+		SpriteUtility.SetSpriteFromName(Sprite, name, ItemMaterialType.Default);
+		if (size != null)
+		{
+			SetScale(size.Value);
+		}
+	}
+
+	/// <summary>Draws the sprite size.x wide and size.y high.</summary>
 	public void SetScale(Vector2 size)
 	{
-		exSprite sprite = GetComponent<exSprite>();
-		sprite.width = size.x;
-		sprite.height = size.y;
+		Sprite.width = size.x;
+		Sprite.height = size.y;
+	}
+
+	public void SetColor(Color color)
+	{
+		Sprite.color = color;
+	}
+
+	public void SetEnabled(bool enabled)
+	{
+		Sprite.enabled = enabled;
 	}
 }

@@ -12,6 +12,11 @@ public class OrderUserItem : MonoBehaviour
 	private int m_NeedCount;
 	private int m_OrderNum;
 
+	public static ItemList GetBait(ItemList fish)
+	{
+		return GameController.GetItemParam(fish).Bait;
+	}
+
 	public void SetItemParam(ItemList item, int needCount, int orderNum)
 	{
 		m_Item = item;

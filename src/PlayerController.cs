@@ -98,6 +98,14 @@ public static class PlayerController
 		return sData.Items.TryGetValue(item.ToString(), out count) ? count : 0;
 	}
 
+	/// <summary>
+	/// Whether the player keeps the item in the storage box (bought and not placed).
+	/// </summary>
+	public static bool InBox(ItemList item)
+	{
+		return GetItemCount(item) > 0;
+	}
+
 	public static void AddItemCount(ItemList item, int count)
 	{
 		sData.Items[item.ToString()] = GetItemCount(item) + count;

@@ -2,5 +2,10 @@ public enum ShopType
 {
 	NONE,
 	FISH,
-	FLOWER
+	FLOWER,
+	MATERIAL,
+	MINERAL,
+	DECORATION,
+	SEASON,
+	NONSEASON
 }

@@ -53,11 +53,18 @@ public class UIController : MonoBehaviour
 	/// <summary>Opens "DialogCaution" for an order item the player has too few of.</summary>
 	public static void OpenCautionDialog(ItemList item, int needCount)
 	{
+		OpenCautionDialog(CautionDialog.CautionType.SHORTAGE_ORDER_ITEM, new Dictionary<string, int> { { "ItemId", (int)item }, { "NeedCount", needCount } });
+	}
+
+	/// <summary>Opens "DialogCaution" set for the type from data; callback runs when its close button is tapped.</summary>
+	public static void OpenCautionDialog(CautionDialog.CautionType type, Dictionary<string, int> data = null, Action callback = null)
+	{
+		GetDialog<CautionDialog>().SetDialogType(type, data, callback);
 		OpenDialog("DialogCaution");
 	}
 
 	/// <summary>Opens "DialogUseRuby": its OK spends rubyCount rubies for type and calls back target.</summary>
-	public static void OpenUseRubyDialog(int rubyCount, GameObject target, string type)
+	public static void OpenUseRubyDialog(int rubyCount, GameObject target, string type, int option = 0)
 	{
 		GetDialog<UseRubyDialog>().SetParam(rubyCount, target, type);
 		OpenDialog("DialogUseRuby");
@@ -87,7 +94,7 @@ public class UIController : MonoBehaviour
 		Destroy(go, lifeTime);
 	}
 
-	public void ShowClackerParticle(Transform parent)
+	public void ShowClackerParticle(Transform parent = null)
 	{
 		m_ClackerParticle.SetActive(true);
 	}
@@ -132,7 +139,7 @@ public class UIController : MonoBehaviour
 	}
 
 	/// <summary>Opens "DialogOk" with the message (line feeds by autoLineFeed) once it is free; action runs on its OK.</summary>
-	public static void OpenOkDialogStartCoroutine(string title, string message, Action action, Action cancel, bool autoLineFeed = true)
+	public static void OpenOkDialogStartCoroutine(string title, string message, Action action, Action cancel, bool autoLineFeed = false)
 	{
 		sInstance.StartCoroutine(OpenOkDialog(message, action, autoLineFeed));
 	}

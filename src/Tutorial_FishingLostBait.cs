@@ -1,0 +1,6 @@
+public class Tutorial_FishingLostBait
+{
+	public static void OnCloseCaution()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class Tutorial_FishingRepairRod
+{
+	public static void OnCloseCaution()
+	{
+	}
+}
