@@ -7,6 +7,6 @@ public class TutorialLine : MonoBehaviour
 {
 	public static bool StopTutorial;
 
-	// Set while the news dialog holds tutorials back; cleared when it closes.
+	// Held while the news is open.
 	public static bool StopTutorialByNews;
 }

@@ -154,6 +154,14 @@ public class UIController : MonoBehaviour
 		OpenDialog(dialog.name);
 	}
 
+	/// <summary>Opens "DialogNetworkError" with the general network error text and code.</summary>
+	public static void OpenNetworkErrorDialog()
+	{
+		NetworkErrorDialog dialog = GetDialog<NetworkErrorDialog>();
+		dialog.SetErrorText();
+		OpenDialog(dialog.name);
+	}
+
 	public static T GetDialog<T>() where T : DialogBase
 	{
 		foreach (GameObject go in DialogList)
