@@ -2,9 +2,7 @@
 // password, news, the merchant panel, the storage shutter with a stock box and its meter, the cat-food can, the item
 // atlases (each item's "Item####" sprite) and the UI atlases they read.
 using System;
-using System.IO;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using static BootScene;
 
@@ -13,8 +11,7 @@ public static class Dialogs
 	public static void Build()
 	{
 		// Each row's sprite is "Item" and its four-digit id; ids from 500 lie in the second atlas.
-		int[] ids = JObject.Parse(File.ReadAllText(Path.Combine(Program.DataPath, "ItemListParam.json")))["Param"]
-			.Where(row => row.Type != JTokenType.Null).Select(row => (int)row["ObjectId"]).ToArray();
+		int[] ids = ((ItemListParam)Resources.Load("Data/ItemListParam")).Param.Where(row => row != null).Select(row => row.ObjectId).ToArray();
 		exAtlas items1 = Atlas("ItemAtlas1", ids.Where(id => id < 500).Select(id => "Item" + id.ToString("0000")).ToArray());
 		exAtlas items2 = Atlas("ItemAtlas2", ids.Where(id => id >= 500).Select(id => "Item" + id.ToString("0000")).ToArray());
 		exAtlas uiAtlas = Atlas("UIAtlas", "COMMON_SHOP", "COMMON_TIME", "COMMON_FIELD", "SHORTAGE_MONEY", "FULL_FACILITY");
@@ -181,7 +178,7 @@ public static class Dialogs
 		akindo.m_OptionInvolvedWithCatText = Text("Text", akindo.m_OptionInvolvedWithCat.transform, null);
 		akindo.m_OptionSoundDecoParts = Node("OptionSound", go.transform);
 		akindo.m_OptionTileDecoParts = Node("OptionTile", go.transform);
-		Set(akindo, "m_ItemOptions", new[] { "Cat", "Sound", "Tile" }.Select(n => Sprite("ItemOption" + n, akindo.m_IconTexture.transform).GetComponent<exSprite>()).ToArray());
+		Set(akindo, "m_ItemOptions", new[] { "Cat", "Sound", "Tile" }.Select(n => Sprite("ItemOption" + n, go.transform).GetComponent<exSprite>()).ToArray());
 		akindo.m_ExtendShopIcon = Node("ExtendShopIcon", go.transform, typeof(ExtendShopIconManager)).GetComponent<ExtendShopIconManager>();
 		akindo.m_ExtendShopIcon.m_Icon = akindo.m_ExtendShopIcon.gameObject.AddComponent<exSprite>();
 		akindo.m_ExtendShopIcon.m_Icon.atlas = Atlas("ShopAtlas", Enumerable.Range(0, 5).Select(i => "ExtendShop" + i).ToArray());

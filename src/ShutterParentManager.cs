@@ -18,7 +18,8 @@ public class ShutterParentManager : MonoBehaviour
 
 	public void SetSlideParam(bool slide)
 	{
-		m_IsOpen = slide && m_AutoClosed || m_IsOpen;
+		if (slide && m_AutoClosed)
+			m_IsOpen = true;
 		m_AutoClosed = false;
 	}
 }

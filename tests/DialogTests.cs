@@ -19,7 +19,6 @@ public class DialogTests : IDisposable
 		PlayerLoop.Reset();
 		Harness.StopServer();
 		Property.LanguageIndex = Property.LANGUAGES.EN;
-		GameString.SetIndex(1);
 	}
 
 	static string Text(string path)
@@ -259,8 +258,10 @@ public class DialogTests : IDisposable
 		Assert.Equal(new Vector2(1.4f, 1.4f), akindo.m_IconTexture.scale);
 		Assert.True(akindo.m_OptionInvolvedWithCat.activeSelf && akindo.m_OptionSoundDecoParts.activeSelf);
 		Assert.False(akindo.m_OptionTileDecoParts.activeSelf);
-		Assert.True(akindo.m_IconTexture.transform.Find("ItemOptionSound").gameObject.activeSelf);
-		Assert.False(akindo.m_IconTexture.transform.Find("ItemOptionTile").gameObject.activeSelf);
+		Transform sound = akindo.transform.Find("ItemOptionSound");
+		Assert.True(sound.gameObject.activeSelf);
+		Assert.Equal(new Vector3(-36f, 3f, -2f), sound.localPosition);
+		Assert.False(akindo.transform.Find("ItemOptionTile").gameObject.activeSelf);
 	}
 
 	[Fact]
