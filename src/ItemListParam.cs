@@ -12,6 +12,7 @@ public class ItemListParam : DataClassBase
 	public class InnerClass
 	{
 		public ItemList ObjectName = ItemList.NONE;
+		public int ObjectId;
 		public ShopType ShopType;
 		public FunctionType FunctionType;
 		public int EventId;
@@ -20,8 +21,6 @@ public class ItemListParam : DataClassBase
 		public int CoinPrice;
 		public int RubyPrice;
 		public int EventCurrencyPrice;
-		// The number of the item's sprite, "Item" and four digits.
-		public int ObjectId;
 		// The processing facility (FacilityList) that makes the item, or -1.
 		public int FacilityId = -1;
 		public ShopType AnyThingShopType;
