@@ -13,5 +13,6 @@ public static class GameScene
 		BootScene.Node("GameController", null, typeof(GameController));
 		OrderShop.Build();
 		Events.Build();
+		Dialogs.Build();
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,6 +20,8 @@ public class UIController : MonoBehaviour
 	public GameObject m_ClackerParticle;
 
 	public GameObject m_ShopSnoopyBadge;
+	// Shown over the field when a facility is tapped; the caution leaves the shutter alone while it shows.
+	public GameObject m_FacilityPopUp;
 
 	void Awake()
 	{
@@ -84,11 +87,18 @@ public class UIController : MonoBehaviour
 	/// <summary>Opens "DialogCaution" for an order item the player has too few of.</summary>
 	public static void OpenCautionDialog(ItemList item, int needCount)
 	{
+		OpenCautionDialog(CautionDialog.CautionType.SHORTAGE_ORDER_ITEM, new Dictionary<string, int> { { "ItemId", (int)item }, { "NeedCount", needCount } });
+	}
+
+	/// <summary>Opens "DialogCaution" set for the type from data; callback runs when its close button is tapped.</summary>
+	public static void OpenCautionDialog(CautionDialog.CautionType type, Dictionary<string, int> data = null, Action callback = null)
+	{
+		GetDialog<CautionDialog>().SetDialogType(type, data, callback);
 		OpenDialog("DialogCaution");
 	}
 
 	/// <summary>Opens "DialogUseRuby": its OK spends rubyCount rubies for type and calls back target.</summary>
-	public static void OpenUseRubyDialog(int rubyCount, GameObject target, string type)
+	public static void OpenUseRubyDialog(int rubyCount, GameObject target, string type, int option = 0)
 	{
 		GetDialog<UseRubyDialog>().SetParam(rubyCount, target, type);
 		OpenDialog("DialogUseRuby");
@@ -118,7 +128,7 @@ public class UIController : MonoBehaviour
 		Destroy(go, lifeTime);
 	}
 
-	public void ShowClackerParticle(Transform parent)
+	public void ShowClackerParticle(Transform parent = null)
 	{
 		m_ClackerParticle.SetActive(true);
 	}
@@ -153,6 +163,29 @@ public class UIController : MonoBehaviour
 	{
 		DialogBase dialog = FindDialog(name);
 		dialog.PlayCloseAnimation("CloseDialog", dialog, callback);
+	}
+
+	/// <summary>Closes the dialog playing clipName; callback runs once it has closed.</summary>
+	public static void CloseDialog(string name, string clipName, Action callback)
+	{
+		DialogBase dialog = FindDialog(name);
+		dialog.PlayCloseAnimation(clipName, dialog, callback);
+	}
+
+	/// <summary>Opens "DialogOk" with the message (line feeds by autoLineFeed) once it is free; action runs on its OK.</summary>
+	public static void OpenOkDialogStartCoroutine(string title, string message, Action action, Action cancel, bool autoLineFeed = false)
+	{
+		sInstance.StartCoroutine(OpenOkDialog(message, action, autoLineFeed));
+	}
+
+	static IEnumerator OpenOkDialog(string message, Action action, bool autoLineFeed)
+	{
+		OkDialog dialog = GetDialog<OkDialog>();
+		while (dialog.gameObject.activeSelf)
+			yield return null;
+		dialog.SetMessage(message, autoLineFeed);
+		dialog.SetAction(action);
+		OpenDialog(dialog.name);
 	}
 
 	/// <summary>Opens "DialogNetworkError" with the general network error text and code.</summary>
