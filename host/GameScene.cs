@@ -11,6 +11,9 @@ public static class GameScene
 	static void Build()
 	{
 		BootScene.Node("GameController", null, typeof(GameController));
+		OrderShop.Build();
+		Events.Build();
+		Dialogs.Build();
 		Field.Build();
 	}
 }

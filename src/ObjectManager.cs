@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ObjectManager : MonoBehaviour {
 	public int m_MapId;
-	public int m_ObjectType;
+	public int m_ObjectType = (int)ItemList.NONE;
 
 	void Awake() {
 		MapController.m_MapGrid.Add(this);

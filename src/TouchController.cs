@@ -13,16 +13,14 @@ public class TouchController : MonoBehaviour
 
 	public Camera m_Camera;
 
+	// Whether an object of the field is being moved.
+	public static bool m_MovingModeFlag;
+
 	GameObject m_MovingObject;
 
 	void Awake()
 	{
 		sInstance = this;
-	}
-
-	public static bool GetMovingModeFlag()
-	{
-		return sInstance != null && sInstance.m_MovingObject != null;
 	}
 
 	public GameObject GetMovingObject()
@@ -34,6 +32,13 @@ public class TouchController : MonoBehaviour
 	public void SetMovingObject(GameObject obj)
 	{
 		m_MovingObject = obj;
+		m_MovingModeFlag = obj != null;
+	}
+
+	/// <summary>Lets taps through again after a dialog took them.</summary>
+	public void ResetUITouchFlags()
+	{
+		m_TouchableFlag = true;
 	}
 
 	void Update()
@@ -62,5 +67,24 @@ public class TouchController : MonoBehaviour
 			button.OnTouchEndCallBack();
 			button.StartAnimation("Release");
 		}
+	}
+
+	public static bool GetMovingModeFlag()
+	{
+		return m_MovingModeFlag;
+	}
+
+	/// <summary>Shows text at position over target for 2 s ("Prefabs/FieldCaution").</summary>
+	public void CreateFieldCaution(Transform target, string text, Color color, int fontSize, Vector3 position)
+	{
+		GameObject caution = (GameObject)Instantiate(Resources.Load("Prefabs/FieldCaution"));
+		caution.transform.parent = target;
+		caution.transform.position = position;
+		TextMeshHelper helper = caution.GetComponent<TextMeshHelper>();
+		helper.SetText(text);
+		helper.SetColor(color);
+		if (fontSize > 0)
+			caution.GetComponent<TextMesh>().fontSize = fontSize;
+		Destroy(caution, 2f);
 	}
 }

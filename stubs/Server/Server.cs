@@ -59,7 +59,15 @@ public class Server
 		Directory.CreateDirectory(dir);
 		if (!File.Exists(Path.Combine(dir, "settings.json")))
 			Save("settings.json", JObject.Parse(@"{'newUser': {'password': '0000', 'advanced': false, 'ruby': 0, 'functionNotes': {'EXPLORER': true},
-				'presents': [{'id': 1, 'item': 'RUBY', 'count': 5, 'message': 'Welcome'}]}, 'news': [{'title': 'Welcome', 'text': 'The shop is open.'}]}"));
+				'presents': [{'id': 1, 'item': 'RUBY', 'count': 5, 'message': 'Welcome'}]},
+				'catfood': [{'itemId': 33, 'count': 3}, {'itemId': 34, 'count': 100}], 'news': [{'title': 'Welcome', 'text': 'The shop is open.'}]}"));
+		if (!File.Exists(Path.Combine(dir, "event_campaign.json")))
+			Save("event_campaign.json", JObject.Parse(@"{'IS_CAMPAIGN': true, 'MIN_RATE': 0.1, 'MAX_RATE': 0.5, 'LEVEL_ENABLE_TO_PARTICIPATE_CAMPAIGN': 10, 'TIME_REMAINING': 3600,
+				'IS_FISHING_CAMPAIGN': true, 'FISHING_EVENT_VERSION': 1, 'FISHING_EVENT_TIME_REMAINING': 3600,
+				'IS_ORDER_REWARD_BONUS_EVENT': true, 'ORDER_REWARD_BONUS_EVENT_REMAINING': 3600, 'ORDER_REWARD_BONUS_TARGET_ITEMS': [{'id': 1300}],
+				'SHOP_DECOPARTS': [{'id': 38, 'isSeason': false}, {'id': 45, 'isSeason': true}],
+				'FLOWER_POINT_EVENT': {'key': 'flower1', 'e_remaining': 3600, 'b_remaining': 3600},
+				'EXPLORER_POINT_EVENT': {'key': 'explorer1', 'e_remaining': 3600, 'b_remaining': 3600}}"));
 		if (Directory.Exists(Path.Combine(dir, SoundPath)))
 			return;
 		JObject versions = new JObject();
@@ -167,7 +175,21 @@ public class Server
 			return new JObject { ["status"] = "OK", ["presents"] = known()["presents"] };
 		case "/event/campaign":
 			return File.ReadAllBytes(Existing("event_campaign.json"));
+		case "/catfood/get":
+			// The user's cans go round the list; a ruby (item 33) reward adds to the user's rubies.
+			JArray cans = (JArray)Load("settings.json")["catfood"];
+			int taken = (int?)known()["cans"] ?? 0;
+			JToken can = cans[taken % cans.Count];
+			user["cans"] = taken + 1;
+			if ((int)can["itemId"] == 33)
+				user["ruby"] = (int)user["ruby"] + (int)can["count"];
+			Save("users.json", users);
+			return new JObject { ["status"] = "OK", ["itemId"] = can["itemId"], ["count"] = can["count"] };
 		case "/news":
+			// The page is for a signed-in user of a known app version (cookie X-Apv).
+			known();
+			if (!Regex.IsMatch(cookie, @"\bX-Apv=\d+"))
+				throw new HttpError(400);
 			res.ContentType = "text/html";
 			return "<html><head><title>News</title></head><body>" + string.Concat(Load("settings.json")["news"].Select(n =>
 				"<h2>" + WebUtility.HtmlEncode((string)n["title"]) + "</h2><p>" + WebUtility.HtmlEncode((string)n["text"]) + "</p>")) + "</body></html>";

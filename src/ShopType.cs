@@ -1,0 +1,11 @@
+public enum ShopType
+{
+	NONE,
+	FISH,
+	FLOWER,
+	SEASON,
+	NONSEASON,
+	MATERIAL,
+	MINERAL,
+	DECORATION
+}
