@@ -215,6 +215,7 @@ public class FieldTests : IDisposable
 	public void MolesTakeFreeEmptyCellsWithinTheirAllowanceAndGiveBackCellAndAllowance()
 	{
 		AnimalController animals = AnimalController.sInstance;
+		PlayerController.GetSaveData().Level = 4;
 		typeof(AnimalController).GetField("m_MolePoolCount", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(animals, 2);
 		for (int i = 0; i < 3; i++) animals.AppearMole();
 		MoleAnimationManager[] moles = animals.m_MoleBox.GetComponentsInChildren<MoleAnimationManager>();
