@@ -22,7 +22,7 @@ public static class Field
 			Point(Fountain2.MoveMethod.Walk, -1, 0.5f, false, 1, 0, 0),
 			Point(Fountain2.MoveMethod.Walk, 1, 0.5f, false, 0, 1, 0),
 			Point(Fountain2.MoveMethod.Walk, 0, -1.5f, false, 0, 0, 1),
-			Point(Fountain2.MoveMethod.Run, 0, -3, true) };
+			Point(Fountain2.MoveMethod.Run, 0, -4, true) };
 		fountain.actions = new[] {
 			new Fountain2.Action { direction = Character.DIRECTION.LEFT, type = Fountain2.ActionType.Touch, floatParam1 = 1 },
 			new Fountain2.Action { direction = Character.DIRECTION.RIGHT, type = Fountain2.ActionType.Sit, floatParam1 = 2, floatParam2 = 3 },
