@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/*!
+ @brief 動物
+ */
+public class AnimalManager : MonoBehaviour
+{
+}

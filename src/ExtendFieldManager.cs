@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/*!
+ @brief 拡張フィールド
+ */
+public class ExtendFieldManager : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/*!
+ @brief 畑
+ */
+public class FieldManager : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/*!
+ @brief マップに置いたもの
+ */
+public class ObjectManager : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/*!
+ @brief 木
+ */
+public class TreeManager : MonoBehaviour
+{
+}
