@@ -11,5 +11,6 @@ public static class GameScene
 	static void Build()
 	{
 		BootScene.Node("GameController", null, typeof(GameController));
+		Tutorials.Build();
 	}
 }

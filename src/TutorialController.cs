@@ -17,7 +17,6 @@ public class TutorialController : MonoBehaviour
 	private const float CAMERA_MOVE_TIME = 1.0f;
 
 	public TutorialList m_TutorialList;
-	public Camera m_GameCamera;
 
 	private TutorialLine m_Line = new TutorialLine();
 
@@ -83,6 +82,7 @@ public class TutorialController : MonoBehaviour
 		_Pass(t => { if (t.Name == name) sInstance.m_Line.End(t); });
 	}
 
+	// ゲームカメラを位置とサイズへ動かす
 	public void SetMoveCamera(Vector3 position, float size)
 	{
 		StartCoroutine(_MoveCamera(position, size));
@@ -90,18 +90,19 @@ public class TutorialController : MonoBehaviour
 
 	private IEnumerator _MoveCamera(Vector3 position, float size)
 	{
-		Transform cameraTransform = m_GameCamera.transform;
+		Camera gameCamera = Camera.main;
+		Transform cameraTransform = gameCamera.transform;
 		Vector3 beginPosition = cameraTransform.position;
-		float beginSize = m_GameCamera.orthographicSize;
+		float beginSize = gameCamera.orthographicSize;
 		position.z = beginPosition.z;
 		for (float t = 0f; t < CAMERA_MOVE_TIME; t += Time.deltaTime)
 		{
 			cameraTransform.position = Vector3.Lerp(beginPosition, position, t / CAMERA_MOVE_TIME);
-			m_GameCamera.orthographicSize = Mathf.Lerp(beginSize, size, t / CAMERA_MOVE_TIME);
+			gameCamera.orthographicSize = Mathf.Lerp(beginSize, size, t / CAMERA_MOVE_TIME);
 			yield return null;
 		}
 		cameraTransform.position = position;
-		m_GameCamera.orthographicSize = size;
+		gameCamera.orthographicSize = size;
 	}
 
 	private static void _Pass(Action<TutorialBase> action)

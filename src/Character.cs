@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/*!
+ @brief 島のネコ
+ */
+public class Character : MonoBehaviour
+{
+}
