@@ -12,6 +12,8 @@ public static class GameScene
 	{
 		BootScene.Node("GameController", null, typeof(GameController));
 		OrderShop.Build();
+		Events.Build();
+		Dialogs.Build();
 		Tutorials.Build();
 	}
 }

@@ -1,5 +1,6 @@
 public static class FlowerBedSettings
 {
+	public static int FLOWERBED_UNLOCK_LV = 20;
 	public static int ORDER_UNLOCK_MIN_LEVEL = 30;
 	public static int ORDER_UNLOCK_MAX_LEVEL = 999;
 	public static int ORDER_MAX_CAT_COUNT = 1;

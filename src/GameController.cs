@@ -31,6 +31,9 @@ public class GameController : MonoBehaviour
 	public SpecialPresentRateParam m_SpecialPresentRateList;
 	public Camera m_MainCamera;
 	public GameObject m_OpenEffectsPrefab;
+	// The atlases holding the items' "Item####" sprites, and their "_SimpleColor" materials.
+	public exAtlas[] itemAtlasList = new exAtlas[0];
+	public Material[] itemSimpleColorMaterialList = new Material[0];
 
 	/// <summary>
 	/// What SaveAll keeps: the player, the order shop and the functions unlocked.
@@ -41,6 +44,9 @@ public class GameController : MonoBehaviour
 		public PlayerController.SaveData Player = new PlayerController.SaveData();
 		public OrderShopModel OrderShop = new OrderShopModel();
 		public FunctionNoteSaveModel Function = new FunctionNoteSaveModel();
+		// The event currency; EventCurrency is the old form, converted on load.
+		public EventCurrencyModel EventCurrency = new EventCurrencyModel();
+		public NewEventCurrencyModel NewEventCurrency = new NewEventCurrencyModel();
 	}
 
 	/// <summary>
@@ -55,6 +61,10 @@ public class GameController : MonoBehaviour
 		ShopLevelController.Initialize(shop.MaxShopLevel, shop.Opened, shop.TotalExperience, null, shop.YetCountItems);
 		FunctionController.I.m_FunctionNoteSaveData = data.Function;
 		FunctionController.I.OnSaveDataLoaded();
+		EventController.SetEventCurrencyModel(data.EventCurrency);
+		EventController.SetNewEventCurrencyModel(data.NewEventCurrency);
+		EventController.ConvertRecord();
+		WebRequest.sInstance.GetEventParameters();
 		foreach (OrderShopModel.VisitorData visitor in shop.Visitors)
 		{
 			ShopLineManager.sInstance.SetVisitor(new Vector3(visitor.x, visitor.y, visitor.z), visitor.OrderId, true,
@@ -79,6 +89,7 @@ public class GameController : MonoBehaviour
 			shop.Visitors.Add(cat.GetComponent<OrderShopCatManager>().GetSaveData());
 		}
 		data.Function = FunctionController.I.m_FunctionNoteSaveData;
+		data.NewEventCurrency = EventController.GetNewEventCurrencyModel();
 		PlayerPrefs.SetString(SAVE_KEY, JSONSerializer.Serialize(data));
 		PlayerPrefs.Save();
 	}
@@ -134,6 +145,32 @@ public class GameController : MonoBehaviour
 	public static ItemListParam.InnerClass GetItemParam(ItemList item)
 	{
 		return sInstance.m_ItemList.Param[(int)item];
+	}
+
+	public static ItemListParam.InnerClass GetItemParamByObjectId(int objectId)
+	{
+		return sInstance.m_ItemList.Param.First(row => row != null && row.ObjectId == objectId);
+	}
+
+	/// <summary>
+	/// How many of the item stand on the field: the active objects named after it.
+	/// </summary>
+	public static int GetFieldItemCount(ItemList item)
+	{
+		return FindObjectsOfType(typeof(Transform)).Count(t => t.name == item.ToString() && ((Transform)t).gameObject.activeInHierarchy);
+	}
+
+	public static int GetEventCurrencyPrice(ItemList item)
+	{
+		return GetItemParam(item).EventCurrencyPrice;
+	}
+
+	/// <summary>
+	/// Tints the sprite of a decoration shown in one of its colour variations.
+	/// </summary>
+	public static void ColorVariationDeco(ItemList item, exSprite sprite)
+	{
+		sprite.color = GetItemParam(item).VariationColor;
 	}
 
 	public static int GetCoinPrice(ItemList item)

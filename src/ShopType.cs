@@ -2,5 +2,10 @@ public enum ShopType
 {
 	NONE,
 	FISH,
-	FLOWER
+	FLOWER,
+	SEASON,
+	NONSEASON,
+	MATERIAL,
+	MINERAL,
+	DECORATION
 }
