@@ -30,6 +30,13 @@ public class OrderUserItem : MonoBehaviour
 		m_Item = ItemList.NONE;
 	}
 
+	/// <summary>The items the player lacks, bought with rubies, then handed over.</summary>
+	public void BuyShortage()
+	{
+		PlayerController.AddItemCount(m_Item, m_NeedCount - PlayerController.GetItemCount(m_Item));
+		ButtonReleased(null);
+	}
+
 	public void ButtonReleased(ButtonManager iButton)
 	{
 		if (PlayerController.GetItemCount(m_Item) < m_NeedCount)

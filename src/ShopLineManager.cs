@@ -255,12 +255,6 @@ public class ShopLineManager : MonoBehaviour
 		}
 
 		UpformLine ();
-		int totalCatCount = ShopLineManager.sInstance.m_VisitCatList.Count + ShopLineManager.sInstance.m_WaitTimeList.Count;
-		if (totalCatCount < MaxVisitorCount())
-        {
-			// A completed order queues a replacement 3 later; a cat sent away waits 300 instead.
-			m_WaitTimeList.Add (GameController.GetAfterTime (3));
-		}
 	}
 
 	public void ClearCat()
@@ -280,6 +274,12 @@ public class ShopLineManager : MonoBehaviour
 
 		m_WaitCatList.Add(cat);
 		m_VisitCatList.Remove(cat);
+		int totalCatCount = ShopLineManager.sInstance.m_VisitCatList.Count + ShopLineManager.sInstance.m_WaitTimeList.Count;
+		if (totalCatCount < MaxVisitorCount())
+        {
+			// A completed order queues a replacement 3 later; a cat sent away waits 300 instead.
+			m_WaitTimeList.Add (GameController.GetAfterTime (3));
+		}
 	}
 
 	public void SetByeByeCat( OrderShopCatManager mng ) {

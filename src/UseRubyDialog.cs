@@ -48,6 +48,8 @@ public class UseRubyDialog : DialogBase
 				menu.SkipTime();
 				menu.SendSkipTimeActionLog(false, m_RubyCount.ToString());
 			}
+			else if (m_Type == "shortage" && m_Target.GetComponent<OrderUserItem>() != null)
+				m_Target.GetComponent<OrderUserItem>().BuyShortage();
 			AutoSave.SaveWhenNextFrame();
 			UIController.CloseDialog(name);
 			break;

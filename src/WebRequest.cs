@@ -36,7 +36,12 @@ public class WebRequest : Singleton<WebRequest>
 
 	public void GetUserData(Action<UserDataModel> success, Action failure, bool updateRuby)
 	{
-		Singleton<HTTPRequest2>.I.RequestAPI<UserDataModel>("/user/data", success, failure);
+		Singleton<HTTPRequest2>.I.RequestAPI<UserDataModel>("/user/data", result => {
+			if (updateRuby)
+				PlayerController.AddRuby(result.ruby - PlayerController.GetRuby());
+			if (success != null)
+				success(result);
+		}, failure);
 	}
 
 	/// <summary>The event parameters (the server's event_campaign.json); without the server the shop deco parts kept last apply.</summary>

@@ -53,9 +53,11 @@ public class NetworkTests : IDisposable
 		Restart();
 		Assert.Equal(cookie, CookieManager.GetCookie());
 		UserDataModel data = null;
-		WebRequest.sInstance.GetUserData(d => data = d, null, false);
+		PlayerController.AddRuby(7);
+		WebRequest.sInstance.GetUserData(d => data = d, null, true);
 		Harness.Run("wait 1");
 		Assert.Equal("1", data.userId);
+		Assert.Equal(data.ruby, PlayerController.GetRuby());
 	}
 
 	[Fact]

@@ -79,11 +79,28 @@ public class OrderShopTests : IDisposable
 		Assert.Equal(money + order.Money, PlayerController.GetMoney());
 		Assert.Equal(order.ExperiencePoint, ShopLevelController.GetTotalExpByOrder());
 		Assert.DoesNotContain(cat.gameObject, Line.m_VisitCatList);
-		Harness.Run("wait 4");
+		Harness.Run("wait 1.5");
+		Assert.Equal(2, Line.m_VisitCatList.Count);
+		Harness.Run("wait 2.5");
 		Assert.Equal(OrderShopCatManager.CatState.CLEARMOTION, cat.m_CatState);
 		Assert.Null(Program.Find("DialogShopOrder"));
 		Assert.Equal(money + order.Money, PlayerController.GetDummyMoney());
+		Harness.Run("wait 1");
 		Assert.Equal(3, Line.m_VisitCatList.Count);
+	}
+
+	[Fact]
+	public void RubiesBuyTheItemsASlotLacksAndHandThemOver()
+	{
+		OrderList.InnerClass order = Order(Cat(0));
+		PlayerController.AddItemCount(order.Order_0, -PlayerController.GetItemCount(order.Order_0));
+		PlayerController.AddRuby(50);
+		int money = PlayerController.GetMoney(), ruby = PlayerController.GetRuby() - order.OrderCount_0 * GameController.GetRubyPrice(order.Order_0);
+		Harness.Run("tap CATHOUSE", "tap Slot_0/Item", "tap DialogCaution/RubyButton", "tap DialogUseRuby/OKButton");
+		Deliver();
+		Assert.Equal(ruby, PlayerController.GetRuby());
+		Assert.Equal(0, PlayerController.GetItemCount(order.Order_0));
+		Assert.Equal(money + order.Money, PlayerController.GetMoney());
 	}
 
 	[Fact]
