@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Calls into the device. Here the device is the machine the game runs on: files are its files, and no
+/// Stands in for the native calls into the device, here the machine the game runs on: files are its files, and no
 /// install referrer is there to pass on.
 /// </summary>
 public static class Native

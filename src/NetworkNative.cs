@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Calls into the device for the network. Here the device is the machine the game runs on.
+/// Stands in for the native network calls into the device, here the machine the game runs on.
 /// </summary>
 public static class NetworkNative
 {
