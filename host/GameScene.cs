@@ -14,6 +14,7 @@ public static class GameScene
 		OrderShop.Build();
 		Events.Build();
 		Dialogs.Build();
+		Tutorials.Build();
 		Field.Build();
 	}
 }
