@@ -1,10 +1,8 @@
+// Stands in for the native calls into the device, here the machine the game runs on: files are its files, and no
+// install referrer is there to pass on.
 using System.IO;
 using UnityEngine;
 
-/// <summary>
-/// Stands in for the native calls into the device, here the machine the game runs on: files are its files, and no
-/// install referrer is there to pass on.
-/// </summary>
 public static class Native
 {
 	public static bool CheckReferrerSendToAppBrowser()

@@ -1,8 +1,6 @@
+// Stands in for the native network calls into the device, here the machine the game runs on.
 using UnityEngine;
 
-/// <summary>
-/// Stands in for the native network calls into the device, here the machine the game runs on.
-/// </summary>
 public static class NetworkNative
 {
 	/// <summary>The app's version code: each part of Application.version as two digits ("1.0" gives 100).</summary>

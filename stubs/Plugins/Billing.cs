@@ -1,9 +1,7 @@
+// Stands in for the app store's billing service: no purchase is ever paid.
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Stands in for the app store's billing service: no purchase is ever paid.
-/// </summary>
 public static class Billing
 {
 	public static void Purchase(string productId, Action<bool> onResult)

@@ -1,4 +1,4 @@
-// Stands in for ex2D's atlas helpers: the element an atlas holds at an index.
+// Stands in for ex2D's atlas utilities: the element an atlas holds at an index.
 namespace ex2D.Util {
 	public static class exAtlasUtil {
 		public static exAtlas.Element GetElement(exAtlas atlas, int index) {

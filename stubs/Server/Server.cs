@@ -186,7 +186,7 @@ public class Server
 			Save("users.json", users);
 			return new JObject { ["status"] = "OK", ["itemId"] = can["itemId"], ["count"] = can["count"] };
 		case "/news":
-			// The page is for a signed-in user of a known app version (cookie X-Apv).
+			// The page is for a known user of a known app version (cookie X-Apv).
 			known();
 			if (!Regex.IsMatch(cookie, @"\bX-Apv=\d+"))
 				throw new HttpError(400);
