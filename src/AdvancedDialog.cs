@@ -1,8 +1,5 @@
-using UnityEngine;
-
 /// <summary>
-/// The advanced account dialog. Opened with m_EncourageFlag set, it urges the player to take an advanced
-/// account; the flag is cleared when it closes.
+/// The advanced account dialog; with m_EncourageFlag set (cleared on close) it urges the player to take one.
 /// </summary>
 public class AdvancedDialog : DialogBase
 {

@@ -1,8 +1,5 @@
-using UnityEngine;
-
 /// <summary>
-/// The terms shown on first play. Its agree button asks the server to create the account; the boot goes on
-/// once WebRequest.m_CreateFlag is set, and a failed request leaves the dialog open to agree again.
+/// The terms shown on first play: agreeing asks the server to create the account.
 /// </summary>
 public class AgreementDialog : DialogBase
 {
@@ -19,7 +16,7 @@ public class AgreementDialog : DialogBase
 	public override void ButtonReleased(ButtonManager iButton)
 	{
 		if (iButton.name == "AgreeButton")
-			WebRequest.sInstance.RegisterUser(success => Debug.Log("RegisterUser: " + success));
+			WebRequest.sInstance.RegisterUser(null);
 	}
 
 	public override bool IsMoneyEnable()

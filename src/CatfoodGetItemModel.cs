@@ -6,7 +6,6 @@ using System;
 [Serializable]
 public class CatfoodGetItemModel
 {
-	public string status;
 	public int itemId;
 	public int count;
 

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A cat on the field. While idle it asks the decorations for a use (given only near a free entry
-/// point), runs the routine of the state it gets and calls the decoration's Finish, which frees the
-/// place.
+/// A cat on the field: while idle it takes a use from a free decoration near it, runs its routine and
+/// calls the decoration's Finish.
 /// </summary>
 public class Character : MonoBehaviour {
 	public enum DIRECTION {
@@ -18,7 +17,6 @@ public class Character : MonoBehaviour {
 	[SerializeField] private float m_WateringTime = 3.0f;
 
 	public CharacterState m_State = CharacterState.None;
-	public DIRECTION m_Direction = DIRECTION.LEFT;
 	private float m_NextUseTime;
 
 	void Update() {
@@ -59,11 +57,7 @@ public class Character : MonoBehaviour {
 
 	IEnumerator _MoveTo(Vector3 point, float speed) {
 		while (this.transform.localPosition != point) {
-			Vector3 pos = this.transform.localPosition;
-			if (point.x != pos.x) {
-				this.m_Direction = (point.x < pos.x) ? DIRECTION.LEFT : DIRECTION.RIGHT;
-			}
-			this.transform.localPosition = Vector3.MoveTowards(pos, point, speed * Time.deltaTime);
+			this.transform.localPosition = Vector3.MoveTowards(this.transform.localPosition, point, speed * Time.deltaTime);
 			yield return null;
 		}
 	}
@@ -94,7 +88,6 @@ public class Character : MonoBehaviour {
 				break;
 			}
 			Fountain2.Action action = deco.actions[_Lot(point.actionRatios)];
-			this.m_Direction = deco.IsTurned() ? (DIRECTION)(1 - (int)action.direction) : action.direction;
 			if (action.type == Fountain2.ActionType.Touch) {
 				deco.CreateTouchRipple(this);
 			} else if (action.type == Fountain2.ActionType.Glad) {

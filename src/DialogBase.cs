@@ -2,10 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Base of every dialog. Open: StartOpen, then Open each frame while the open animation plays, FinishOpen,
-/// then Opened each frame. Close: StartClose, then Close each frame while the close animation plays,
-/// FinishClose, then the close callback. The dialog that calls CheckTouch holds the touch: only its own
-/// buttons take taps until it closes.
+/// Base of every dialog: StartOpen, Open (while the clip plays), FinishOpen, then Opened each frame; StartClose,
+/// Close, FinishClose, then the callback. The dialog that calls CheckTouch takes all taps until it closes.
 /// </summary>
 public abstract class DialogBase : MonoBehaviour
 {

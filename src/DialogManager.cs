@@ -9,7 +9,6 @@ public class DialogManager : Singleton<DialogManager>
 
 	public DialogBase ForefrontPanel
 	{
-		get { return m_Stack.Count > 0 ? m_Stack[m_Stack.Count - 1] : null; }
 		set
 		{
 			m_Stack.Remove(value);

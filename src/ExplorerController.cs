@@ -1,13 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// The explorer: open to the player once its function is unlocked.
+/// The explorer.
 /// </summary>
 public class ExplorerController : MonoBehaviour
 {
 	public static ExplorerController sInstance;
-
-	public bool m_Unlocked;
 
 	void Awake()
 	{
@@ -16,11 +14,9 @@ public class ExplorerController : MonoBehaviour
 
 	public void OnFunctionInfoLoaded()
 	{
-		m_Unlocked = FunctionController.I.IsFunctionUnlocked(FunctionType.EXPLORER);
 	}
 
 	public void OnFriendFunctionInfoLoaded()
 	{
-		OnFunctionInfoLoaded();
 	}
 }

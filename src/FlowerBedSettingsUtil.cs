@@ -9,7 +9,7 @@ public class FlowerBedSettingsUtil
 	const string BUTTERFLY_DAY_KEY = "ButterflyDay";
 	const string BUTTERFLY_COUNT_KEY = "ButterflyDayCount";
 
-	public List<ItemList> FlowerSeedList = new List<ItemList>();
+	public List<ItemList> FlowerSeedList = new List<ItemList> { ItemList.TULIPSEED };
 
 	/// <summary>
 	/// The flowers a florist good is made of, by count, from its row of the item table.

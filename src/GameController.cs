@@ -10,9 +10,6 @@ public class GameController : MonoBehaviour
 {
 	public static GameController sInstance;
 
-	// Whether the log-in bonus is shown at once; the boot asks for it not to be.
-	public static bool sLogInBonusOpen;
-
 	void Awake()
 	{
 		sInstance = this;
@@ -20,7 +17,6 @@ public class GameController : MonoBehaviour
 
 	public static void OpenLogInBonus(bool open)
 	{
-		sLogInBonusOpen = open;
 	}
 
 	private const string SAVE_KEY = "SAVE_DATA";
@@ -135,7 +131,7 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The table row of the item with the given id, or -1.
+	/// The table row of the item with the given ObjectId, or -1.
 	/// </summary>
 	public static int GetEnumCountByObjectId(int objectId)
 	{

@@ -29,7 +29,5 @@ public static class ImageCache
 		string path = CachePath(url);
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
 		File.WriteAllBytes(path, data);
-		if (onWritten != null)
-			onWritten();
 	}
 }

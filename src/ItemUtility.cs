@@ -6,11 +6,11 @@ public static class ItemUtility
 	}
 
 	/// <summary>
-	/// The item whose table row is id, or NONE when there is none.
+	/// The item whose ObjectId is id, or NONE when there is none.
 	/// </summary>
 	public static ItemList GetItemListById(int id)
 	{
-		ItemListParam.InnerClass[] param = GameController.sInstance.m_ItemList.Param;
-		return (id >= 0 && id < param.Length && param[id] != null) ? param[id].ObjectName : ItemList.NONE;
+		ItemListParam.InnerClass param = System.Array.Find(GameController.sInstance.m_ItemList.Param, row => row != null && row.ObjectId == id);
+		return param != null ? param.ObjectName : ItemList.NONE;
 	}
 }

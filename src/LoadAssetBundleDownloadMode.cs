@@ -1,6 +1,5 @@
-// ALL reads cached bundles from the file cache too; SERVER_ONLY leaves them out and fetches only the missing ones.
+// ALL reads cached bundles from the file cache too.
 public enum LoadAssetBundleDownloadMode
 {
 	ALL,
-	SERVER_ONLY,
 }
