@@ -123,7 +123,6 @@ public static class Dialogs
 		Item("Coin", item.transform).GetComponent<exSprite>().SetSprite(items, items.GetIndexByName("Item0401"), false);
 		dialog.m_ItemCountFont = Counter(can.transform);
 		dialog.m_ItemCountBg = dialog.m_ItemCountFont.transform.parent.GetComponent<exSpriteBorder>();
-		dialog.m_Crackers = Node("Crackers", go.transform).transform;
 		dialog.m_CloseButton = Button("CloseButton", go.transform, go, "CLOSE").collider as BoxCollider;
 		using (Resources.BuildingAssets())
 			dialog.m_StarParticleBase = Node("StarParticle", null, typeof(ParticleSystem));

@@ -9,7 +9,7 @@ public static class Events
 	{
 		Node("EventController", null, typeof(EventController));
 
-		FishingController fishing = Object.FindObjectOfType<FishingController>() ?? Node("FishingController", null, typeof(FishingController)).GetComponent<FishingController>();
+		FishingController fishing = Node("FishingController", null, typeof(FishingController)).GetComponent<FishingController>();
 		GameObject sign = Node("SignBoard", fishing.transform, typeof(SignboardController));
 		sign.transform.position = new Vector3(30, 10, 0);
 		Sprite("Board", sign.transform).SetActive(false);

@@ -115,7 +115,6 @@ public static class Field
 		animals.m_ButterflyBox = Node("ButterflyBox", field).transform;
 		animals.m_BeachBg = Node("BeachBg", field).transform;
 		animals.m_BeachBg.localPosition = new Vector3(40, -30, 0);
-		animals.m_GrassSeaBg = Node("GrassSeaBg", field).transform;
 		animals.m_FlowerBedBox = flowerBeds;
 
 		// The fish path with the values its editor bakes into the hidden fields.

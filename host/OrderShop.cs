@@ -38,12 +38,11 @@ public static class OrderShop
 			specialItem.GetComponent<UISpecialItemManager>().m_CountText = B.Text("Count", specialItem.transform, null);
 		}
 
-		GameObject gameCamera = GameObject.Find("GameCamera");
 		GameController game = Object.FindObjectOfType<GameController>();
 		game.m_OrderList = (OrderList)Resources.Load("Data/OrderList");
 		game.m_ItemList = (ItemListParam)Resources.Load("Data/ItemListParam");
 		game.m_SpecialPresentRateList = (SpecialPresentRateParam)Resources.Load("Data/SpecialPresentRateParam");
-		game.m_MainCamera = gameCamera != null ? gameCamera.camera : null;
+		game.m_MainCamera = GameObject.Find("GameCamera").camera;
 		B.Node("AutoSave", null, typeof(AutoSave));
 		B.Node("AchievementController", null, typeof(AchievementController));
 		B.Node("ExplorerController", null, typeof(ExplorerController));
@@ -103,7 +102,6 @@ public static class OrderShop
 		lineManager.m_LineStartBox.localPosition = new Vector3(3, -2, 0);
 		lineManager.m_SpownerBox = B.Node("Spowner", lineManager.transform).transform;
 		lineManager.m_SpownerBox.localPosition = new Vector3(6, -8, 0);
-		lineManager.m_Mat = B.Sprite("Mat", lineManager.transform).transform;
 		lineManager.m_ExpObj = expStar;
 		for (int i = 0; i < LINE; i++)
 		{
@@ -240,7 +238,6 @@ public static class OrderShop
 			slip.GetComponent<ButtonManager>().Target = slip;
 			OrderLineMenu menu = slip.GetComponent<OrderLineMenu>();
 			menu.m_NormalMemoBorder = border;
-			menu.m_SpecialMemoBorder = border;
 			B.Button("ButtonByeBye", s, slip, "BYEBYE");
 			B.Button("ButtonOK", s, slip, "OK");
 			GameObject cat = B.Node("Cat", B.Node("CatParent", s).transform, typeof(exSprite), typeof(exSpriteAnimation));

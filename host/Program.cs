@@ -66,10 +66,7 @@ public static class Program
 			PlayerLoop.Run(1f);
 			break;
 		case "type":
-			// The device keyboard is a game-side stand-in (Keyboard); the typed text is what it returns.
-			Type keyboard = Type.GetType("Keyboard, Assembly-CSharp");
-			if (keyboard == null) { Console.WriteLine("no keyboard"); break; }
-			keyboard.GetMethod("Type").Invoke(null, new object[] { arg });
+			Keyboard.Type(arg);
 			PlayerLoop.Run(1f);
 			break;
 		case "wait":

@@ -64,10 +64,6 @@ public static class PlayerController
 	public static void AddMoney(int money, bool withDummy)
 	{
 		sData.Money += money;
-		if (withDummy)
-		{
-			sDummyMoney += money;
-		}
 	}
 
 	/// <summary>

@@ -1,8 +1,7 @@
 using System;
-using System.Collections.Generic;
 
+// The present list; the news dialog only asks for it.
 [Serializable]
 public class PresentListModel
 {
-	public List<PresentModel> presents = new List<PresentModel>();
 }

@@ -20,7 +20,7 @@ public class UIController : MonoBehaviour
 	public GameObject m_ClackerParticle;
 
 	public GameObject m_ShopSnoopyBadge;
-	// Shown over the field when a facility is tapped; the caution leaves the shutter alone while it shows.
+	// Shown over the field when a facility is tapped.
 	public GameObject m_FacilityPopUp;
 
 	void Awake()
@@ -62,17 +62,10 @@ public class UIController : MonoBehaviour
 			EventCurrencyCounterManager.sInstance.SetEventCurrencyText(EventController.GetEventCurrency(id).ToString());
 	}
 
-	public static void OpenDialog(string name)
+	public static void OpenDialog(string name, Action onOpen = null)
 	{
 		DialogBase dialog = FindDialog(name);
 		dialog.PlayOpenAnimation("OpenDialog", dialog);
-	}
-
-	public static void OpenDialog(string name, Action onOpen)
-	{
-		OpenDialog(name);
-		if (onOpen != null)
-			onOpen();
 	}
 
 	/// <summary>Opens "DialogShopOrder" for cat: it becomes the selected cat, its order the selected order.</summary>
@@ -138,31 +131,25 @@ public class UIController : MonoBehaviour
 		m_ClackerParticle.SetActive(false);
 	}
 
-	/// <summary>Counts text up from from to to at speed counts a frame step, after delay; onComplete runs at the end.</summary>
+	/// <summary>Counts text up from from to to by speed a frame.</summary>
 	public static void SetCountText(TextMeshHelper text, float speed, float from, float to, Action<float> onCount, Action onComplete, float delay)
 	{
-		sInstance.StartCoroutine(CountText(text, speed, from, to, onCount, onComplete, delay));
+		sInstance.StartCoroutine(CountText(text, speed, from, to));
 	}
 
-	static System.Collections.IEnumerator CountText(TextMeshHelper text, float speed, float from, float to, Action<float> onCount, Action onComplete, float delay)
+	static IEnumerator CountText(TextMeshHelper text, float speed, float from, float to)
 	{
-		yield return new WaitForSeconds(delay);
 		for (float count = from; count < to; count += speed)
 		{
 			text.SetText(((int)count).ToString());
-			if (onCount != null)
-				onCount(count);
 			yield return null;
 		}
 		text.SetText(((int)to).ToString());
-		if (onComplete != null)
-			onComplete();
 	}
 
 	public static void CloseDialog(string name, Action callback = null)
 	{
-		DialogBase dialog = FindDialog(name);
-		dialog.PlayCloseAnimation("CloseDialog", dialog, callback);
+		CloseDialog(name, "CloseDialog", callback);
 	}
 
 	/// <summary>Closes the dialog playing clipName; callback runs once it has closed.</summary>

@@ -37,8 +37,7 @@ public class WebRequest : Singleton<WebRequest>
 	public void GetUserData(Action<UserDataModel> success, Action failure, bool updateRuby)
 	{
 		Singleton<HTTPRequest2>.I.RequestAPI<UserDataModel>("/user/data", result => {
-			if (updateRuby)
-				PlayerController.AddRuby(result.ruby - PlayerController.GetRuby());
+			PlayerController.AddRuby(result.ruby - PlayerController.GetRuby());
 			if (success != null)
 				success(result);
 		}, failure);
