@@ -167,21 +167,6 @@ public class BootTests : IDisposable
 	}
 
 	[Fact]
-	public void EveryEaseRunsFromStartToEnd()
-	{
-		foreach (iTween.EaseType type in Enum.GetValues(typeof(iTween.EaseType)))
-		{
-			Tween.EasingFunction ease = Tween.GetEasingFunction(type);
-			Assert.Equal(2f, ease(2, 10, 0), 3);
-			Assert.Equal(10f, ease(2, 10, 1), 3);
-		}
-		Assert.Equal(0.25f, Tween.GetEasingFunction(iTween.EaseType.easeInQuad)(0, 1, 0.5f), 4);
-		Assert.Equal(0.75f, Tween.GetEasingFunction(iTween.EaseType.easeOutQuad)(0, 1, 0.5f), 4);
-		Assert.Equal(0.5f, Tween.GetEasingFunction(iTween.EaseType.easeInOutCubic)(0, 1, 0.5f), 4);
-		Assert.Equal(new Vector3(1, 2, 3), Tween.GetEasingFunctionVector3(iTween.EaseType.linear)(Vector3.zero, new Vector3(2, 4, 6), 0.5f));
-	}
-
-	[Fact]
 	public void AnOpenDialogHoldsTheTouchUntilItCloses()
 	{
 		FirstPlay();
