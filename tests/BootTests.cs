@@ -14,8 +14,7 @@ public class BootTests : IDisposable
 
 	public void Dispose()
 	{
-		PlayerLoop.Reset();
-		Harness.StopServer();
+		Harness.End();
 	}
 
 	static bool Shown(string path)

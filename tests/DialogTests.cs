@@ -9,15 +9,12 @@ public class DialogTests : IDisposable
 {
 	public DialogTests()
 	{
-		Harness.New();
-		Harness.Start(true);
-		Harness.Run("tap AgreeButton", "wait 3", "tap StartButton", "wait 30");
+		Harness.FirstPlay();
 	}
 
 	public void Dispose()
 	{
-		PlayerLoop.Reset();
-		Harness.StopServer();
+		Harness.End();
 		Property.LanguageIndex = Property.LANGUAGES.EN;
 	}
 

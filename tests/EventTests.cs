@@ -15,8 +15,7 @@ public class EventTests : IDisposable
 
 	public void Dispose()
 	{
-		PlayerLoop.Reset();
-		Harness.StopServer();
+		Harness.End();
 	}
 
 	/// <summary>Plays into the game scene with these event parameters on the server (none when it is stopped).</summary>

@@ -11,17 +11,14 @@ public class FieldTests : IDisposable
 {
 	public FieldTests()
 	{
-		Harness.New();
-		Harness.Start(true);
-		Harness.Run("tap AgreeButton", "wait 3", "tap StartButton", "wait 30");
+		Harness.FirstPlay();
 		UnityEngine.Random.seed = 7;
 	}
 
 	public void Dispose()
 	{
 		FriendIslandController.MoveIsland(null, null);
-		PlayerLoop.Reset();
-		Harness.StopServer();
+		Harness.End();
 	}
 
 	static T Get<T>(string path) where T : Component

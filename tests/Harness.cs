@@ -50,6 +50,21 @@ public static class Harness
 		});
 	}
 
+	/// <summary>A first play through the agreement and the title into the game scene.</summary>
+	public static void FirstPlay()
+	{
+		New();
+		Start(true);
+		Run("tap AgreeButton", "wait 3", "tap StartButton", "wait 30");
+	}
+
+	/// <summary>Ends the test's game and its server.</summary>
+	public static void End()
+	{
+		PlayerLoop.Reset();
+		StopServer();
+	}
+
 	/// <summary>Runs typed commands as the host reads them and returns what the game printed.</summary>
 	public static string Run(params string[] commands)
 	{

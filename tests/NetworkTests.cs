@@ -16,8 +16,7 @@ public class NetworkTests : IDisposable
 
 	public void Dispose()
 	{
-		PlayerLoop.Reset();
-		Harness.StopServer();
+		Harness.End();
 	}
 
 	/// <summary>Quits the game and starts it again on the same prefs: a later play.</summary>

@@ -8,15 +8,12 @@ public class OrderShopTests : IDisposable
 {
 	public OrderShopTests()
 	{
-		Harness.New();
-		Harness.Start(true);
-		Harness.Run("tap AgreeButton", "wait 3", "tap StartButton", "wait 30");
+		Harness.FirstPlay();
 	}
 
 	public void Dispose()
 	{
-		PlayerLoop.Reset();
-		Harness.StopServer();
+		Harness.End();
 	}
 
 	static ShopLineManager Line { get { return ShopLineManager.sInstance; } }

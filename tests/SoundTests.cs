@@ -15,8 +15,7 @@ public class SoundTests : IDisposable
 
 	public void Dispose()
 	{
-		PlayerLoop.Reset();
-		Harness.StopServer();
+		Harness.End();
 	}
 
 	static int Downloads(string output)

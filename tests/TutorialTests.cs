@@ -7,8 +7,7 @@ public class TutorialTests : IDisposable
 {
 	public void Dispose()
 	{
-		PlayerLoop.Reset();
-		Harness.StopServer();
+		Harness.End();
 		BootController.QuitBootScene = true;
 		TutorialLine.StopTutorial = TutorialLine.StopTutorialByNews = false;
 	}
@@ -29,9 +28,7 @@ public class TutorialTests : IDisposable
 	[Fact]
 	public void AStepStartsAtItsShopLevelEndsOnItsOrderAndStaysEndedAfterARestart()
 	{
-		Harness.New();
-		Harness.Start(true);
-		Harness.Run("tap AgreeButton", "wait 3", "tap StartButton", "wait 30");
+		Harness.FirstPlay();
 		while (ShopLevelController.GetShopLevel() == 0)
 		{
 			Assert.Null(Step("ExtendsOrder"));
