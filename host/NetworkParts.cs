@@ -1,5 +1,5 @@
 // The network's parts of the "Boot" scene: the icon shown while API requests run (the boot's NetworkIcon),
-// HTTPRequest2 holding it, and the network error dialog under the UI.
+// HTTPRequest2 holding it, and the network error and no-connection dialogs under the UI.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,8 +18,19 @@ public static class NetworkParts
 		dialog.m_ErrorCordText = BootScene.Text("ErrorCode", error.transform, null);
 		dialog.m_IconAnimation = Animation("Icon", error.transform, "waitflont");
 		BootScene.Button("CloseButton", error.transform, error, "CLOSE");
+
+		GameObject offline = BootScene.Dialog("DialogNetworkNoConnection", ui, typeof(NetworkNoConnectionDialog));
+		NetworkNoConnectionDialog notice = offline.GetComponent<NetworkNoConnectionDialog>();
+		notice.m_MainText = BootScene.Text("Text", offline.transform, null);
+		notice.m_RubyObject = BootScene.Node("Ruby", offline.transform);
+		notice.m_LoginBonusObject = BootScene.Node("LoginBonus", offline.transform);
+		notice.m_TwitterObject = BootScene.Node("Twitter", offline.transform);
+		notice.m_RubyText = BootScene.Text("Text", notice.m_RubyObject.transform, null);
+		notice.m_LoginBonusText = BootScene.Text("Text", notice.m_LoginBonusObject.transform, null);
+		notice.m_TwitterText = BootScene.Text("Text", notice.m_TwitterObject.transform, null);
+		BootScene.Button("CloseButton", offline.transform, offline, "CLOSE");
 		UIController controller = ui.GetComponentInChildren<UIController>();
-		controller.m_Dialogs = new List<GameObject>(controller.m_Dialogs) { error }.ToArray();
+		controller.m_Dialogs = new List<GameObject>(controller.m_Dialogs) { error, offline }.ToArray();
 	}
 
 	/// <summary>A sprite animation holding one looping clip.</summary>

@@ -1,5 +1,8 @@
+using UnityEngine;
+
 /// <summary>
-/// Buying rubies: "BuyButton" asks the billing service; rubies are added only for a paid purchase.
+/// Buying rubies: "BuyButton" asks the billing service (offline, the no-connection notice shows instead);
+/// rubies are added only for a paid purchase.
 /// </summary>
 public class AddRubyDialog : DialogBase
 {
@@ -16,6 +19,12 @@ public class AddRubyDialog : DialogBase
 		switch (iButton.name)
 		{
 		case "BuyButton":
+			if (Application.internetReachability == NetworkReachability.NotReachable)
+			{
+				UIController.GetDialog<NetworkNoConnectionDialog>().SetDialog("Ruby");
+				UIController.OpenDialog("DialogNetworkNoConnection");
+				break;
+			}
 			Billing.Purchase("ruby" + m_RubyCount, paid => {
 				if (paid)
 				{

@@ -153,6 +153,19 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
+	public void OfflineBuyingRubiesShowsTheNoConnectionNoticeForRubies()
+	{
+		Harness.FirstPlay();
+		UIController.OpenDialog("DialogAddRuby");
+		Application.internetReachability = NetworkReachability.NotReachable;
+		try { Harness.Run("wait 1", "tap BuyButton", "wait 1"); }
+		finally { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
+		string notice = Harness.Run("show DialogNetworkNoConnection").Replace("\r", "");
+		Assert.Contains("Ruby\n    Text \"Buying rubies\"", notice);
+		Assert.DoesNotContain("LoginBonus", notice);
+	}
+
+	[Fact]
 	public void GameServiceKeepsTheAutoLoginChoiceAndNeverHasASignedInUser()
 	{
 		Harness.Start(true);
