@@ -1,36 +1,7 @@
-using UnityEngine;
-
 /// <summary>
-/// The explorer point event: the points gathered in the event its key names (the key kept in PlayerPrefs).
+/// The explorer point event: the points gathered in the event its key names.
 /// </summary>
-public class ExplorerPointEventController : Singleton<ExplorerPointEventController>
+public class ExplorerPointEventController : PointEventController<ExplorerPointEventController>
 {
-	const string SAVE_KEY = "ExplorerPointEventKey";
-
-	public class SaveData
-	{
-		public string key;
-		public int point;
-	}
-
-	public SaveData m_SaveData;
-
-	protected override void Initialize()
-	{
-		m_SaveData = new SaveData { key = PlayerPrefs.GetString(SAVE_KEY, string.Empty) };
-	}
-
-	public bool IsNewEvent(string key)
-	{
-		return m_SaveData.key != key;
-	}
-
-	/// <summary>
-	/// Starts the event's save data: no points yet.
-	/// </summary>
-	public void Initialize(string key)
-	{
-		m_SaveData = new SaveData { key = key };
-		PlayerPrefs.SetString(SAVE_KEY, key);
-	}
+	protected override string SaveKey { get { return "ExplorerPointEventKey"; } }
 }
