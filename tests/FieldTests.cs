@@ -37,15 +37,6 @@ public class FieldTests : IDisposable
 		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 	}
 
-	static string Printed(Action run)
-	{
-		TextWriter was = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try { run(); } finally { Console.SetOut(was); }
-		return printed.ToString();
-	}
-
 	/// <summary>The host's cats stop asking and are gone once their uses are done.</summary>
 	static void NoFieldCats()
 	{
@@ -93,7 +84,7 @@ public class FieldTests : IDisposable
 		Assert.Contains(new[] { before, after }, t => hour == Quaternion.Euler(30, 0, 0) * Quaternion.AngleAxis(-((t.Hour * 60 + t.Minute) / 2), Vector3.forward));
 		NoFieldCats();
 		MethodInfo chime = typeof(FlowerClock).GetMethod("_PlaySE", BindingFlags.Instance | BindingFlags.NonPublic);
-		Assert.Equal(12, Printed(() => {
+		Assert.Equal(12, Harness.Capture(() => {
 			clock.StartCoroutine((IEnumerator)chime.Invoke(clock, new object[] { 0 }));
 			PlayerLoop.Run(30);
 		}).Split('\n').Count(l => l.Contains("[audio]")));

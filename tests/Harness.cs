@@ -73,7 +73,8 @@ public static class Harness
 		});
 	}
 
-	static string Capture(Action run)
+	/// <summary>What the game prints while run runs.</summary>
+	public static string Capture(Action run)
 	{
 		TextWriter was = Console.Out;
 		StringWriter sw = new StringWriter();

@@ -30,11 +30,7 @@ public class NetworkTests : IDisposable
 	/// <summary>What the game prints while the call runs, then frames for seconds.</summary>
 	public static string Output(Action call, float seconds = 0)
 	{
-		TextWriter was = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try { call(); PlayerLoop.Run(seconds); } finally { Console.SetOut(was); }
-		return sw.ToString().Replace("\r", "");
+		return Harness.Capture(() => { call(); PlayerLoop.Run(seconds); }).Replace("\r", "");
 	}
 
 	static bool Shown(string path)
