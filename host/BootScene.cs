@@ -137,6 +137,14 @@ public static class BootScene
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 
+	/// <summary>The data table of that class, read from data/NAME.json.</summary>
+	public static ScriptableObject Table(string name)
+	{
+		ScriptableObject table = ScriptableObject.CreateInstance(Type.GetType(name + ", Assembly-CSharp"));
+		Newtonsoft.Json.JsonConvert.PopulateObject(File.ReadAllText(Path.Combine(Program.DataPath, name + ".json")), table);
+		return table;
+	}
+
 	/// <summary>The string table: key, IsWord (0/1), column 0, column 1, tab separated; '#' starts a comment line.</summary>
 	public static GameString.LocalStrings[] ReadStrings(string path)
 	{

@@ -2,7 +2,6 @@
 // order line, shop level and ruby dialogs, and the data tables they read (data/*.json, loaded as the table assets).
 using System.Collections.Generic;
 using System.IO;
-using Newtonsoft.Json;
 using UnityEngine;
 using B = BootScene;
 
@@ -18,7 +17,7 @@ public static class OrderShop
 	public static void Build()
 	{
 		foreach (string table in new[] { "OrderList", "ItemListParam", "ShopLevelParam", "SpecialPresentRateParam" })
-			Resources.Register("Data/" + table, Table(table));
+			Resources.Register("Data/" + table, B.Table(table));
 		Resources.Register("Data/FirstSave", new TextAsset(File.ReadAllText(Path.Combine(Program.DataPath, "FirstSave.json"))));
 		atlas = ScriptableObject.CreateInstance<exAtlas>();
 		List<string> names = new List<string> { "order_catFaceNormal", "order_catFaceNormalCatE", "order_catFaceHappy", "order_catFaceHappyCatE", "order_paper", "PresentBoxRed" };
@@ -123,13 +122,6 @@ public static class OrderShop
 	}
 
 	/// <summary>A data table read from data/NAME.json.</summary>
-	static ScriptableObject Table(string name)
-	{
-		ScriptableObject table = ScriptableObject.CreateInstance(System.Type.GetType(name + ", Assembly-CSharp"));
-		JsonConvert.PopulateObject(File.ReadAllText(Path.Combine(Program.DataPath, name + ".json")), table);
-		return table;
-	}
-
 	/// <summary>A sprite of the order shop's atlas; with an item icon.</summary>
 	static GameObject Icon(string name, Transform parent)
 	{
