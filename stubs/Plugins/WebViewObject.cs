@@ -1,7 +1,6 @@
 // Stands in for the native web view plug-in: fetches the page over HTTP with the cookies set and prints its address and title; nothing is drawn.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -37,22 +36,20 @@ public class WebViewObject : MonoBehaviour {
 
 	public void LoadURL(string url) {
 		this.url = url;
-		try {
-			var uri = new Uri(url);
-			var request = (HttpWebRequest)System.Net.WebRequest.Create(uri);
-			var sent = new List<string>();
-			foreach (var cookie in cookies) {
-				var key = cookie.Key.Split('\n');
-				if (key[0] == uri.Host) sent.Add(key[1] + "=" + cookie.Value);
-			}
-			if (sent.Count > 0) request.Headers[HttpRequestHeader.Cookie] = string.Join("; ", sent.ToArray());
-			string html;
-			using (var response = request.GetResponse())
-			using (var reader = new StreamReader(response.GetResponseStream())) html = reader.ReadToEnd();
-			var match = Regex.Match(html, "<title[^>]*>(.*?)</title>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+		var host = new Uri(url).Host;
+		var sent = new List<string>();
+		foreach (var cookie in cookies) {
+			var key = cookie.Key.Split('\n');
+			if (key[0] == host) sent.Add(key[1] + "=" + cookie.Value);
+		}
+		var headers = new Dictionary<string, string>();
+		if (sent.Count > 0) headers["Cookie"] = string.Join("; ", sent.ToArray());
+		var page = new WWW(url, null, headers);
+		if (page.error != null) {
+			title = "(" + page.error + ")";
+		} else {
+			var match = Regex.Match(page.text, "<title[^>]*>(.*?)</title>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 			title = match.Success ? WebUtility.HtmlDecode(match.Groups[1].Value.Trim()) : string.Empty;
-		} catch (Exception e) {
-			title = "(" + e.Message + ")";
 		}
 		Debug.Log("[webview] " + url + " " + title);
 	}
