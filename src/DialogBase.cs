@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Base of every dialog: StartOpen, Open (while the clip plays), FinishOpen, then Opened each frame; StartClose,
-/// Close, FinishClose, then the callback. The dialog that calls CheckTouch takes all taps until it closes.
+/// Close, FinishClose, then the callback. Of the dialogs that call CheckTouch, the one opened last takes all taps
+/// until it closes.
 /// </summary>
 public abstract class DialogBase : MonoBehaviour
 {
@@ -16,8 +17,10 @@ public abstract class DialogBase : MonoBehaviour
 	}
 
 	static DialogBase sTouchDialog;
+	static int sOpenCount;
 
 	State m_State = State.NONE;
+	int m_OpenOrder;
 	Animation m_Animation;
 	string m_OpenClip;
 	string m_CloseClip;
@@ -63,6 +66,7 @@ public abstract class DialogBase : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 		m_State = State.OPEN;
+		m_OpenOrder = ++sOpenCount;
 		m_Animation = animationOwner.animation;
 		m_OpenClip = clipName;
 		StartOpen();
@@ -119,9 +123,11 @@ public abstract class DialogBase : MonoBehaviour
 		return m_Animation != null && m_Animation.IsPlaying(clipName);
 	}
 
+	/// <summary>Takes the touch unless an open dialog opened later holds it.</summary>
 	protected void CheckTouch()
 	{
-		sTouchDialog = this;
+		if (sTouchDialog == null || !sTouchDialog.gameObject.activeInHierarchy || sTouchDialog.m_OpenOrder <= m_OpenOrder)
+			sTouchDialog = this;
 	}
 
 	protected void SetLimit(float limit)

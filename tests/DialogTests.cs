@@ -213,7 +213,9 @@ public class DialogTests : IDisposable
 		Harness.Run("wait 1", "tap InputPassword", "type 1234", "tap OKButton", "wait 1");
 		Assert.Equal("The password does not match.", Text("DialogOk/Text"));
 		Assert.False(done);
-		Harness.Run("tap DialogOk/CloseButton", "tap InputPassword", "type 0000", "tap OKButton", "wait 1");
+		Harness.Run("tap DialogOk/CloseButton");
+		Assert.False(Shown("DialogOk"));
+		Harness.Run("tap InputPassword", "type 0000", "tap OKButton", "wait 1");
 		Assert.True(done);
 		Assert.False(Shown("DialogPassword"));
 	}
