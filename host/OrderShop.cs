@@ -64,7 +64,8 @@ public static class OrderShop
 		placement.m_Camera = ui.m_UICamera;
 		placement.m_HorizontalState = ScreenPlacement.HORIZONTAL_ALIGN.SCREEN_RIGHT;
 		placement.m_VerticalState = ScreenPlacement.VERTICAL_ALIGN.SCREEN_BOTTOM;
-		placement.m_ScreenPosition = new Vector3(-80, 80, 10);
+		// At z 10, behind the dialogs (z 0), until the order dialog brings it in front of itself.
+		placement.m_ScreenPosition = new Vector3(-80, 80, 510);
 
 		ShopOrderDialog order = OrderDialog(uiRoot, lineButton.transform, specialItem);
 		OrderLineDialog line = LineDialog(uiRoot);

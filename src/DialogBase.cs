@@ -55,10 +55,11 @@ public abstract class DialogBase : MonoBehaviour
 		sTouchDialog = null;
 	}
 
-	/// <summary>Whether a tap may reach this object: no dialog holds the touch, or the object is in it.</summary>
+	/// <summary>Whether a tap may reach this object: no dialog holds the touch, the object is in it, or it stands beside it in front.</summary>
 	public static bool IsTouchable(Transform target)
 	{
-		return sTouchDialog == null || !sTouchDialog.gameObject.activeInHierarchy || target.IsChildOf(sTouchDialog.transform);
+		return sTouchDialog == null || !sTouchDialog.gameObject.activeInHierarchy || target.IsChildOf(sTouchDialog.transform)
+			|| (target.parent == sTouchDialog.transform.parent && target.localPosition.z < sTouchDialog.transform.localPosition.z);
 	}
 
 	/// <summary>Opens the dialog, playing clipName on the animation of animationOwner.</summary>

@@ -141,6 +141,21 @@ public class OrderShopTests : IDisposable
 	}
 
 	[Fact]
+	public void OrderLineOverTheOrderDialogClosesSwitchesOrSendsTheCatAway()
+	{
+		Harness.Run("tap CATHOUSE", "tap OrderLineButton", "tap Slip_0/ButtonOK");
+		Assert.Null(Program.Find("DialogOrderLine"));
+		Assert.Equal(Cat(0).name, ShopOrderDialog.sInstance.m_SelectCatName);
+		Harness.Run("tap OrderLineButton", "tap Slip_1/ButtonOK");
+		Assert.Null(Program.Find("DialogOrderLine"));
+		Assert.Same(Cat(1), Line.m_SelectCat);
+		OrderShopCatManager cat = Cat(1);
+		Harness.Run("tap OrderLineButton", "tap Slip_1/ButtonByeBye");
+		Assert.Equal(OrderShopCatManager.CatState.BYEBYEMOTION, cat.m_CatState);
+		Assert.Null(Program.Find("DialogShopOrder"));
+	}
+
+	[Fact]
 	public void ClearedOrdersRaiseTheShopLevelAndItsDialogShowsWhatIsLeft()
 	{
 		for (int i = 0; i < 6 && ShopLevelController.GetShopLevel() == 0; i++)
