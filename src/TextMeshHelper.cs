@@ -1,13 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Text over a TextMesh: set directly or by GameString key (m_KeyString is shown on start). The outline
+/// Text over a TextMesh: set directly or by GameString key (m_KeyString is shown on start unless a text was set). The outline
 /// meshes repeat the text in their own colour.
 /// </summary>
 public class TextMeshHelper : MonoBehaviour
 {
 	public string m_KeyString;
 	public TextMesh[] m_Outlines = new TextMesh[0];
+	bool m_TextSet;
 
 	TextMesh textMesh
 	{
@@ -56,12 +57,13 @@ public class TextMeshHelper : MonoBehaviour
 
 	void Start()
 	{
-		if (!string.IsNullOrEmpty(m_KeyString))
+		if (!m_TextSet && !string.IsNullOrEmpty(m_KeyString))
 			SetTextByKeyString(m_KeyString);
 	}
 
 	public void SetText(string str)
 	{
+		m_TextSet = true;
 		textMesh.text = str;
 		foreach (TextMesh outline in m_Outlines)
 			outline.text = str;

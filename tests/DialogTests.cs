@@ -124,6 +124,16 @@ public class DialogTests : IDisposable
 	}
 
 	[Fact]
+	public void HintSetWhileHiddenByARubyCautionGivesWayToTheNextCautionsHint()
+	{
+		Caution(CautionDialog.CautionType.SHORTAGE_RUBY, new Dictionary<string, int> { { "LostRuby", 3 } });
+		Harness.Run("tap DialogCaution/CloseButton", "wait 1");
+		ProcessingFacilityUI2.sInstance.m_TargetItem = ItemList.BREAD;
+		Caution(CautionDialog.CautionType.SHORTAGE_FACILITY_ITEM, new Dictionary<string, int> { { "Material0", (int)ItemList.APPLE }, { "ShortageCountMaterial0", 2 } });
+		Assert.Equal("Apple(s) comes from Apple tree.", Text("DialogCaution/HintText"));
+	}
+
+	[Fact]
 	public void OkDialogShowsItsMessageAndRunsItsActionOnOk()
 	{
 		bool done = false;
