@@ -45,6 +45,7 @@ public class OrderUserItem : MonoBehaviour
 			return;
 		}
 		ShopOrderManager.sInstance.AddItem(m_OrderNum, m_Item, m_NeedCount);
-		m_CountText.SetText(PlayerController.GetItemCount(m_Item).ToString());
+		foreach (OrderUserItem slot in ShopOrderDialog.sInstance.m_ShopItemCount)
+			slot.m_CountText.SetText(PlayerController.GetItemCount(slot.m_Item).ToString());
 	}
 }

@@ -87,6 +87,15 @@ public class OrderShopTests : IDisposable
 	}
 
 	[Fact]
+	public void EverySlotShowsTheStockLeftOnceTheOrderTakesIt()
+	{
+		Cat(0).m_OrderId = 4;
+		Harness.Run("tap CATHOUSE");
+		Deliver();
+		Assert.Equal("4", Text("Slot_0/Have"));
+	}
+
+	[Fact]
 	public void RubiesBuyTheItemsASlotLacksAndHandThemOver()
 	{
 		OrderList.InnerClass order = Order(Cat(0));
