@@ -146,12 +146,12 @@ public static class OrderShop
 		ShopOrderDialog d = go.GetComponent<ShopOrderDialog>();
 		Transform t = go.transform;
 		d.m_VisitorCat = B.Node("Cat", t, typeof(exSprite)).transform;
-		B.Clips(d.m_VisitorCat.gameObject, "Cat_usualAnimation", 2f);
+		B.Clips(d.m_VisitorCat.gameObject, "Cat_usualAnimation", 2f, "Cat_tapAnimation", 1f);
 		Parts(d.m_VisitorCat, "Options", typeof(CatOptionManager));
 		d.m_CatEye = Icon("Eye", B.Node("Head", d.m_VisitorCat).transform).GetComponent<exSprite>();
 		d.m_CatBodySprite = new[] { d.m_VisitorCat.GetComponent<exSprite>() };
 		d.m_ClerkCat = B.Sprite("ClerkCat", t).transform;
-		B.Clips(d.m_ClerkCat.gameObject, "ClerkCat_usualAnimation", 2f);
+		B.Clips(d.m_ClerkCat.gameObject, "ClerkCat_usualAnimation", 2f, "ClerkCat_tapAnimation", 1f);
 		d.m_OrderMemoBorder = B.Node("Memo", t, typeof(exSpriteBorder)).GetComponent<exSpriteBorder>();
 		Transform memo = d.m_OrderMemoBorder.transform;
 		d.m_MemoTitle = B.Text("MemoTitle", memo, null);
@@ -202,7 +202,15 @@ public static class OrderShop
 		d.m_ClearMoneyAnimationFont = B.Text("ClearMoney", t, null);
 		d.m_ClearMoneyCampaignAnimationFont = B.Text("ClearMoneyCampaign", t, null);
 		d.m_KagoCollider = B.Node("KagoCollider", t).transform;
-		d.m_KagoAnimation = B.Clips(d.m_KagoCollider.gameObject);
+		d.m_KagoAnimation = B.Clips(d.m_KagoCollider.gameObject, "Kago_tapAnimation", 0.5f);
+		GameObject casher = B.Node("Casher", t);
+		B.Clips(casher, "Casher_tapAnimation", 0.5f);
+		// The cat, the clerk, the basket and the casher answer taps through the dialog's ButtonReleased.
+		foreach (Transform tap in new[] { d.m_VisitorCat, d.m_ClerkCat, d.m_KagoCollider, casher.transform })
+		{
+			tap.gameObject.AddComponent<BoxCollider>();
+			tap.gameObject.AddComponent<ButtonManager>().Target = go;
+		}
 		d.m_BagPrefab = B.Node("Bags", t).transform;
 		d.m_BonusMoney = B.Node("BonusMoney", t);
 		d.m_BonusExperience = B.Node("BonusExperience", t);

@@ -87,6 +87,21 @@ public class OrderShopTests : IDisposable
 	}
 
 	[Fact]
+	public void TheOrderDialogsCatClerkBasketAndCasherPlayTheirTapAndSound()
+	{
+		Harness.Run("tap CATHOUSE");
+		Action<string, string, SoundManager.SE> tapPlays = (path, clip, se) => {
+			string log = Harness.Run("tap " + path);
+			Assert.Contains("[anim] " + clip, log);
+			Assert.Contains("[audio] SE" + ((int)se).ToString("000"), log);
+		};
+		tapPlays("DialogShopOrder/Cat", "Cat Cat_tapAnimation", (SoundManager.SE)Cat(0).m_VoiceId);
+		tapPlays("ClerkCat", "ClerkCat ClerkCat_tapAnimation", SoundManager.SE.CatVoice4);
+		tapPlays("KagoCollider", "KagoCollider Kago_tapAnimation", SoundManager.SE.BasketTap);
+		tapPlays("Casher", "Casher Casher_tapAnimation", SoundManager.SE.Casher);
+	}
+
+	[Fact]
 	public void EverySlotShowsTheStockLeftOnceTheOrderTakesIt()
 	{
 		Cat(0).m_OrderId = 4;
