@@ -68,6 +68,11 @@ public class GameController : MonoBehaviour
 		}
 	}
 
+	void OnApplicationQuit()
+	{
+		SaveAll();
+	}
+
 	public static void SaveAll()
 	{
 		SaveData data = new SaveData();

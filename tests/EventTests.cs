@@ -100,8 +100,9 @@ public class EventTests : IDisposable
 		Assert.True(EventController.HasEventCurrency(1000, -3));
 		Assert.False(EventController.HasEventCurrency(1000, -4));
 		Assert.False(EventController.HasEventCurrency(8, 0));
-		Wait(1);
+		PlayerLoop.Quit();
 		PlayerPrefs.SetString("SAVE_DATA", PlayerPrefs.GetString("SAVE_DATA").Replace("\"EventCurrency\":{\"data\":{}}", "\"EventCurrency\":{\"data\":{\"7\":4,\"1000\":9}}"));
+		PlayerPrefs.Save();
 		Play("{}", false);
 		Assert.Equal(new[] { 3, 1, 4 }, new[] { 1000, 2000, 7 }.Select(EventController.GetEventCurrency));
 	}

@@ -218,6 +218,18 @@ public class OrderShopTests : IDisposable
 	}
 
 	[Fact]
+	public void ADeliveryJustBeforeQuitIsKept()
+	{
+		Harness.Run("tap CATHOUSE");
+		Deliver();
+		int money = PlayerController.GetMoney();
+		PlayerLoop.Quit();
+		Harness.Start(false);
+		Harness.Run("tap StartButton", "wait 30");
+		Assert.Equal(money, PlayerController.GetMoney());
+	}
+
+	[Fact]
 	public void AnOrderIsChosenOfANewDifficultyAndNeverWithTheSameItemsAsAVisitor()
 	{
 		int[][] visitors = { new[] { 1, 2, 3 }, new[] { 1, 3, 5 } };
