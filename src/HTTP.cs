@@ -55,6 +55,7 @@ public class HTTP : Singleton<HTTP>
 
     public List<HTTPRequest> RequestList = new List<HTTPRequest>();
     public List<HTTPRequest> MultiRequestList = new List<HTTPRequest>();
+    List<Coroutine> m_MultiRoutineList = new List<Coroutine>();
 
     protected override void Initialize()
     {
@@ -121,10 +122,10 @@ public class HTTP : Singleton<HTTP>
         {
             HTTPRequest req = new HTTPRequest();
 
-            HTTP.GetInstance().StartCoroutine(req.Request<object>(URL, HTTP.GetInstance().TryCount, null, null, null, null, null));
+            m_MultiRoutineList.Add(HTTP.GetInstance().StartCoroutine(req.Request<object>(URL, HTTP.GetInstance().TryCount, null, null, null, null, null)));
             MultiRequestList.Add(req);
         }
-        HTTP.GetInstance().StartCoroutine(CheckMultiRequestStatus(wwwRequestIndexChanged, wwwMultiRequestProgress, wwwAllRequestCompleted));
+        m_MultiRoutineList.Add(HTTP.GetInstance().StartCoroutine(CheckMultiRequestStatus(wwwRequestIndexChanged, wwwMultiRequestProgress, wwwAllRequestCompleted)));
     }
 
     public static void RequestAssetBundles2(List<string> URLList, WWWRequestIndexChanged wwwRequestIndexChanged, WWWMultiRequestProgress wwwMultiRequestProgress, WWWAllRequestCompleted wwwAllRequestCompleted, float timeOut)
@@ -169,13 +170,13 @@ public class HTTP : Singleton<HTTP>
             // Error状態が1つでもあった場合は即打ち止めにする
             if (MultiRequestList.Any(r => r.Status == RequestStatus.ERROR_FATAL))
             {
-                this.StopAllCoroutines();
+                this.StopMultiRequests();
                 MultiRequestList.Clear();
                 break;
             }
             if (MultiRequestList.Any(r => r.Status == RequestStatus.ERROR_UNKNOWN))
             {
-                this.StopAllCoroutines();
+                this.StopMultiRequests();
                 MultiRequestList.Clear();
                 break;
             }
@@ -200,7 +201,7 @@ public class HTTP : Singleton<HTTP>
                 catch (Exception e)
                 {
                     Debug.LogError("CheckMultiRequestStatus " + e);
-                    this.StopAllCoroutines();
+                    this.StopMultiRequests();
                     MultiRequestList.Clear();
                     break;
                 }
@@ -231,6 +232,14 @@ public class HTTP : Singleton<HTTP>
         {
             completed(succeededWWWs, ErrorCode.NON_ERROR);
         }
+    }
+
+    // Stops the asset bundle batches alone: an API request running beside them goes on to its answer or failure.
+    void StopMultiRequests()
+    {
+        foreach (Coroutine routine in m_MultiRoutineList)
+            this.StopCoroutine(routine);
+        m_MultiRoutineList.Clear();
     }
 
     public static string CreateHost(bool isSecure)

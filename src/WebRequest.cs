@@ -18,10 +18,7 @@ public class WebRequest : Singleton<WebRequest>
 			PrefsAccessor.SetUserCreateSccess(true);
 			if (callback != null)
 				callback(true);
-		}, () => {
-			if (callback != null)
-				callback(false);
-		}, null);
+		}, callback == null ? (Action)null : () => callback(false), null);
 	}
 
 	public void CheckAdvancedAccount(Action<RegisterModel> callback)

@@ -149,6 +149,22 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
+	public void AFirstPlayWithTheServerDownEndsInTheErrorDialogAndAgreeingAgainGoesOn()
+	{
+		Harness.StopServer();
+		Harness.Start(true);
+		Harness.Run("tap AgreeButton", "wait 15");
+		Assert.True(Shown("DialogNetworkError"));
+		Assert.False(Shown("NetworkIcon"));
+		Assert.True(FunctionCheckState.m_HasServerParamLoaded);
+		Harness.Run("tap DialogNetworkError/CloseButton");
+		Harness.StartServer();
+		Harness.Run("tap AgreeButton", "wait 3");
+		Assert.False(Shown("DialogAgreement"));
+		Assert.True(PrefsAccessor.GetUserCreateSccess());
+	}
+
+	[Fact]
 	public void OfflineBuyingRubiesShowsTheNoConnectionNoticeForRubies()
 	{
 		Harness.FirstPlay();
