@@ -38,7 +38,7 @@ public class HTTPRequest2 : Singleton<HTTPRequest2>
 			if (failure != null)
 				failure();
 			else
-				UIController.OpenNetworkErrorDialog();
+				UIController.OpenNetworkErrorDialog(error);
 		});
 	}
 

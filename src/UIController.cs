@@ -178,8 +178,17 @@ public class UIController : MonoBehaviour
 	/// <summary>Opens "DialogNetworkError" with the general network error text and code.</summary>
 	public static void OpenNetworkErrorDialog()
 	{
+		OpenNetworkErrorDialog(null);
+	}
+
+	/// <summary>Opens "DialogNetworkError" for a request's error: an HTTP status ("403 Forbidden") gives the code and
+	/// the text; any other error (a timeout, no answer) the general text and code.</summary>
+	public static void OpenNetworkErrorDialog(string error)
+	{
 		NetworkErrorDialog dialog = GetDialog<NetworkErrorDialog>();
-		dialog.SetErrorText();
+		string[] status = (error ?? string.Empty).Split(new[] { ' ' }, 2);
+		int code;
+		dialog.SetErrorText(status.Length == 2 && int.TryParse(status[0], out code) ? new List<string>(status) : null);
 		OpenDialog(dialog.name);
 	}
 

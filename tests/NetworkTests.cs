@@ -165,6 +165,18 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
+	public void TheErrorDialogShowsTheCodeAndTextOfTheFailedRequest()
+	{
+		Harness.Start(true);
+		Harness.Run("tap AgreeButton", "wait 15");
+		File.Delete(Path.Combine(Harness.ServerDir, "users.json"));
+		Restart();
+		string dialog = Harness.Run("wait 1", "show DialogNetworkError");
+		Assert.Contains("Text \"Forbidden\"", dialog);
+		Assert.Contains("Error code:403\"", dialog);
+	}
+
+	[Fact]
 	public void OfflineBuyingRubiesShowsTheNoConnectionNoticeForRubies()
 	{
 		Harness.FirstPlay();
