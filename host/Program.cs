@@ -15,7 +15,7 @@ public static class Program
 		for (int i = 0; i < args.Length; i++) {
 			if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
 			else if (args[i] == "--fresh") fresh = true;
-			else { Console.Error.WriteLine("usage: Game.exe [--prefs FILE] [--fresh]"); return 2; }
+			else if (args[i] != "--offline") { Console.Error.WriteLine("usage: Game.exe [--prefs FILE] [--fresh] [--offline]"); return 2; }
 		}
 		Start(prefs, fresh);
 		string line;

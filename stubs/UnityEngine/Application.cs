@@ -1,4 +1,5 @@
-// Stands in for UnityEngine.Application: scenes are builders the host registers by name; folders the host sets.
+// Stands in for UnityEngine.Application: scenes are builders the host registers by name; folders the host sets; the
+// device's network is there unless the start has --offline.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,7 +29,8 @@ namespace UnityEngine
 		public static string dataPath { get; set; } = Path.Combine(s_Root, "data");
 		public static string version { get; set; } = "1.0";
 		public static int targetFrameRate { get; set; } = -1;
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+		// A start with --offline runs as a device with no network.
+		public static NetworkReachability internetReachability { get; set; } = Array.IndexOf(Environment.GetCommandLineArgs(), "--offline") < 0 ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		public static bool runInBackground { get; set; }
 
