@@ -2,6 +2,7 @@
 // stock box and meter, item sprites and facilities.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -84,6 +85,17 @@ public class DialogTests : IDisposable
 		UIController.OpenCautionDialog(ItemList.APPLE, 5);
 		Harness.Run("wait 1");
 		Assert.False(Shown("DialogCaution/RubyButton"));
+	}
+
+	[Fact]
+	public void EveryItemHasItsNameSoAShortHoneyReadsWhole()
+	{
+		Assert.All(GameController.sInstance.m_ItemList.Param.Where(row => row != null), row => Assert.NotNull(GameString.GetString(row.ObjectName.ToString())));
+		SetItemCount(ItemList.HONEY, 0);
+		UIController.OpenCautionDialog(ItemList.HONEY, 5);
+		Harness.Run("wait 1");
+		Assert.Equal("Not enough Honey!", Text("DialogCaution/CautionText"));
+		Assert.Equal("Get Bee first.", Text("DialogCaution/HintText"));
 	}
 
 	[Fact]
