@@ -42,6 +42,7 @@ public class UseRubyDialog : DialogBase
 				break;
 			}
 			PlayerController.AddRuby(-m_RubyCount);
+			WebRequest.sInstance.UseRuby(m_RubyCount, m_Type);
 			if (m_Type == "skiptime")
 			{
 				OrderLineMenu menu = m_Target.GetComponent<OrderLineMenu>();

@@ -37,10 +37,17 @@ public class WebRequest : Singleton<WebRequest>
 	public void GetUserData(Action<UserDataModel> success, Action failure, bool updateRuby)
 	{
 		Singleton<HTTPRequest2>.I.RequestAPI<UserDataModel>("/user/data", result => {
-			PlayerController.AddRuby(result.ruby - PlayerController.GetRuby());
+			if (updateRuby)
+				PlayerController.AddRuby(result.ruby - PlayerController.GetRuby());
 			if (success != null)
 				success(result);
 		}, failure);
+	}
+
+	/// <summary>Rubies spent in play come off the server's count, which GetUserData hands back.</summary>
+	public void UseRuby(int ruby, string type)
+	{
+		Singleton<HTTPRequest2>.I.RequestAPI<UserDataModel>("/user/useruby", HTTP.MakePostParams2("ruby", ruby.ToString(), "type", type), null, null, null);
 	}
 
 	/// <summary>The event parameters (the server's event_campaign.json); without the server the shop deco parts kept last apply.</summary>

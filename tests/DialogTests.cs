@@ -188,6 +188,20 @@ public class DialogTests : IDisposable
 	}
 
 	[Fact]
+	public void RubiesSpentAndACatFoodRubyRewardMakeOneCountInThisRunAndTheNext()
+	{
+		ShopLineManager.sInstance.SetByeByeCat(ShopLineManager.sInstance.m_VisitCatList[2].GetComponent<OrderShopCatManager>());
+		Harness.Run("tap OrderLineButton", "tap Slip_2", "tap DialogUseRuby/OKButton", "tap DialogOrderLine/CloseButton");
+		Assert.Equal(9, PlayerController.GetRuby());
+		Harness.Run("tap CatFood", "wait 2", "tap DialogNekocanItem/CloseButton", "wait 3");
+		Assert.Equal(12, PlayerController.GetRuby());
+		PlayerLoop.Quit();
+		Harness.Start(false);
+		Harness.Run("tap StartButton", "wait 30");
+		Assert.Equal(12, PlayerController.GetRuby());
+	}
+
+	[Fact]
 	public void NewFlowerDialogShowsTheFlowerAndRunsItsCallbackOnClose()
 	{
 		bool closed = false;

@@ -58,7 +58,7 @@ public class Server
 	{
 		Directory.CreateDirectory(dir);
 		if (!File.Exists(Path.Combine(dir, "settings.json")))
-			Save("settings.json", JObject.Parse(@"{'newUser': {'password': '0000', 'advanced': false, 'ruby': 0, 'functionNotes': {'EXPLORER': true},
+			Save("settings.json", JObject.Parse(@"{'newUser': {'password': '0000', 'advanced': false, 'ruby': 10, 'functionNotes': {'EXPLORER': true},
 				'presents': [{'id': 1, 'item': 'RUBY', 'count': 5, 'message': 'Welcome'}]},
 				'catfood': [{'itemId': 33, 'count': 3}, {'itemId': 34, 'count': 100}], 'news': [{'title': 'Welcome', 'text': 'The shop is open.'}]}"));
 		if (!File.Exists(Path.Combine(dir, "event_campaign.json")))
@@ -171,6 +171,10 @@ public class Server
 			return new JObject { ["status"] = form.ContainsKey("nowpassword") && form["nowpassword"] == (string)known()["password"] ? "OK" : "NG" };
 		case "/user/data":
 			return new JObject { ["status"] = "OK", ["userId"] = id, ["ruby"] = known()["ruby"] };
+		case "/user/useruby":
+			known()["ruby"] = (int)user["ruby"] - int.Parse(form["ruby"]);
+			Save("users.json", users);
+			return new JObject { ["status"] = "OK", ["userId"] = id, ["ruby"] = user["ruby"] };
 		case "/present/list":
 			return new JObject { ["status"] = "OK", ["presents"] = known()["presents"] };
 		case "/event/campaign":
