@@ -16,6 +16,8 @@ public class CatFood : MonoBehaviour
 	public void ButtonReleased(ButtonManager iButton)
 	{
 		Singleton<HTTPRequest2>.I.RequestAPI<CatfoodGetItemModel>("/catfood/get", result => {
+			if (result.GetItemType() == ItemList.COIN)
+				PlayerController.AddMoney(result.count, true);
 			UIController.OpenDialog("DialogNekocanItem");
 			UIController.GetDialog<NekocanItemDialog>().SetItemInfo(result);
 		}, UIController.OpenNetworkErrorDialog);

@@ -64,6 +64,8 @@ public static class PlayerController
 	public static void AddMoney(int money, bool withDummy)
 	{
 		sData.Money += money;
+		if (withDummy)
+			sDummyMoney += money;
 	}
 
 	/// <summary>

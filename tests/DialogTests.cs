@@ -2,6 +2,7 @@
 // stock box and meter, item sprites and facilities.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -185,6 +186,18 @@ public class DialogTests : IDisposable
 		Assert.True(Shown("Item/Coin"));
 		Assert.False(dialog.m_ItemSprite.GetComponent<exSprite>().enabled);
 		Assert.Equal(152f, dialog.m_ItemCountBg.width);
+	}
+
+	[Fact]
+	public void CatFoodCoinsArePaidShownAndSaved()
+	{
+		string settings = Path.Combine(Harness.ServerDir, "settings.json");
+		File.WriteAllText(settings, File.ReadAllText(settings).Replace("\"itemId\": 33", "\"itemId\": 34"));
+		int money = PlayerController.GetMoney();
+		Harness.Run("tap CatFood", "wait 2", "tap DialogNekocanItem/CloseButton", "wait 3");
+		Assert.Equal(money + 3, PlayerController.GetMoney());
+		Assert.Equal(money + 3, PlayerController.GetDummyMoney());
+		Assert.Contains("\"Money\":" + (money + 3), PlayerPrefs.GetString("SAVE_DATA"));
 	}
 
 	[Fact]
