@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Spending rubies: OK spends them and calls back the object that asked (m_Type says what for); with too few rubies it
-/// says so and OK opens the ruby purchase instead.
+/// Spending rubies: OK spends them and calls back the object that asked (m_Type says what for; a shortage calls the
+/// target's BuyShortage, an order slot's or the processing facility's); with too few rubies it says so and OK opens the
+/// ruby purchase instead.
 /// </summary>
 public class UseRubyDialog : DialogBase
 {
@@ -49,8 +50,8 @@ public class UseRubyDialog : DialogBase
 				menu.SkipTime();
 				menu.SendSkipTimeActionLog(false, m_RubyCount.ToString());
 			}
-			else if (m_Type == "shortage" && m_Target.GetComponent<OrderUserItem>() != null)
-				m_Target.GetComponent<OrderUserItem>().BuyShortage();
+			else if (m_Type == "shortage")
+				m_Target.SendMessage("BuyShortage");
 			AutoSave.SaveWhenNextFrame();
 			UIController.CloseDialog(name);
 			break;

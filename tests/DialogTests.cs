@@ -137,6 +137,20 @@ public class DialogTests : IDisposable
 	}
 
 	[Fact]
+	public void RubiesForShortFacilityMaterialsHandOverWhatTheRecipeLacks()
+	{
+		ProcessingFacilityUI2.sInstance.m_TargetItem = ItemList.BREAD;
+		SetItemCount(ItemList.APPLE, 1);
+		SetItemCount(ItemList.EGG, 0);
+		Caution(CautionDialog.CautionType.SHORTAGE_FACILITY_ITEM, new Dictionary<string, int> {
+			{ "Material0", (int)ItemList.APPLE }, { "ShortageCountMaterial0", 1 }, { "Material1", (int)ItemList.EGG }, { "ShortageCountMaterial1", 1 } });
+		Harness.Run("tap DialogCaution/RubyButton", "tap DialogUseRuby/OKButton");
+		Assert.Equal(8, PlayerController.GetRuby());
+		Assert.Equal(2, PlayerController.GetItemCount(ItemList.APPLE));
+		Assert.Equal(1, PlayerController.GetItemCount(ItemList.EGG));
+	}
+
+	[Fact]
 	public void OkDialogShowsItsMessageAndRunsItsActionOnOk()
 	{
 		bool done = false;
