@@ -106,6 +106,36 @@ public class EventTests : IDisposable
 		Assert.Equal(new[] { 3, 1, 4 }, new[] { 1000, 2000, 7 }.Select(EventController.GetEventCurrency));
 	}
 
+	/// <summary>Gives the player what cat i's order asks for and delivers it from the order line.</summary>
+	static void Deliver(int i)
+	{
+		OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[ShopLineManager.sInstance.m_VisitCatList[i].GetComponent<OrderShopCatManager>().m_OrderId];
+		foreach (ItemList item in new[] { order.Order_0, order.Order_1, order.Order_2, order.Order_3 })
+			PlayerController.AddItemCount(item, 20);
+		Harness.Run("tap OrderLineButton", "tap Slip_" + i + "/ButtonOK");
+		for (int s = 0; s < 4; s++)
+			if (Program.Find("Slot_" + s + "/Item") != null) Harness.Run("tap Slot_" + s + "/Item");
+	}
+
+	[Fact]
+	public void GiftCoinsOfACoinCampaignComeWithTheirOrderIntoTheEventCurrencyAndAreSaved()
+	{
+		Play("{}");
+		PlayerPrefs.SetInt("TutorialEnd_Ax", 1);
+		Level(10);
+		Set("{'IS_SNOOPY_COIN_CAMPAIGN': true, 'SNOOPY_COIN_CAMPAIGN_ID': 1000, 'SNOOPY_DECOPARTS_TIME_REMAINING': 3600}");
+		GameController.sInstance.m_SpecialPresentRateList.Param.Single(r => r.ItemName == ItemList.SNOOPYCOIN).RateList = new[] { 1f, 1f, 1f, 1f, 1f };
+		Deliver(0);
+		Wait(6);
+		OrderShopModel.SpecialPresent coin = ShopLineManager.sInstance.m_VisitCatList[2].GetComponent<OrderShopCatManager>().m_SpecialItemList.Single(p => p.ItemId == (int)ItemList.SNOOPYCOIN);
+		Deliver(2);
+		Assert.Equal(coin.ItemCount, EventController.GetEventCurrency(1000));
+		Assert.Equal(coin.ItemCount.ToString(), EventCurrencyCounterManager.sInstance.m_Text.text);
+		Wait(3);
+		Play(null, false);
+		Assert.Equal(coin.ItemCount, EventController.GetEventCurrency(1000));
+	}
+
 	[Fact]
 	public void DecorationsMoveBetweenTheShopsAsTheParametersSayAndTheListIsReadBackOffline()
 	{
