@@ -121,7 +121,7 @@ public class CampaignDecoPartsController : MonoBehaviour {
 				var model = d;
 				// Any Param entry whose ObjectId matches the event id is added, and the set keeps
 				// out duplicates.
-				foreach(var item in itemList.Param.Where(c => c.ObjectId == model.id).Select(c => c.ObjectName)) {
+				foreach(var item in itemList.Param.Where(c => c != null && c.ObjectId == model.id).Select(c => c.ObjectName)) {
 					Debug.Log("item:" + item);
 					snoopyDecoPartsTable.Add(item);
 				}

@@ -279,6 +279,7 @@ public class EventController : EL_Singleton<EventController>
         Debug.Log("SNOOPY_DECOPARTS_END_DATE:" + SNOOPY_DECOPARTS_END_DATE);
 
         SNOOPY_DECOPARTS_ITEM_LIST = parameters.SNOOPY_DECOPARTS_ITEM_LIST;
+        CampaignDecoPartsController.CheckSnoopyDecoparts();
 
         IS_SNOOPY_COIN_CAMPAIGN = parameters.IS_SNOOPY_COIN_CAMPAIGN;
         Debug.Log("IS_SNOOPY_COIN_CAMPAIGN:" + IS_SNOOPY_COIN_CAMPAIGN);
@@ -503,6 +504,8 @@ public class EventController : EL_Singleton<EventController>
 
     public void CheckSnoopyDecopartsFlag()
     {
+        // The campaign decorations move between the shops whenever the flag turns.
+        bool wasActive = IS_ACTIVE_SNOOPY_DECOPARTS;
         IS_ACTIVE_SNOOPY_DECOPARTS = false;
 
         // Level 10 matches the threshold used for the badge in SetServerEventParameters.
@@ -510,8 +513,12 @@ public class EventController : EL_Singleton<EventController>
             PlayerController.GetLevel() >= 10)
         {
             IS_ACTIVE_SNOOPY_DECOPARTS = true;
+            if (!wasActive)
+                CampaignDecoPartsController.CheckSnoopyDecoparts();
             return;
         }
+        if (wasActive)
+            CampaignDecoPartsController.CheckSnoopyDecoparts();
         
         // Once the Snoopy window has ended, this clears the coin campaign and hides the currency
         // UI every frame.

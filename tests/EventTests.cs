@@ -148,6 +148,18 @@ public class EventTests : IDisposable
 	}
 
 	[Fact]
+	public void CampaignDecorationsMoveToTheSeasonShopWhileTheCampaignRunsAtItsLevelAndBackAfter()
+	{
+		Play("{'IS_ACTIVE_SNOOPY_DECOPARTS': true, 'SNOOPY_DECOPARTS_TIME_REMAINING': 100, 'SNOOPY_DECOPARTS_ITEM_LIST': [{'id': 635}]}");
+		Assert.Equal(new[] { ShopType.NONSEASON }, Shops(ItemList.HINADOLL));
+		PlayerController.GetSaveData().Level = 10;
+		Assert.Matches("(?m)^SEASON:HINADOLL", Harness.Run("wait 0.1"));
+		Assert.Equal(new[] { ShopType.SEASON }, Shops(ItemList.HINADOLL));
+		Wait(100);
+		Assert.Equal(new[] { ShopType.NONSEASON }, Shops(ItemList.HINADOLL));
+	}
+
+	[Fact]
 	public void CoinCampaignNeedsBothRatesTheLevelAndTimeLeft()
 	{
 		Play("{}");
