@@ -2,6 +2,8 @@
 // stock box and meter, item sprites and facilities.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -87,6 +89,17 @@ public class DialogTests : IDisposable
 	}
 
 	[Fact]
+	public void EveryItemHasItsNameSoAShortHoneyReadsWhole()
+	{
+		Assert.All(GameController.sInstance.m_ItemList.Param.Where(row => row != null), row => Assert.NotNull(GameString.GetString(row.ObjectName.ToString())));
+		SetItemCount(ItemList.HONEY, 0);
+		UIController.OpenCautionDialog(ItemList.HONEY, 5);
+		Harness.Run("wait 1");
+		Assert.Equal("Not enough Honey!", Text("DialogCaution/CautionText"));
+		Assert.Equal("Get Bee first.", Text("DialogCaution/HintText"));
+	}
+
+	[Fact]
 	public void CautionForAShortFishShowsItsBait()
 	{
 		UIController.OpenCautionDialog(ItemList.FISHFISHAJI, 1);
@@ -131,6 +144,20 @@ public class DialogTests : IDisposable
 		ProcessingFacilityUI2.sInstance.m_TargetItem = ItemList.BREAD;
 		Caution(CautionDialog.CautionType.SHORTAGE_FACILITY_ITEM, new Dictionary<string, int> { { "Material0", (int)ItemList.APPLE }, { "ShortageCountMaterial0", 2 } });
 		Assert.Equal("Apple(s) comes from Apple tree.", Text("DialogCaution/HintText"));
+	}
+
+	[Fact]
+	public void RubiesForShortFacilityMaterialsHandOverWhatTheRecipeLacks()
+	{
+		ProcessingFacilityUI2.sInstance.m_TargetItem = ItemList.BREAD;
+		SetItemCount(ItemList.APPLE, 1);
+		SetItemCount(ItemList.EGG, 0);
+		Caution(CautionDialog.CautionType.SHORTAGE_FACILITY_ITEM, new Dictionary<string, int> {
+			{ "Material0", (int)ItemList.APPLE }, { "ShortageCountMaterial0", 1 }, { "Material1", (int)ItemList.EGG }, { "ShortageCountMaterial1", 1 } });
+		Harness.Run("tap DialogCaution/RubyButton", "tap DialogUseRuby/OKButton");
+		Assert.Equal(8, PlayerController.GetRuby());
+		Assert.Equal(2, PlayerController.GetItemCount(ItemList.APPLE));
+		Assert.Equal(1, PlayerController.GetItemCount(ItemList.EGG));
 	}
 
 	[Fact]
@@ -183,6 +210,32 @@ public class DialogTests : IDisposable
 		Assert.True(Shown("Item/Coin"));
 		Assert.False(dialog.m_ItemSprite.GetComponent<exSprite>().enabled);
 		Assert.Equal(152f, dialog.m_ItemCountBg.width);
+	}
+
+	[Fact]
+	public void CatFoodCoinsArePaidShownAndSaved()
+	{
+		string settings = Path.Combine(Harness.ServerDir, "settings.json");
+		File.WriteAllText(settings, File.ReadAllText(settings).Replace("\"itemId\": 33", "\"itemId\": 34"));
+		int money = PlayerController.GetMoney();
+		Harness.Run("tap CatFood", "wait 2", "tap DialogNekocanItem/CloseButton", "wait 3");
+		Assert.Equal(money + 3, PlayerController.GetMoney());
+		Assert.Equal(money + 3, PlayerController.GetDummyMoney());
+		Assert.Contains("\"Money\":" + (money + 3), PlayerPrefs.GetString("SAVE_DATA"));
+	}
+
+	[Fact]
+	public void RubiesSpentAndACatFoodRubyRewardMakeOneCountInThisRunAndTheNext()
+	{
+		ShopLineManager.sInstance.SetByeByeCat(ShopLineManager.sInstance.m_VisitCatList[2].GetComponent<OrderShopCatManager>());
+		Harness.Run("tap OrderLineButton", "tap Slip_2", "tap DialogUseRuby/OKButton", "tap DialogOrderLine/CloseButton");
+		Assert.Equal(9, PlayerController.GetRuby());
+		Harness.Run("tap CatFood", "wait 2", "tap DialogNekocanItem/CloseButton", "wait 3");
+		Assert.Equal(12, PlayerController.GetRuby());
+		PlayerLoop.Quit();
+		Harness.Start(false);
+		Harness.Run("tap StartButton", "wait 30");
+		Assert.Equal(12, PlayerController.GetRuby());
 	}
 
 	[Fact]
