@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A cat on the field: while idle it takes a use from a free decoration near it, runs its routine and
-/// calls the decoration's Finish.
+/// A cat on the field: while idle it walks about the field from cell to cell and takes a use from a free
+/// decoration near it, runs its routine and calls the decoration's Finish.
 /// </summary>
 public class Character : MonoBehaviour {
 	public enum DIRECTION {
@@ -18,13 +18,14 @@ public class Character : MonoBehaviour {
 
 	public CharacterState m_State = CharacterState.None;
 	private float m_NextUseTime;
+	private Vector3 m_WalkPoint;
 
 	void Update() {
-		if (this.m_State != CharacterState.None || Time.time < this.m_NextUseTime) {
+		if (this.m_State != CharacterState.None) {
 			return;
 		}
 		foreach (DecopartsManager deco in FindObjectsOfType(typeof(DecopartsManager))) {
-			if (deco.IsAllBusy()) {
+			if (Time.time < this.m_NextUseTime || deco.IsAllBusy()) {
 				continue;
 			}
 			DecopartsManager.Param param = deco.GetUseParam(this);
@@ -33,6 +34,10 @@ public class Character : MonoBehaviour {
 				return;
 			}
 		}
+		if (this.transform.localPosition == this.m_WalkPoint) {
+			this.m_WalkPoint = MapController.GetPositionByMapID(Random.Range(0, MapController.m_Width * MapController.m_Height));
+		}
+		this.transform.localPosition = Vector3.MoveTowards(this.transform.localPosition, this.m_WalkPoint, this.m_Speed * Time.deltaTime);
 	}
 
 	IEnumerator _Use(DecopartsManager.Param param) {

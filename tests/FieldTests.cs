@@ -74,6 +74,18 @@ public class FieldTests : IDisposable
 	}
 
 	[Fact]
+	public void AnIdleCatWalksAboutAndUsesADecorationASecondTime()
+	{
+		Character cat = Get<Character>("FieldCat1");
+		int uses = 0;
+		CharacterState was = cat.m_State;
+		Assert.True(Until(() => {
+			if (cat.m_State != was && (was = cat.m_State) != CharacterState.None) uses++;
+			return uses == 2;
+		}, 180));
+	}
+
+	[Fact]
 	public void FlowerClockHandsFollowTheClockAndItChimesTheHourCount()
 	{
 		FlowerClock clock = Get<FlowerClock>("FlowerClock");
