@@ -1,4 +1,4 @@
-// The field of the scene "game" as the inspector holds it: the decorations cats use (a fountain, a fireplace with an
+// The field of the scene "game" as the inspector holds it: the decorations cats use (two fountains, a fireplace with an
 // animated part, a flower bed), the flower clock, the Ferris wheel, joined deco parts, the cats, the animals with their
 // boxes and prefabs, a fish path, and a shelf list.
 using System;
@@ -33,6 +33,16 @@ public static class Field
 		Set(fountain, "frolicRipple", ripple);
 		Set(fountain, "touchRipple", ripple);
 		Set(fountain, "touchRippleOffset", new Vector3(0.5f, 0, -0.1f));
+
+		Fountain3 pool = Deco<Fountain3>("Fountain3", field, 27);
+		pool.entryPoints = new[] { new Vector3(-2, 0, 0), new Vector3(2, 0, 0) };
+		pool.middlePoints = new[] { new Vector3(-1.5f, 0.5f, 0), new Vector3(1.5f, 0.5f, 0) };
+		pool.actionPoints = new[] { new Vector3(-1, 1, 0), new Vector3(0.5f, 0.5f, 0) };
+		Set(pool, "simultaneousUse", true);
+		Set(pool, "ActionTypes", new[] { Fountain3.ActionType.SitAround, Fountain3.ActionType.PlayInPool });
+		Set(pool, "sitTimes", new[] { 0.8f, 0.8f });
+		Set(pool, "sitStartTimings", new[] { 0.7f, 0.7f });
+		Set(pool, "m_Ripple", ripple);
 
 		FirePlace fire = Deco<FirePlace>("FirePlace", field, 4, typeof(exSprite), typeof(exSpriteAnimation), typeof(ObjectAnimationManager));
 		Set(fire, "entryPoints", new[] { new Vector3(-2, 0, 0), new Vector3(2, 0, 0) });

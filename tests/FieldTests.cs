@@ -86,6 +86,16 @@ public class FieldTests : IDisposable
 	}
 
 	[Fact]
+	public void WalkingCatsUseTheSecondFountainAndFreeIt()
+	{
+		Fountain3 pool = Get<Fountain3>("Fountain3");
+		Character[] cats = UnityEngine.Object.FindObjectsOfType<Character>();
+		Assert.True(Until(() => cats.Any(c => c.m_State == CharacterState.Decoparts_Fountain3), 300));
+		Assert.True(pool.IsBusy());
+		Assert.True(Until(() => !pool.IsBusy(), 60));
+	}
+
+	[Fact]
 	public void FlowerClockHandsFollowTheClockAndItChimesTheHourCount()
 	{
 		FlowerClock clock = Get<FlowerClock>("FlowerClock");
