@@ -27,9 +27,18 @@ public static class Field
 			new Fountain2.Action { direction = Character.DIRECTION.LEFT, type = Fountain2.ActionType.Touch, floatParam1 = 1 },
 			new Fountain2.Action { direction = Character.DIRECTION.RIGHT, type = Fountain2.ActionType.Sit, floatParam1 = 2, floatParam2 = 3 },
 			new Fountain2.Action { direction = Character.DIRECTION.LEFT, type = Fountain2.ActionType.Glad, floatParam1 = 1 } };
+		// The ripple plays its clip once and ends itself.
+		exSpriteAnimClip rippleClip = ScriptableObject.CreateInstance<exSpriteAnimClip>();
+		rippleClip.name = "Ripple";
+		rippleClip.stopAction = exSpriteAnimClip.StopAction.Destroy;
+		exAtlas rippleAtlas = Atlas("Ripple", 4);
+		for (int i = 0; i < 4; i++)
+			rippleClip.frameInfos.Add(new exSpriteAnimClip.FrameInfo { atlas = rippleAtlas, index = i, length = 0.25f });
 		GameObject ripple;
 		using (Resources.BuildingAssets())
-			ripple = Sprite("Ripple", null);
+			ripple = Node("Ripple", null, typeof(exSprite), typeof(exSpriteAnimation));
+		ripple.GetComponent<exSpriteAnimation>().defaultAnimation = rippleClip;
+		ripple.GetComponent<exSpriteAnimation>().playAutomatically = true;
 		Set(fountain, "frolicRipple", ripple);
 		Set(fountain, "touchRipple", ripple);
 		Set(fountain, "touchRippleOffset", new Vector3(0.5f, 0, -0.1f));

@@ -96,6 +96,17 @@ public class FieldTests : IDisposable
 	}
 
 	[Fact]
+	public void AFountainRippleEndsWhenItsClipIsOver()
+	{
+		NoFieldCats();
+		Fountain2 fountain = Get<Fountain2>("Fountain");
+		fountain.CreateTouchRipple(Cat(fountain, fountain.entryPoints[0]));
+		PlayerLoop.Step();
+		Assert.NotNull(fountain.transform.Find("Ripple(Clone)"));
+		Assert.True(Until(() => fountain.transform.childCount == 0, 1.1f));
+	}
+
+	[Fact]
 	public void FlowerClockHandsFollowTheClockAndItChimesTheHourCount()
 	{
 		FlowerClock clock = Get<FlowerClock>("FlowerClock");

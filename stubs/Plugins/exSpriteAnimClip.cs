@@ -1,4 +1,4 @@
-// Stands in for ex2D's sprite animation clip: timed frames of atlas elements and frame events.
+// Stands in for ex2D's sprite animation clip: timed frames of atlas elements, frame events and what its end does.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,7 +18,11 @@ public class exSpriteAnimClip : ScriptableObject {
 		public string methodName;
 	}
 
+	// What the animated object does when a clip that does not loop ends.
+	public enum StopAction { DoNothing, Destroy }
+
 	public WrapMode wrapMode = WrapMode.Once;
+	public StopAction stopAction = StopAction.DoNothing;
 	public List<FrameInfo> frameInfos = new List<FrameInfo>();
 	public List<EventInfo> eventInfos = new List<EventInfo>();
 

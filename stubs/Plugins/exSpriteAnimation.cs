@@ -67,6 +67,9 @@ public class exSpriteAnimation : MonoBehaviour {
 				if (e.frame == i) SendMessage(e.methodName, SendMessageOptions.DontRequireReceiver);
 			}
 		}
-		if (end && state == s) state = null;
+		if (end && state == s) {
+			state = null;
+			if (clip.stopAction == exSpriteAnimClip.StopAction.Destroy) Destroy(gameObject);
+		}
 	}
 }
