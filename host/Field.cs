@@ -146,7 +146,7 @@ public static class Field
 		path.fromCenter = Array.ConvertAll(path.paths, p => p.normalized);
 		for (int i = 0; i < 4; i++)
 			path.pathLength += Vector3.Distance(path.paths[i], path.paths[(i + 1) % 4]);
-		Sprite("Fish", fishes).AddComponent<FishAnimationManager>();
+		Sprite("Fish", fishes).AddComponent<FishAnimationManager>().transform.localPosition = path.paths[0];
 
 		Transform shelves = Node("ShelfList", null).transform;
 		for (int i = 0; i < 3; i++) {

@@ -233,6 +233,17 @@ public class FieldTests : IDisposable
 	}
 
 	[Fact]
+	public void ALaterPlaysFishStartsOnItsPath()
+	{
+		PlayerLoop.Quit();
+		Harness.Start(false);
+		Harness.Run("tap StartButton");
+		Assert.True(Until(() => GameObject.Find("Fish") != null, 30));
+		Vector3 at = GameObject.Find("Fish").transform.localPosition;
+		Assert.True(Mathf.Abs(at.x) / 4.5f + Mathf.Abs(at.y) / 3.5f <= 1);
+	}
+
+	[Fact]
 	public void MolesTakeFreeEmptyCellsWithinTheirAllowanceAndGiveBackCellAndAllowance()
 	{
 		AnimalController animals = AnimalController.sInstance;
