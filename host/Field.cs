@@ -161,13 +161,14 @@ public static class Field
 		return new Vector3(mapId % Width * Cell, mapId / Width * Cell, 0);
 	}
 
-	/// <summary>An object placed on the map in the cell mapId, with T and the other components.</summary>
+	/// <summary>An object placed on the map in the cell mapId, with T, a collider to press and the other components.</summary>
 	static T Deco<T>(string name, Transform parent, int mapId, params Type[] more) where T : Component
 	{
-		Type[] types = new Type[more.Length + 2];
+		Type[] types = new Type[more.Length + 3];
 		types[0] = typeof(T);
 		types[1] = typeof(ObjectManager);
-		more.CopyTo(types, 2);
+		types[2] = typeof(BoxCollider);
+		more.CopyTo(types, 3);
 		GameObject go = Node(name, parent, types);
 		go.transform.localPosition = Position(mapId);
 		go.GetComponent<ObjectManager>().m_MapId = mapId;

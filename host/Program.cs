@@ -1,5 +1,5 @@
 // The start: plays Unity's part for the game's scripts. It registers the scenes, loads "Boot", runs the player loop and
-// reads typed commands (tap, type, wait, show, quit) from standard input. No game logic lives here.
+// reads typed commands (tap, drag, type, wait, show, quit) from standard input. No game logic lives here.
 using System;
 using System.IO;
 using System.Linq;
@@ -65,6 +65,16 @@ public static class Program
 			Input.Tap(target);
 			PlayerLoop.Run(1f);
 			break;
+		case "drag":
+			string[] drag = arg.Split(' ');
+			float x, y;
+			if (drag.Length != 3 || !float.TryParse(drag[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x) || !float.TryParse(drag[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y)) { Console.WriteLine("drag PATH X Y"); break; }
+			GameObject dragged = Find(drag[0]);
+			if (dragged == null) { Console.WriteLine("no active object " + drag[0]); break; }
+			// The drag takes 1.5 s.
+			Input.Drag(dragged, new Vector3(x, y, 0));
+			PlayerLoop.Run(2.5f);
+			break;
 		case "type":
 			Keyboard.Type(arg);
 			PlayerLoop.Run(1f);
@@ -80,7 +90,7 @@ public static class Program
 		case "quit":
 			return false;
 		default:
-			Console.WriteLine("commands: tap PATH, type TEXT, wait SECONDS, show [PATH], quit");
+			Console.WriteLine("commands: tap PATH, drag PATH X Y, type TEXT, wait SECONDS, show [PATH], quit");
 			break;
 		}
 		return true;

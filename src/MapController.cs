@@ -34,4 +34,11 @@ public class MapController : MonoBehaviour {
 	public static Vector3 GetPositionByMapID(int mapId) {
 		return new Vector3(mapId % m_Width * sCellSize, mapId / m_Width * sCellSize, 0);
 	}
+
+	/// <summary>The cell of the grid nearest to a field position.</summary>
+	public static int GetMapIdByPosition(Vector3 position) {
+		int x = Mathf.Clamp(Mathf.RoundToInt(position.x / sCellSize), 0, m_Width - 1);
+		int y = Mathf.Clamp(Mathf.RoundToInt(position.y / sCellSize), 0, m_Height - 1);
+		return y * m_Width + x;
+	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Hands the touches on: while the boot runs to BootController.CheckTouch; after it, when m_TouchableFlag
 /// is on, a tap on a button's collider (seen from m_Camera) to that ButtonManager, unless a dialog holds
-/// the touch and the button is not in it.
+/// the touch and the button is not in it. A press on a placed object starts move mode with it.
 /// </summary>
 public class TouchController : MonoBehaviour
 {
@@ -49,11 +49,22 @@ public class TouchController : MonoBehaviour
 				BootController.sInstance.CheckTouch();
 			return;
 		}
+		if (m_MovingObject != null)
+		{
+			MoveObject();
+			return;
+		}
 		if (!m_TouchableFlag)
 			return;
 		RaycastHit hit;
 		if (!Physics.Raycast(m_Camera.ScreenPointToRay(Input.mousePosition), out hit))
 			return;
+		ObjectManager placed = hit.transform.GetComponent<ObjectManager>();
+		if (placed != null && Input.GetMouseButtonDown(0) && DialogBase.IsTouchable(placed.transform))
+		{
+			SetMovingObject(placed.gameObject);
+			return;
+		}
 		ButtonManager button = hit.transform.GetComponent<ButtonManager>();
 		if (button == null || !DialogBase.IsTouchable(button.transform))
 			return;
@@ -67,6 +78,21 @@ public class TouchController : MonoBehaviour
 			button.OnTouchEndCallBack();
 			button.StartAnimation("Release");
 		}
+	}
+
+	// While the touch is held the moved object takes the cell under it on the field's map; the release leaves
+	// it there and ends move mode.
+	void MoveObject()
+	{
+		if (!Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0))
+			return;
+		Transform moved = m_MovingObject.transform;
+		int mapId = MapController.GetMapIdByPosition(moved.parent.InverseTransformPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition)));
+		ObjectManager placed = m_MovingObject.GetComponent<ObjectManager>();
+		if (placed.m_MapId != mapId)
+			placed.SetMapId(mapId);
+		if (Input.GetMouseButtonUp(0))
+			SetMovingObject(null);
 	}
 
 	public static bool GetMovingModeFlag()

@@ -164,6 +164,17 @@ public class FieldTests : IDisposable
 	}
 
 	[Fact]
+	public void AFenceDraggedOntoANewCellJoinsItsNeighbour()
+	{
+		DecoPartConnect[] fences = Enumerable.Range(1, 3).Select(i => Get<DecoPartConnect>("Fence" + i)).ToArray();
+		Vector3 above = Camera.main.WorldToScreenPoint(fences[0].transform.position + new Vector3(0, 2, 0));
+		Harness.Run(FormattableString.Invariant($"drag Fence3 {above.x} {above.y}"));
+		Assert.False(TouchController.GetMovingModeFlag());
+		Assert.Equal(fences[0].objManager.m_MapId + 10, fences[2].objManager.m_MapId);
+		Assert.Equal(new[] { 3, 8, 4 }, fences.Select(f => f.m_ConnectMask));
+	}
+
+	[Fact]
 	public void AnimatedPartsFollowTheirSpriteAnimationAndShelfRowsShowNearTheCamera()
 	{
 		exSpriteAnimation fire = Get<exSpriteAnimation>("FirePlace");

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Physics, Ray, RaycastHit and the colliders: a ray hits only the collider of the
-// object Input.Tap named, during the two frames of that tap.
+// object Input.Tap or Input.Drag named, while that touch lasts.
 using System;
 
 namespace UnityEngine
