@@ -1,4 +1,4 @@
-// The field of the scene "game" as the inspector holds it: the decorations cats use (a fountain, a fireplace with an
+// The field of the scene "game" as the inspector holds it: the decorations cats use (two fountains, a fireplace with an
 // animated part, a flower bed), the flower clock, the Ferris wheel, joined deco parts, the cats, the animals with their
 // boxes and prefabs, a fish path, and a shelf list.
 using System;
@@ -27,12 +27,31 @@ public static class Field
 			new Fountain2.Action { direction = Character.DIRECTION.LEFT, type = Fountain2.ActionType.Touch, floatParam1 = 1 },
 			new Fountain2.Action { direction = Character.DIRECTION.RIGHT, type = Fountain2.ActionType.Sit, floatParam1 = 2, floatParam2 = 3 },
 			new Fountain2.Action { direction = Character.DIRECTION.LEFT, type = Fountain2.ActionType.Glad, floatParam1 = 1 } };
+		// The ripple plays its clip once and ends itself.
+		exSpriteAnimClip rippleClip = ScriptableObject.CreateInstance<exSpriteAnimClip>();
+		rippleClip.name = "Ripple";
+		rippleClip.stopAction = exSpriteAnimClip.StopAction.Destroy;
+		exAtlas rippleAtlas = Atlas("Ripple", 4);
+		for (int i = 0; i < 4; i++)
+			rippleClip.frameInfos.Add(new exSpriteAnimClip.FrameInfo { atlas = rippleAtlas, index = i, length = 0.25f });
 		GameObject ripple;
 		using (Resources.BuildingAssets())
-			ripple = Sprite("Ripple", null);
+			ripple = Node("Ripple", null, typeof(exSprite), typeof(exSpriteAnimation));
+		ripple.GetComponent<exSpriteAnimation>().defaultAnimation = rippleClip;
+		ripple.GetComponent<exSpriteAnimation>().playAutomatically = true;
 		Set(fountain, "frolicRipple", ripple);
 		Set(fountain, "touchRipple", ripple);
 		Set(fountain, "touchRippleOffset", new Vector3(0.5f, 0, -0.1f));
+
+		Fountain3 pool = Deco<Fountain3>("Fountain3", field, 27);
+		pool.entryPoints = new[] { new Vector3(-2, 0, 0), new Vector3(2, 0, 0) };
+		pool.middlePoints = new[] { new Vector3(-1.5f, 0.5f, 0), new Vector3(1.5f, 0.5f, 0) };
+		pool.actionPoints = new[] { new Vector3(-1, 1, 0), new Vector3(0.5f, 0.5f, 0) };
+		Set(pool, "simultaneousUse", true);
+		Set(pool, "ActionTypes", new[] { Fountain3.ActionType.SitAround, Fountain3.ActionType.PlayInPool });
+		Set(pool, "sitTimes", new[] { 0.8f, 0.8f });
+		Set(pool, "sitStartTimings", new[] { 0.7f, 0.7f });
+		Set(pool, "m_Ripple", ripple);
 
 		FirePlace fire = Deco<FirePlace>("FirePlace", field, 4, typeof(exSprite), typeof(exSpriteAnimation), typeof(ObjectAnimationManager));
 		Set(fire, "entryPoints", new[] { new Vector3(-2, 0, 0), new Vector3(2, 0, 0) });
@@ -127,7 +146,7 @@ public static class Field
 		path.fromCenter = Array.ConvertAll(path.paths, p => p.normalized);
 		for (int i = 0; i < 4; i++)
 			path.pathLength += Vector3.Distance(path.paths[i], path.paths[(i + 1) % 4]);
-		Sprite("Fish", fishes).AddComponent<FishAnimationManager>();
+		Sprite("Fish", fishes).AddComponent<FishAnimationManager>().transform.localPosition = path.paths[0];
 
 		Transform shelves = Node("ShelfList", null).transform;
 		for (int i = 0; i < 3; i++) {
@@ -142,13 +161,14 @@ public static class Field
 		return new Vector3(mapId % Width * Cell, mapId / Width * Cell, 0);
 	}
 
-	/// <summary>An object placed on the map in the cell mapId, with T and the other components.</summary>
+	/// <summary>An object placed on the map in the cell mapId, with T, a collider to press and the other components.</summary>
 	static T Deco<T>(string name, Transform parent, int mapId, params Type[] more) where T : Component
 	{
-		Type[] types = new Type[more.Length + 2];
+		Type[] types = new Type[more.Length + 3];
 		types[0] = typeof(T);
 		types[1] = typeof(ObjectManager);
-		more.CopyTo(types, 2);
+		types[2] = typeof(BoxCollider);
+		more.CopyTo(types, 3);
 		GameObject go = Node(name, parent, types);
 		go.transform.localPosition = Position(mapId);
 		go.GetComponent<ObjectManager>().m_MapId = mapId;

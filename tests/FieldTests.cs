@@ -74,6 +74,39 @@ public class FieldTests : IDisposable
 	}
 
 	[Fact]
+	public void AnIdleCatWalksAboutAndUsesADecorationASecondTime()
+	{
+		Character cat = Get<Character>("FieldCat1");
+		int uses = 0;
+		CharacterState was = cat.m_State;
+		Assert.True(Until(() => {
+			if (cat.m_State != was && (was = cat.m_State) != CharacterState.None) uses++;
+			return uses == 2;
+		}, 180));
+	}
+
+	[Fact]
+	public void WalkingCatsUseTheSecondFountainAndFreeIt()
+	{
+		Fountain3 pool = Get<Fountain3>("Fountain3");
+		Character[] cats = UnityEngine.Object.FindObjectsOfType<Character>();
+		Assert.True(Until(() => cats.Any(c => c.m_State == CharacterState.Decoparts_Fountain3), 300));
+		Assert.True(pool.IsBusy());
+		Assert.True(Until(() => !pool.IsBusy(), 60));
+	}
+
+	[Fact]
+	public void AFountainRippleEndsWhenItsClipIsOver()
+	{
+		NoFieldCats();
+		Fountain2 fountain = Get<Fountain2>("Fountain");
+		fountain.CreateTouchRipple(Cat(fountain, fountain.entryPoints[0]));
+		PlayerLoop.Step();
+		Assert.NotNull(fountain.transform.Find("Ripple(Clone)"));
+		Assert.True(Until(() => fountain.transform.childCount == 0, 1.1f));
+	}
+
+	[Fact]
 	public void FlowerClockHandsFollowTheClockAndItChimesTheHourCount()
 	{
 		FlowerClock clock = Get<FlowerClock>("FlowerClock");
@@ -128,6 +161,17 @@ public class FieldTests : IDisposable
 		PlayerLoop.Step();
 		Assert.Equal(new[] { 6, 8, 1 }, fences.Select(f => f.m_ConnectMask));
 		Assert.Equal("FenceJoin6", fences[0].GetComponent<exSprite>().spriteName);
+	}
+
+	[Fact]
+	public void AFenceDraggedOntoANewCellJoinsItsNeighbour()
+	{
+		DecoPartConnect[] fences = Enumerable.Range(1, 3).Select(i => Get<DecoPartConnect>("Fence" + i)).ToArray();
+		Vector3 above = Camera.main.WorldToScreenPoint(fences[0].transform.position + new Vector3(0, 2, 0));
+		Harness.Run(FormattableString.Invariant($"drag Fence3 {above.x} {above.y}"));
+		Assert.False(TouchController.GetMovingModeFlag());
+		Assert.Equal(fences[0].objManager.m_MapId + 10, fences[2].objManager.m_MapId);
+		Assert.Equal(new[] { 3, 8, 4 }, fences.Select(f => f.m_ConnectMask));
 	}
 
 	[Fact]
@@ -197,6 +241,17 @@ public class FieldTests : IDisposable
 		Assert.Null(bed.GetUseParam(Cat(bed, bed.entryPoints[1])));
 		bed.Finish();
 		Assert.NotNull(bed.GetUseParam(Cat(bed, bed.entryPoints[1])));
+	}
+
+	[Fact]
+	public void ALaterPlaysFishStartsOnItsPath()
+	{
+		PlayerLoop.Quit();
+		Harness.Start(false);
+		Harness.Run("tap StartButton");
+		Assert.True(Until(() => GameObject.Find("Fish") != null, 30));
+		Vector3 at = GameObject.Find("Fish").transform.localPosition;
+		Assert.True(Mathf.Abs(at.x) / 4.5f + Mathf.Abs(at.y) / 3.5f <= 1);
 	}
 
 	[Fact]
