@@ -14,6 +14,8 @@ namespace UnityEngine
 		// WaitForEndOfFrame, then the destroys that are due.
 		public static void Step()
 		{
+			// What the collector found unreachable is finalized before the frame, as a frame's real time allows in Unity.
+			System.GC.WaitForPendingFinalizers();
 			Time.frameCount++;
 			Time.s_Time += Time.deltaTime;
 			Time.s_Real += Time.Step;
