@@ -100,16 +100,6 @@ public class BootTests : IDisposable
 		Assert.True(BootController.QuitBootScene);
 	}
 
-	[Fact]
-	public void FirstPlayWithoutTheServerKeepsTheAgreementOpen()
-	{
-		Harness.StopServer();
-		Harness.Start(true);
-		Harness.Run("tap AgreeButton", "wait 30");
-		Assert.True(Shown("AgreeButton"));
-		Assert.False(PrefsAccessor.GetUserCreateSccess());
-	}
-
 	static void Strings(Property.LANGUAGES language, params GameString.LocalStrings[] strings)
 	{
 		PlayerLoop.Reset();

@@ -158,6 +158,8 @@ public class NetworkTests : IDisposable
 		Assert.False(Shown("NetworkIcon"));
 		Assert.True(FunctionCheckState.m_HasServerParamLoaded);
 		Harness.Run("tap DialogNetworkError/CloseButton");
+		Assert.True(Shown("AgreeButton"));
+		Assert.False(PrefsAccessor.GetUserCreateSccess());
 		Harness.StartServer();
 		Harness.Run("tap AgreeButton", "wait 3");
 		Assert.False(Shown("DialogAgreement"));
