@@ -11,10 +11,10 @@ public static class PrefsAccessor
 	const string SNOOPY_BADGE_SHOWN = "SnoopyBadgeShown";
 	const string SHOP_DECO_PARTS_LIST = "ShopDecoPartsList";
 
-	/// <summary>True on the first start of the game only: the start is recorded as it is asked.</summary>
+	/// <summary>True on the first start of the game, and on each later one until the account has been made.</summary>
 	public static bool GetFirstActive()
 	{
-		bool first = !PlayerPrefs.HasKey(FIRST_ACTIVE);
+		bool first = !PlayerPrefs.HasKey(FIRST_ACTIVE) || !GetUserCreateSccess();
 		PlayerPrefs.SetInt(FIRST_ACTIVE, 1);
 		return first;
 	}

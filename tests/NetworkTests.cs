@@ -149,7 +149,7 @@ public class NetworkTests : IDisposable
 	}
 
 	[Fact]
-	public void AFirstPlayWithTheServerDownEndsInTheErrorDialogAndAgreeingAgainGoesOn()
+	public void AFirstPlayWithTheServerDownEndsInTheErrorDialogAndARestartAgreesAgain()
 	{
 		Harness.StopServer();
 		Harness.Start(true);
@@ -161,7 +161,8 @@ public class NetworkTests : IDisposable
 		Assert.True(Shown("AgreeButton"));
 		Assert.False(PrefsAccessor.GetUserCreateSccess());
 		Harness.StartServer();
-		Harness.Run("tap AgreeButton", "wait 3");
+		Assert.DoesNotContain("checkadvanced", Restart() + Harness.Run("wait 3"));
+		Assert.Contains("POST /user/register 200", Harness.Run("tap AgreeButton", "wait 3"));
 		Assert.False(Shown("DialogAgreement"));
 		Assert.True(PrefsAccessor.GetUserCreateSccess());
 	}
