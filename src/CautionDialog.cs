@@ -130,10 +130,11 @@ public class CautionDialog : DialogBase
 			this.m_CautionType = CautionDialog.CautionType.NONE;
 			if (this.m_Callback != null)
 			{
-				// The callback runs at most once and is cleared so a later close does not run it
-				// again.
-				this.m_Callback();
+				// The callback runs at most once and is cleared before it runs, so a later close does
+				// not run it again and a callback that opens a new caution keeps its own.
+				Action callback = this.m_Callback;
 				this.m_Callback = null;
+				callback();
 			}
 			TouchController.sInstance.ResetUITouchFlags();
 			UIController.CloseDialog(base.name, null);

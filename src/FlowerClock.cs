@@ -56,9 +56,9 @@ public class FlowerClock : DecopartsManager {
 	private void _UpdateClockScale(int hour, int minute, Clock clock)
 	{
 		{
-			// Minutes since midnight, 0 to 1439; the hour hand is largest at 6:00 (360) and
-			// smallest at midnight.
-			int total = hour*60 + minute;
+			// Minutes on the 12-hour dial, 0 to 719; the hour hand is largest at 6:00 and 18:00
+			// (360) and smallest at noon and midnight.
+			int total = (hour % 12)*60 + minute;
 
 			if(total == 0)
 			{
@@ -77,8 +77,8 @@ public class FlowerClock : DecopartsManager {
 			}
 			else
 			{
-				// After 6:00 the scale shrinks again; at 23:59 total is 1439 and frate is about
-				// 2.997, which Mathf.Lerp clamps to 1 and so to m_MinScale.
+				// After 6:00 the scale shrinks again; at 11:59 (and 23:59) total is 719 and frate
+				// is about 0.997, close to m_MinScale.
 				float frate = (total - 360) / 360f;// 0 ~ 1
 				float scale = Mathf.Lerp(this.m_MaxScale, this.m_MinScale, frate);
 				clock.hourHand.scale = new Vector2(scale, scale);

@@ -32,11 +32,16 @@ public class NewFlowerDialog : DialogBase
             if (Property.LanguageIndex == Property.LANGUAGES.JA)
             {
                 // For Japanese, the part from the parenthesis onward moves to a smaller second
-                // line, and only the part before it counts toward the size check.
+                // line, and only the part before it counts toward the size check; a name with no
+                // parenthesis counts whole.
                 insertPosition = itemStr.IndexOf("(");
                 if (0 <= insertPosition)
                 {
                     itemStr = itemStr.Insert(insertPosition, "<size='24'>\n") + "</size>";
+                }
+                else
+                {
+                    insertPosition = itemStr.Length;
                 }
             }
             else

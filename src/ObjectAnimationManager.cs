@@ -62,6 +62,10 @@ public class ObjectAnimationManager : MonoBehaviour {
             _Reset();
             return;
         }
+        // A switch to another synced clip first hides and resets the objects of the clip before.
+        if (beforeAnimeInfoList != animeinfoList) {
+            _Reset();
+        }
 
         int frameIndex = spriteAnimation.GetCurFrameIndex();
         foreach (AnimeInfo animeinfo in animeinfoList) {

@@ -287,8 +287,8 @@ public class ShopAkindo : ShopIconHelper
 		}
 		else
 		{
-			// Present branch: only one button is shown and the price icon always uses the coin
-			// sprite.
+			// Present branch: only one button is shown and the price icon is shown with the coin
+			// sprite at its plain size.
 			this.m_AkindoText.SetTextByKeyString("AKINDO_LOST_PRESENT_TEXT", true, string.Empty);
 			this.m_BuyButtonText.SetTextByKeyString("SHOP_GET", true, string.Empty);
 			this.m_BuyButton.SetActive(true);
@@ -302,6 +302,8 @@ public class ShopAkindo : ShopIconHelper
 			this.m_IconTexture.gameObject.SetActive(true);
 			this.m_IconTexture.color = Color.white;
 			SpriteUtility.SetSpriteFromName(this.m_PriceIcon, "Item0401", ItemMaterialType.Default);
+			this.m_PriceIcon.scale = new Vector2(1f, 1f);
+			this.m_PriceIcon.gameObject.SetActive(true);
 			this.m_ExtendShopIcon.gameObject.SetActive(false);
 			SpriteUtility.SetItemSprite(this.m_IconTexture, item, ItemMaterialType.Default);
 			float size = 0f;

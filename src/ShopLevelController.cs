@@ -440,6 +440,11 @@ public class ShopLevelController : MonoBehaviour
 		// Adds exactly the shortfall of the displayed level to both real and displayed totals so
 		// they advance together.
 		int addPoint = GetRemainExperienceToNextLevel ();
+		// At the limit level there is no next level to add.
+		if (addPoint == MAX_LEVEL_EXPERIENCE)
+		{
+			return;
+		}
 
 		AddShopExperience (addPoint);
 		AddDummyShopExperience (addPoint);

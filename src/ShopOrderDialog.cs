@@ -461,8 +461,8 @@ public class ShopOrderDialog : DialogBase
 					this.m_SpecialItemIcon[j2].GetComponent<exSprite>().color = ((j2 == 0) ? this.DEFAULT_SHOP_LABEL_COLOR_BLUE : this.DEFAULT_SHOP_LABEL_COLOR_RED);
 				}
 				transform.gameObject.SetActive(true);
-				// The info panel is filled on each pass through the slot loop, so the last shown
-				// present decides its contents; Item_0 and Item_1 both take the current present.
+				// The info panel is filled on each pass through the slot loop; Item_0 keeps the
+				// first present, and Item_1 takes the present of the last pass.
 				foreach (Transform transform3 in this.m_SpecialItemInfo.transform)
 				{
 					string name = transform3.name;
@@ -483,6 +483,10 @@ public class ShopOrderDialog : DialogBase
 							// to x -30 and Item_1 sits at x 140.
 							transform3.localPosition = ((this.m_SpecialItemList.Count != 1) ? new Vector3(-30f, 0f, -1f) : new Vector3(60f, 0f, -1f));
 							transform3.gameObject.SetActive(true);
+							if (j2 != 0)
+							{
+								break;
+							}
 							Debug.LogError("Item_0:" + objectName);
 							transform3.FindChild("ItemIcon").GetComponent<ItemIconSprite>().SetSprite(objectName, null);
 							transform3.FindChild("ItemCount").GetComponent<TextMeshHelper>().SetText(specialPresent2.ItemCount.ToString());

@@ -180,6 +180,7 @@ public class SoundManager : EL_Singleton<SoundManager> {
     private GameObject currentJingle;    
     private string currentJingleFile = string.Empty;
     private bool isBGMVolumeResume = false;
+    private float jingleBgmVolume;
     private System.Action callBackJingle = null;
 
     public void setJingleCallback(System.Action act)
@@ -248,8 +249,10 @@ public class SoundManager : EL_Singleton<SoundManager> {
         //------ 既にジングルを再生していたらそれをdestroyして再利用 ------
         if (currentJingle != null)
         {
-            // Interrupting a jingle sets this flag, so that the destroyed jingle's completion, if
-            // it fires, neither restores the volume nor runs the callback.
+            // Interrupting a jingle sets this flag: the music is already lowered, and the new jingle
+            // restores the volume the destroyed one lowered it from. The destroyed jingle's completion
+            // is dropped with it.
+            currentJingle.GetComponent<OneShotSE>().SetCompleteDelegate(null);
             isBGMVolumeResume = true;
             Destroy(currentJingle);
             currentJingle = null;
@@ -268,7 +271,9 @@ public class SoundManager : EL_Singleton<SoundManager> {
         se.SE = _jingle;
 
         //BGMを25%に下げる
-        float oldBgmVolume = currentBGMVolume;
+        float oldBgmVolume = isBGMVolumeResume ? jingleBgmVolume : currentBGMVolume;
+        jingleBgmVolume = oldBgmVolume;
+        isBGMVolumeResume = false;
         SetBGMVolume(oldBgmVolume * 0.25f);
 
         //ジングルが終了したらBGM復帰

@@ -115,6 +115,9 @@ public class FieldTests : IDisposable
 		DateTimeOffset after = DateTimeOffset.Now;
 		Quaternion hour = clock.transform.Find("HourHand").localRotation;
 		Assert.Contains(new[] { before, after }, t => hour == Quaternion.Euler(30, 0, 0) * Quaternion.AngleAxis(-((t.Hour * 60 + t.Minute) / 2), Vector3.forward));
+		MethodInfo scale = typeof(FlowerClock).GetMethod("_UpdateClockScale", BindingFlags.Instance | BindingFlags.NonPublic);
+		scale.Invoke(clock, new object[] { 18, 0, ((Array)Field(clock, "clocks")).GetValue(0) });
+		Assert.Equal(new Vector2(1.2f, 1.2f), clock.transform.Find("HourHand").GetComponent<exSprite>().scale);
 		NoFieldCats();
 		MethodInfo chime = typeof(FlowerClock).GetMethod("_PlaySE", BindingFlags.Instance | BindingFlags.NonPublic);
 		Assert.Equal(12, Harness.Capture(() => {
@@ -185,6 +188,21 @@ public class FieldTests : IDisposable
 			Assert.Equal(0.5f * frame, spark.localPosition.y, 4);
 			Assert.Equal(frame != 3, spark.renderer.enabled);
 		}
+		exSpriteAnimClip smoke = ScriptableObject.CreateInstance<exSpriteAnimClip>();
+		smoke.name = "Smoke";
+		smoke.frameInfos.Add(fire.defaultAnimation.frameInfos[0]);
+		fire.animations.Add(smoke);
+		ObjectAnimationClip puff = ScriptableObject.CreateInstance<ObjectAnimationClip>();
+		puff.syncTarget = smoke;
+		puff.frames = new[] { new ObjectAnimationClip.Frame() };
+		GameObject cloud = new GameObject("Cloud", typeof(ObjectAnimation));
+		cloud.transform.parent = fire.transform;
+		cloud.GetComponent<ObjectAnimation>().clips = new[] { puff };
+		ObjectAnimationManager manager = fire.gameObject.AddComponent<ObjectAnimationManager>();
+		manager.Sync();
+		fire.Play("Smoke");
+		manager.Sync();
+		Assert.True(cloud.activeSelf && !spark.gameObject.activeSelf);
 		Assert.True(Program.Find("Row1/Item") != null && Program.Find("Row3/Item") == null);
 		GameObject.Find("ShelfList").transform.localPosition = new Vector3(0, 1600, 0);
 		PlayerLoop.Step();

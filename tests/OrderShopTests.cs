@@ -52,7 +52,12 @@ public class OrderShopTests : IDisposable
 	[Fact]
 	public void CathouseOpensTheFirstCatsOrderOrTheCautionWithNoCat()
 	{
+		Cat(0).m_SpecialItemList.Clear();
+		Cat(0).m_SpecialItemList.Add(new OrderShopModel.SpecialPresent { ItemId = (int)ItemList.APPLE, ItemCount = 2 });
+		Cat(0).m_SpecialItemList.Add(new OrderShopModel.SpecialPresent { ItemId = (int)ItemList.EGG, ItemCount = 7 });
 		Harness.Run("tap CATHOUSE");
+		Transform info = UIController.GetDialog<ShopOrderDialog>().m_SpecialItemInfo.transform;
+		Assert.Equal(new[] { "2", "7" }, new[] { "Item_0", "Item_1" }.Select(n => info.Find(n + "/ItemCount").GetComponent<TextMesh>().text));
 		OrderList.InnerClass order = Order(Cat(0));
 		Assert.Same(Cat(0), Line.m_SelectCat);
 		Assert.Equal(order.Money.ToString(), Text("Memo/Money"));

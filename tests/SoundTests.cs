@@ -56,6 +56,11 @@ public class SoundTests : IDisposable
 		}, 1);
 		Assert.Equal("[audio] BGM_MainTitle volume 0.25\n[audio] SE043_DL volume 0.8\n[audio] JIN001_DL\n", played);
 		Assert.Contains("[audio] BGM_MainTitle\n", Harness.Run("wait 3").Replace("\r", ""));
+		sound.PlayJingle(SoundManager.JINGLE.DailyBonus);
+		sound.PlayJingle(SoundManager.JINGLE.LevelUp);
+		Assert.Equal(0.25f, sound.GetBGMVolume());
+		Harness.Run("wait 4");
+		Assert.Equal(1f, sound.GetBGMVolume());
 
 		PlayerPrefs.SetInt("UseBGM", 0);
 		PlayerPrefs.SetInt("UseSE", 0);
