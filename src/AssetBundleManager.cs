@@ -68,7 +68,7 @@ public static class AssetBundleManager
 
         // 非同期アセットバンドル通信
         HTTP.RequestAssetBundles2(downloadList,
-            index => { },
+            wwwRequestIndexChanged,
             // ダウンロード進捗度リターンメソッド
             wwwMultiRequestProgress,
             // すべてのリクエストの完了時の処理（「こっちは最後に実行される」…ということはwwwListには沢山の実行結果が含まれている）
@@ -87,8 +87,9 @@ public static class AssetBundleManager
                         // AssetBundle名解決
                         string key = HTTP.URLToAssetBundleName(www.url);
 
-                        // インメモリキャッシュ処理
-                        m_AssetBundleCache.Add(key, new AssetVersion(key, nameVersion[key], www.assetBundle));
+                        // インメモリキャッシュ処理 (an overlapping load may have cached the bundle already)
+                        if (!m_AssetBundleCache.ContainsKey(key))
+                            m_AssetBundleCache.Add(key, new AssetVersion(key, nameVersion[key], www.assetBundle));
 
                         // ファイルの保存
                         try
@@ -126,12 +127,18 @@ public static class AssetBundleManager
                         }
                     }
                 }
+                catch (Exception e)
+                {
+                    // The bundles after the failing one are not taken: the load is reported as failed.
+                    Debug.LogError(e);
+                    error_code = ErrorCode.ERROR_UNKNOWN;
+                }
 				finally {
                     // バージョン情報保存
                     PlayerPrefs.Save();
 
                     //アセットバンドル管理メソッド実行
-                    AssetBundleLoadComplete(assetBundles, ErrorCode.NON_ERROR);
+                    AssetBundleLoadComplete(assetBundles, error_code);
                 }
             },
             time_out_time);

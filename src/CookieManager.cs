@@ -67,7 +67,7 @@ public class CookieManager : Singleton<CookieManager>
             if (string.IsNullOrEmpty(cookieNode))
                 continue;
 
-            string[] cookieValue = cookieNode.Split('=');
+            string[] cookieValue = cookieNode.Split(new[] { '=' }, 2);
 
             if (2 <= cookieValue.Length)
                 dic.Add(cookieValue[0].Trim(), cookieValue[1].Trim());
@@ -96,6 +96,8 @@ public class CookieManager : Singleton<CookieManager>
     public static void SetCookie(string cookie)
     {
         Singleton<CookieManager>.I.Cookie = cookie;
+        // The values read from the cookie before are read again from the new one.
+        cookieDictionary.Clear();
         PlayerPrefs.SetString(COOKIE_STORE_KEY, cookie);
         PlayerPrefs.Save();
 

@@ -1,4 +1,6 @@
 public enum ErrorCode
 {
 	NON_ERROR,
+	ERROR_FATAL,
+	ERROR_UNKNOWN,
 }

@@ -164,20 +164,23 @@ public class HTTP : Singleton<HTTP>
 
         float totalProgress = 0;
         List<WWW> succeededWWWs = new List<WWW>();
+        ErrorCode errorCode = ErrorCode.NON_ERROR;
 
-        while (true)
+        while (MultiRequestList.Count > 0)
         {
             // Error状態が1つでもあった場合は即打ち止めにする
             if (MultiRequestList.Any(r => r.Status == RequestStatus.ERROR_FATAL))
             {
                 this.StopMultiRequests();
                 MultiRequestList.Clear();
+                errorCode = ErrorCode.ERROR_FATAL;
                 break;
             }
             if (MultiRequestList.Any(r => r.Status == RequestStatus.ERROR_UNKNOWN))
             {
                 this.StopMultiRequests();
                 MultiRequestList.Clear();
+                errorCode = ErrorCode.ERROR_UNKNOWN;
                 break;
             }
 
@@ -185,6 +188,7 @@ public class HTTP : Singleton<HTTP>
             {
                 try
                 {
+                    totalProgress = 0;
                     for (int j = 0; j < MultiRequestList.Count; ++j)
                     {
                         if (MultiRequestList[j] != null && MultiRequestList[j].www != null)
@@ -203,6 +207,7 @@ public class HTTP : Singleton<HTTP>
                     Debug.LogError("CheckMultiRequestStatus " + e);
                     this.StopMultiRequests();
                     MultiRequestList.Clear();
+                    errorCode = ErrorCode.ERROR_UNKNOWN;
                     break;
                 }
             }
@@ -230,7 +235,7 @@ public class HTTP : Singleton<HTTP>
 
         if (completed != null)
         {
-            completed(succeededWWWs, ErrorCode.NON_ERROR);
+            completed(succeededWWWs, errorCode);
         }
     }
 
@@ -357,7 +362,7 @@ public class HTTP : Singleton<HTTP>
         string typename = string.Empty;
         foreach (string key in HTTP.GetInstance().m_RoutingRules.Keys)
         {
-            if (assetName.StartsWith(key))
+            if (Regex.Match(assetName, key).Success)
             {
                 typename = HTTP.GetInstance().m_RoutingRules[key];
                 break;

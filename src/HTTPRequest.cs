@@ -28,7 +28,10 @@ public class HTTPRequest
     /// </summary>
     public void Abort()
     {
-        this.www.Dispose();
+        // The request's coroutine stops at its next check; a request not yet made has no handle.
+        this.Status = RequestStatus.ERROR_FATAL;
+        if (this.www != null)
+            this.www.Dispose();
     }
 
     public IEnumerator Request<T>(string URL, int retryCount, object postData, WWWProgressChanged wwwProgressChanged, WWWResponce wwwResponce, WWWJSONResponce<T> wwwJsonResponce, WWWFailed wwwFailed) where T : new()
@@ -118,6 +121,9 @@ public class HTTPRequest
 
                 yield return new WaitForEndOfFrame();
             }
+            // Aborted
+            if (this.Status == RequestStatus.ERROR_FATAL)
+                yield break;
 
             if (string.IsNullOrEmpty(www.error) == false || this.Status == RequestStatus.TIMEOUT)
             {
@@ -155,6 +161,7 @@ public class HTTPRequest
                         }
                         this.error = www.error;
                         this.Status = RequestStatus.ERROR_FATAL;
+                        this.www.Dispose();
                         yield break;
                     }
                     else
@@ -210,7 +217,7 @@ public class HTTPRequest
                 else if (wwwJsonResponce != null)
                 {
 #if !UNITY_WEBPLAYER
-                    string responceJSON = System.Text.RegularExpressions.Regex.Unescape(www.text);
+                    string responceJSON = www.text;
 #else
  string responceJSON=www.text;
 #endif
@@ -244,7 +251,7 @@ public class HTTPRequest
         {
             foreach (DictionaryEntry item in (Hashtable)postData)
             {
-                string str = item.Value.ToString();
+                string str = System.Convert.ToString(item.Value);
                 wwwForm.AddField(item.Key.ToString(), str);
             }
         }
@@ -254,7 +261,7 @@ public class HTTPRequest
 
             foreach (FieldInfo field in fields)
             {
-                wwwForm.AddField(field.Name, field.GetValue(postData).ToString());
+                wwwForm.AddField(field.Name, System.Convert.ToString(field.GetValue(postData)));
             }
         }
 

@@ -388,9 +388,8 @@ public class ResourceManager : Singleton<ResourceManager>
             string tmpPath = CreateCachePath(tmpName);
 
                 if (downloading_command.Path.IndexOf("/") >= 0) {
-                    // Only the first path segment is created as a directory, so paths nested two
-                    // or more folders deep will fail to write.
-                    Directory.CreateDirectory(tmpPath.Substring(0, tmpPath.LastIndexOf("/") + 1) + downloading_command.Path.Substring(0, downloading_command.Path.IndexOf("/")));
+                    // Every folder of the path is created, however deep it is nested.
+                    Directory.CreateDirectory(tmpPath.Substring(0, tmpPath.LastIndexOf("/") + 1) + downloading_command.Path.Substring(0, downloading_command.Path.LastIndexOf("/")));
                 }
 
                 string cachePath = CreateCachePath(downloading_command.Path);

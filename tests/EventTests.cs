@@ -70,12 +70,13 @@ public class EventTests : IDisposable
 	public void TimedEventsCountDownAndSwitchOffAtZero()
 	{
 		Play("{'FISHING_EVENT_TIME_REMAINING': 100, 'ORDER_REWARD_BONUS_EVENT_REMAINING': 150, 'ORDER_REWARD_BONUS_TARGET_ITEMS': [{'id': 3}]," +
-			"'FLOWER_POINT_EVENT': {'key': 'f1', 'e_remaining': 200, 'b_remaining': 250}, 'EXPLORER_POINT_EVENT': {'key': 'x1', 'e_remaining': 200, 'b_remaining': 250}}");
+			"'FLOWER_POINT_EVENT': {'key': \"spring \\\"f1\\\"\", 'e_remaining': 200, 'b_remaining': 250}, 'EXPLORER_POINT_EVENT': {'key': 'x1', 'e_remaining': 200, 'b_remaining': 250}}");
 		PlayerPrefs.SetInt("TutorialEnd_LetsFishing", 1);
 		Level(30);
 		Assert.True(EventController.IS_FISHING_CAMPAIGN);
 		Assert.True(EventController.IS_ORDER_REWARD_BONUS_EVENT && EventController.IsOrderRewardBonusEvent(2));
 		Assert.True(EventController.IsFlowerPointEventEnable() && EventController.IsExplorerPointEventEnable());
+		Assert.Equal("spring \"f1\"", EventController.FLOWER_POINT_EVENT.key);
 		Wait(EventController.FISHING_EVENT_TIME_REMAINING + 0.1f);
 		Assert.False(EventController.IS_FISHING_CAMPAIGN);
 		Assert.True(EventController.IS_ORDER_REWARD_BONUS_EVENT);

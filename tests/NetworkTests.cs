@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -47,6 +48,10 @@ public class NetworkTests : IDisposable
 		Assert.Contains("nyankouspt=1%3A", cookie);
 		Restart();
 		Assert.Equal(cookie, CookieManager.GetCookie());
+		Assert.StartsWith("1%3A", Singleton<CookieManager>.I.GetPtCookieValue());
+		CookieManager.SetCookie(cookie.Replace("nyankouspt=1%3A", "nyankouspt=2%3A"));
+		Assert.StartsWith("2%3A", Singleton<CookieManager>.I.GetPtCookieValue());
+		CookieManager.SetCookie(cookie);
 		UserDataModel data = null;
 		PlayerController.AddRuby(7);
 		WebRequest.sInstance.GetUserData(d => data = d, null, true);
@@ -84,6 +89,8 @@ public class NetworkTests : IDisposable
 		});
 		Assert.Equal(new[] { "404 Not Found", "403 Forbidden" }, failed);
 		Assert.Equal(1, Tries(output, "/user/none"));
+		Output(() => HTTP.Request(HTTP.CreateURL(false, "/log/send"), new UserDataModel { ruby = 3 }, null, null, null), 1);
+		Assert.Contains("{\"userId\":\"\",\"ruby\":\"3\"}", File.ReadAllText(Path.Combine(Harness.ServerDir, "logs.txt")));
 		Harness.StopServer();
 		bool down = false;
 		output = Output(() => Singleton<HTTPRequest2>.I.RequestAPI<RegisterModel>("/user/checkadvanced", r => { }, () => down = true), 4);
@@ -127,6 +134,44 @@ public class NetworkTests : IDisposable
 		Assert.Contains("URL:file://", load(1));
 		Assert.Contains("GET /assets/dev/4.5/Shop01.android.unity3d?v=2 200", load(2));
 		Assert.Equal(2f, PlayerPrefs.GetFloat("Shop01"));
+	}
+
+	[Fact]
+	public void LoadAssetBundleOfSeveralBundlesKeepsItsProgressToOneAndReportsAFailedLoad()
+	{
+		Harness.Start(true);
+		Harness.Run("wait 15");
+		foreach (string name in new[] { "Sign01", "Sign02", "Sign03", "sub/Sign05" }) {
+			string file = Path.Combine(Harness.ServerDir, "assets/dev/4.5/" + name + ".android.unity3d");
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllText(file, "AssetBundle 1\ntext Sign aGk=\n");
+		}
+		List<float> progress = new List<float>();
+		List<ErrorCode> codes = new List<ErrorCode>();
+		Action<string[]> load = names => AssetBundleManager.LoadAssetBundle(names.Select(n => new AssetVersion(n, 1)).ToList(), null, p => progress.Add(p), (bundles, code) => codes.Add(code));
+		Output(() => load(new[] { "Sign01", "Sign02", "Sign03" }), 1);
+		Assert.Equal(new[] { ErrorCode.NON_ERROR }, codes.ToArray());
+		Assert.All(progress, p => Assert.InRange(p, 0f, 1f));
+		codes.Clear();
+		Output(() => load(new[] { "Sign04" }), 1);
+		Output(() => load(new[] { "sub/Sign05" }), 1);
+		Assert.Equal(new[] { ErrorCode.ERROR_FATAL, ErrorCode.ERROR_UNKNOWN }, codes.ToArray());
+		bool done = false;
+		Output(() => HTTP.RequestAssetBundles2(new List<string>(), null, null, (wwws, code) => done = wwws.Count == 0 && code == ErrorCode.NON_ERROR, 1), 1);
+		Assert.True(done);
+	}
+
+	[Fact]
+	public void ABundleOfANestedPathIsCachedInItsFolders()
+	{
+		Harness.Start(true);
+		Harness.Run("wait 15");
+		string file = Path.Combine(Harness.ServerDir, "assets/dev/4.5/shop/sign/Shop06.android.unity3d");
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.WriteAllText(file, "AssetBundle 1\ntext Sign aGk=\n");
+		Output(() => Singleton<ResourceManager>.I.Load(new List<LoadCommand> { new LoadCommand("shop/sign/Shop06", 1) }, null), 1);
+		Assert.False(Singleton<ResourceManager>.I.DiskError);
+		Assert.True(Singleton<ResourceManager>.I.CheckFileExists("shop/sign/Shop06", 1));
 	}
 
 	[Fact]
