@@ -123,21 +123,15 @@ public class ShopOrderDialog : DialogBase
 	protected override void StartOpen()
 	{
 		ShopOrderDialog.sInstance = this;
-		Transform orderListButton = this.m_OrderListButton;
-		Vector3 localPosition = this.m_OrderListButton.localPosition;
-		float x = localPosition.x;
-		Vector3 localPosition2 = this.m_OrderListButton.localPosition;
-		float y = localPosition2.y;
-		Vector3 localPosition3 = base.transform.localPosition;
 		// Keeps the order list button's x and y but puts it 5 units in front of the dialog in z so
 		// it draws on top.
-		orderListButton.localPosition = new Vector3(x, y, localPosition3.z - 5f);
+		this.m_OrderListButton.localPosition = new Vector3(this.m_OrderListButton.localPosition.x, this.m_OrderListButton.localPosition.y, base.transform.localPosition.z - 5f);
 		this.m_MemoTitle.SetTextByKeyString("NORMAL_MEMO_TITLE", true, string.Empty);
 		// Leftover children under the basket collider from a previous order are removed before the
 		// dialog opens.
-		foreach (Transform transform in this.m_KagoCollider)
+		foreach (Transform child in this.m_KagoCollider)
 		{
-			UnityEngine.Object.Destroy(transform.gameObject);
+			UnityEngine.Object.Destroy(child.gameObject);
 		}
 		if (OrderAddMoney.sInstance != null)
 		{
@@ -206,13 +200,13 @@ public class ShopOrderDialog : DialogBase
 	protected override void FinishClose()
 	{
 		this.StopClearAnimation();
-		foreach (GameObject obj in this.m_UseItemObjList)
+		foreach (GameObject useItemObj in this.m_UseItemObjList)
 		{
-			UnityEngine.Object.Destroy(obj);
+			UnityEngine.Object.Destroy(useItemObj);
 		}
-		foreach (Transform transform in this.m_KagoCollider)
+		foreach (Transform child in this.m_KagoCollider)
 		{
-			UnityEngine.Object.Destroy(transform.gameObject);
+			UnityEngine.Object.Destroy(child.gameObject);
 		}
 		foreach (exSprite shopItemSprite in this.m_ShopItemSprite)
 		{
@@ -245,9 +239,9 @@ public class ShopOrderDialog : DialogBase
 		// deferred to the end of the frame, so the order here only affects what is still visible
 		// this frame.
 		base.gameObject.SetActive(false);
-		foreach (Transform transform2 in this.m_BagPrefab)
+		foreach (Transform bag in this.m_BagPrefab)
 		{
-			UnityEngine.Object.Destroy(transform2.gameObject);
+			UnityEngine.Object.Destroy(bag.gameObject);
 		}
 		if (OrderAddMoney.sInstance != null)
 		{
@@ -354,40 +348,40 @@ public class ShopOrderDialog : DialogBase
 		int orderId = cat.m_OrderId;
 		// Counts how many of the four order slots hold an item, from 0 to 4; it picks the memo
 		// layout below. With 0 no case matches and the old positions stay.
-		int num = 0;
-		num += (this.SetOrderItemSprite(0, orderList.Param[orderId].Order_0, orderList.Param[orderId].OrderCount_0) ? 1 : 0);
-		num += (this.SetOrderItemSprite(1, orderList.Param[orderId].Order_1, orderList.Param[orderId].OrderCount_1) ? 1 : 0);
-		num += (this.SetOrderItemSprite(2, orderList.Param[orderId].Order_2, orderList.Param[orderId].OrderCount_2) ? 1 : 0);
-		num += (this.SetOrderItemSprite(3, orderList.Param[orderId].Order_3, orderList.Param[orderId].OrderCount_3) ? 1 : 0);
+		int usedSlotCount = 0;
+		usedSlotCount += (this.SetOrderItemSprite(0, orderList.Param[orderId].Order_0, orderList.Param[orderId].OrderCount_0) ? 1 : 0);
+		usedSlotCount += (this.SetOrderItemSprite(1, orderList.Param[orderId].Order_1, orderList.Param[orderId].OrderCount_1) ? 1 : 0);
+		usedSlotCount += (this.SetOrderItemSprite(2, orderList.Param[orderId].Order_2, orderList.Param[orderId].OrderCount_2) ? 1 : 0);
+		usedSlotCount += (this.SetOrderItemSprite(3, orderList.Param[orderId].Order_3, orderList.Param[orderId].OrderCount_3) ? 1 : 0);
 		// Counts special presents with a real item; an ItemId of -1 marks an empty slot. More than
 		// one makes the memo border 40 units taller.
-		int num2 = 0;
+		int specialPresentCount = 0;
 		foreach (OrderShopModel.SpecialPresent specialPresent in cat.m_SpecialItemList)
 		{
 			if (specialPresent.ItemId != -1)
 			{
-				num2++;
+				specialPresentCount++;
 			}
 		}
-		switch (num)
+		switch (usedSlotCount)
 		{
 		case 1:
 			this.m_OrderSpriteBase[0].localPosition = new Vector3(-100f, -180f, -2f);
 			this.m_UnderLine.localPosition = new Vector3(0f, -300f, -0.1f);
-			this.m_OrderMemoBorder.height = ((num2 <= 1) ? 300f : 340f);
+			this.m_OrderMemoBorder.height = ((specialPresentCount <= 1) ? 300f : 340f);
 			break;
 		case 2:
 			this.m_OrderSpriteBase[0].localPosition = new Vector3(-100f, -130f, -2f);
 			this.m_OrderSpriteBase[1].localPosition = new Vector3(-100f, -230f, -2f);
 			this.m_UnderLine.localPosition = new Vector3(0f, -300f, -0.1f);
-			this.m_OrderMemoBorder.height = ((num2 <= 1) ? 300f : 340f);
+			this.m_OrderMemoBorder.height = ((specialPresentCount <= 1) ? 300f : 340f);
 			break;
 		case 3:
 			this.m_OrderSpriteBase[0].localPosition = new Vector3(-100f, -130f, -2f);
 			this.m_OrderSpriteBase[1].localPosition = new Vector3(-100f, -210f, -2f);
 			this.m_OrderSpriteBase[2].localPosition = new Vector3(-100f, -290f, -2f);
 			this.m_UnderLine.localPosition = new Vector3(0f, -375f, -0.1f);
-			this.m_OrderMemoBorder.height = ((num2 <= 1) ? 350f : 390f);
+			this.m_OrderMemoBorder.height = ((specialPresentCount <= 1) ? 350f : 390f);
 			break;
 		case 4:
 			this.m_OrderSpriteBase[0].localPosition = new Vector3(-100f, -110f, -2f);
@@ -395,7 +389,7 @@ public class ShopOrderDialog : DialogBase
 			this.m_OrderSpriteBase[2].localPosition = new Vector3(-100f, -250f, -2f);
 			this.m_OrderSpriteBase[3].localPosition = new Vector3(-100f, -320f, -2f);
 			this.m_UnderLine.localPosition = new Vector3(0f, -375f, -0.1f);
-			this.m_OrderMemoBorder.height = ((num2 <= 1) ? 350f : 390f);
+			this.m_OrderMemoBorder.height = ((specialPresentCount <= 1) ? 350f : 390f);
 			break;
 		}
 		// Delivered counts are zeroed for every slot, whether or not the slot is used.
@@ -406,106 +400,105 @@ public class ShopOrderDialog : DialogBase
 		int orderMoney = ShopOrderManager.sInstance.GetOrderMoney();
 		int experiencePoint = orderList.Param[orderId].ExperiencePoint;
 		this.SetMemoIncentiveCount(orderMoney, experiencePoint, cat);
-		for (int j2 = 0; j2 < this.m_SpecialItemIcon.Length; j2++)
+		for (int slot = 0; slot < this.m_SpecialItemIcon.Length; slot++)
 		{
 			// When m_certainlyGetSpecialItem is set, all special item icons are hidden, whatever
 			// the cat's list holds.
-			if (!OrderShopCatManager.m_certainlyGetSpecialItem && cat.m_SpecialItemList.Count > j2 && cat.m_SpecialItemList[j2].ItemId != -1)
+			if (!OrderShopCatManager.m_certainlyGetSpecialItem && cat.m_SpecialItemList.Count > slot && cat.m_SpecialItemList[slot].ItemId != -1)
 			{
-				OrderShopModel.SpecialPresent specialPresent2 = cat.m_SpecialItemList[j2];
+				OrderShopModel.SpecialPresent specialPresent = cat.m_SpecialItemList[slot];
 				// The ObjectName from the first lookup is cast to an int and used as an index into
 				// the same table for its EventId, so ObjectName values must also be valid row
 				// indices.
-				ItemList objectName = GameController.sInstance.m_ItemList.Param[specialPresent2.ItemId].ObjectName;
-				this.m_SpecialItemIcon[j2].gameObject.SetActive(true);
-				Transform transform = this.m_SpecialItemIcon[j2].transform.FindChild("Item");
-				Transform transform2 = this.m_SpecialItemIcon[j2].transform.FindChild("Item_Coin");
-				transform2.gameObject.SetActive(false);
-				ItemIconSprite component = transform.GetComponent<ItemIconSprite>();
-				if (!specialPresent2.HideIcon)
+				ItemList objectName = GameController.sInstance.m_ItemList.Param[specialPresent.ItemId].ObjectName;
+				this.m_SpecialItemIcon[slot].gameObject.SetActive(true);
+				Transform itemIcon = this.m_SpecialItemIcon[slot].transform.FindChild("Item");
+				Transform coinIcon = this.m_SpecialItemIcon[slot].transform.FindChild("Item_Coin");
+				coinIcon.gameObject.SetActive(false);
+				ItemIconSprite iconSprite = itemIcon.GetComponent<ItemIconSprite>();
+				if (!specialPresent.HideIcon)
 				{
-					component.SetSprite(objectName, null);
+					iconSprite.SetSprite(objectName, null);
 				}
 				else
 				{
-					component.SetImage("PresentBoxRed", null);
+					iconSprite.SetImage("PresentBoxRed", null);
 				}
-				ItemListParam.InnerClass innerClass = GameController.sInstance.m_ItemList.Param[(int)objectName];
-				int eventId = innerClass.EventId;
+				int eventId = GameController.sInstance.m_ItemList.Param[(int)objectName].EventId;
 				DateTimeOffset now = DateTime.Now;
-				DateTimeOffset t = DateTimeOffset.Parse(EventController.SNOOPY_COIN_CAMPAIGN_END_DATE);
+				DateTimeOffset campaignEndDate = DateTimeOffset.Parse(EventController.SNOOPY_COIN_CAMPAIGN_END_DATE);
 				Debug.LogError("Event ID: " + eventId);
 				if (eventId > 0)
 				{
 					Debug.LogError("Event Special Item: " + objectName);
-					this.m_SpecialItemIcon[j2].GetComponent<exSprite>().color = this.EVENT_SHOP_LABEL_COLOR;
-					component.SetScale(new Vector2(57f, 57f));
-					this.m_GetSpecialItemCounts[j2].SetActive(true);
-					this.m_GetSpecialItemCounts[j2].transform.FindChild("Count").GetComponent<TextMeshHelper>().SetText(specialPresent2.ItemCount.ToString());
+					this.m_SpecialItemIcon[slot].GetComponent<exSprite>().color = this.EVENT_SHOP_LABEL_COLOR;
+					iconSprite.SetScale(new Vector2(57f, 57f));
+					this.m_GetSpecialItemCounts[slot].SetActive(true);
+					this.m_GetSpecialItemCounts[slot].transform.FindChild("Count").GetComponent<TextMeshHelper>().SetText(specialPresent.ItemCount.ToString());
 					// Event presents are shown only while the coin campaign flag is on and its end
 					// date has not passed; otherwise the icon is hidden after it has been set up.
-					if (now > t || !EventController.IS_SNOOPY_COIN_CAMPAIGN)
+					if (now > campaignEndDate || !EventController.IS_SNOOPY_COIN_CAMPAIGN)
 					{
-						this.m_SpecialItemIcon[j2].SetActive(false);
+						this.m_SpecialItemIcon[slot].SetActive(false);
 					}
 				}
 				else if (FlowerBedSettingsUtil.I.FlowerSeedList.Contains(objectName))
 				{
-					this.m_GetSpecialItemCounts[j2].SetActive(true);
-					this.m_GetSpecialItemCounts[j2].transform.FindChild("Count").GetComponent<TextMeshHelper>().SetText(specialPresent2.ItemCount.ToString());
+					this.m_GetSpecialItemCounts[slot].SetActive(true);
+					this.m_GetSpecialItemCounts[slot].transform.FindChild("Count").GetComponent<TextMeshHelper>().SetText(specialPresent.ItemCount.ToString());
 				}
 				else
 				{
-					this.m_GetSpecialItemCounts[j2].SetActive(false);
+					this.m_GetSpecialItemCounts[slot].SetActive(false);
 					// Ordinary presents get blue in the first slot and red in any other slot.
-					this.m_SpecialItemIcon[j2].GetComponent<exSprite>().color = ((j2 == 0) ? this.DEFAULT_SHOP_LABEL_COLOR_BLUE : this.DEFAULT_SHOP_LABEL_COLOR_RED);
+					this.m_SpecialItemIcon[slot].GetComponent<exSprite>().color = ((slot == 0) ? this.DEFAULT_SHOP_LABEL_COLOR_BLUE : this.DEFAULT_SHOP_LABEL_COLOR_RED);
 				}
-				transform.gameObject.SetActive(true);
+				itemIcon.gameObject.SetActive(true);
 				// The info panel is filled on each pass through the slot loop; Item_0 keeps the
 				// first present, and Item_1 takes the present of the last pass.
-				foreach (Transform transform3 in this.m_SpecialItemInfo.transform)
+				foreach (Transform infoChild in this.m_SpecialItemInfo.transform)
 				{
-					string name = transform3.name;
+					string name = infoChild.name;
 					if (name != null)
 					{
 						switch (name)
 						{
 						case "Hurt":
 						{
-							TextMeshHelper component2 = transform3.FindChild("Count").GetComponent<TextMeshHelper>();
+							TextMeshHelper levelText = infoChild.FindChild("Count").GetComponent<TextMeshHelper>();
 							// Shows the shop level one above the current one.
-							int num5 = ShopLevelController.GetShopLevel() + 1;
-							component2.SetText(num5.ToString());
+							int nextShopLevel = ShopLevelController.GetShopLevel() + 1;
+							levelText.SetText(nextShopLevel.ToString());
 							break;
 						}
 						case "Item_0":
 							// A single present is centred at x 60; with two or more, Item_0 moves
 							// to x -30 and Item_1 sits at x 140.
-							transform3.localPosition = ((this.m_SpecialItemList.Count != 1) ? new Vector3(-30f, 0f, -1f) : new Vector3(60f, 0f, -1f));
-							transform3.gameObject.SetActive(true);
-							if (j2 != 0)
+							infoChild.localPosition = ((this.m_SpecialItemList.Count != 1) ? new Vector3(-30f, 0f, -1f) : new Vector3(60f, 0f, -1f));
+							infoChild.gameObject.SetActive(true);
+							if (slot != 0)
 							{
 								break;
 							}
 							Debug.LogError("Item_0:" + objectName);
-							transform3.FindChild("ItemIcon").GetComponent<ItemIconSprite>().SetSprite(objectName, null);
-							transform3.FindChild("ItemCount").GetComponent<TextMeshHelper>().SetText(specialPresent2.ItemCount.ToString());
+							infoChild.FindChild("ItemIcon").GetComponent<ItemIconSprite>().SetSprite(objectName, null);
+							infoChild.FindChild("ItemCount").GetComponent<TextMeshHelper>().SetText(specialPresent.ItemCount.ToString());
 							break;
 						case "Item_1":
 							if (this.m_SpecialItemList.Count >= 2)
 							{
-								transform3.localPosition = new Vector3(140f, 0f, -1f);
-								transform3.gameObject.SetActive(true);
-								transform3.FindChild("ItemIcon").GetComponent<ItemIconSprite>().SetSprite(objectName, null);
-								transform3.FindChild("ItemCount").GetComponent<TextMeshHelper>().SetText(specialPresent2.ItemCount.ToString());
+								infoChild.localPosition = new Vector3(140f, 0f, -1f);
+								infoChild.gameObject.SetActive(true);
+								infoChild.FindChild("ItemIcon").GetComponent<ItemIconSprite>().SetSprite(objectName, null);
+								infoChild.FindChild("ItemCount").GetComponent<TextMeshHelper>().SetText(specialPresent.ItemCount.ToString());
 							}
 							else
 							{
-								transform3.gameObject.SetActive(false);
+								infoChild.gameObject.SetActive(false);
 							}
 							break;
 						case "Title":
-							transform3.GetComponent<TextMeshHelper>().SetTextByKeyString("SPECIAL_PRESENT_BONUS", true, string.Empty);
+							infoChild.GetComponent<TextMeshHelper>().SetTextByKeyString("SPECIAL_PRESENT_BONUS", true, string.Empty);
 							break;
 						}
 					}
@@ -513,7 +506,7 @@ public class ShopOrderDialog : DialogBase
 			}
 			else
 			{
-				this.m_SpecialItemIcon[j2].gameObject.SetActive(false);
+				this.m_SpecialItemIcon[slot].gameObject.SetActive(false);
 			}
 		}
 		this.UIAnimation("start", base.transform, false);
@@ -543,19 +536,19 @@ public class ShopOrderDialog : DialogBase
 
 	private void MoneyBonusOnStart()
 	{
-		foreach (Transform transform in this.m_BonusMoney.transform)
+		foreach (Transform child in this.m_BonusMoney.transform)
 		{
-			TextMeshHelper component = transform.GetComponent<TextMeshHelper>();
-			if (component != null)
+			TextMeshHelper label = child.GetComponent<TextMeshHelper>();
+			if (label != null)
 			{
-				component.SetAlpha(1f);
+				label.SetAlpha(1f);
 			}
-			exSprite component2 = transform.GetComponent<exSprite>();
-			if (component2 != null)
+			exSprite sprite = child.GetComponent<exSprite>();
+			if (sprite != null)
 			{
-				component2.color = Color.white;
+				sprite.color = Color.white;
 			}
-			transform.gameObject.SetActive(true);
+			child.gameObject.SetActive(true);
 		}
 	}
 
@@ -564,20 +557,20 @@ public class ShopOrderDialog : DialogBase
 		this.m_MoneyTimer += Time.deltaTime;
 		// Fade factor. Alpha is only applied after 0.7 seconds, so it runs from 1 at 0.7 s down to
 		// 0 at 1.0 s, e.g. 0.85 s gives (1 - 0.85) / 0.3 = 0.5. Past 1 s it goes negative.
-		float num = (1f - this.m_MoneyTimer) / 0.3f;
+		float alpha = (1f - this.m_MoneyTimer) / 0.3f;
 		if (this.m_MoneyTimer > 0.7f)
 		{
-			foreach (Transform transform in this.m_BonusMoney.transform)
+			foreach (Transform child in this.m_BonusMoney.transform)
 			{
-				TextMeshHelper component = transform.GetComponent<TextMeshHelper>();
-				if (component != null)
+				TextMeshHelper label = child.GetComponent<TextMeshHelper>();
+				if (label != null)
 				{
-					component.SetAlpha(num);
+					label.SetAlpha(alpha);
 				}
-				exSprite component2 = transform.GetComponent<exSprite>();
-				if (component2 != null)
+				exSprite sprite = child.GetComponent<exSprite>();
+				if (sprite != null)
 				{
-					component2.color = new Color(1f, 1f, 1f, num);
+					sprite.color = new Color(1f, 1f, 1f, alpha);
 				}
 			}
 		}
@@ -588,27 +581,27 @@ public class ShopOrderDialog : DialogBase
 		// moneyList holds the start and end values for the count-up, index 0 then 1; it needs at
 		// least two entries.
 		UIController.SetCountText(this.m_MoneyCount, 10f, moneyList[0], moneyList[1], null, null, 0f);
-		foreach (Transform transform in this.m_BonusMoney.transform)
+		foreach (Transform child in this.m_BonusMoney.transform)
 		{
-			transform.gameObject.SetActive(false);
+			child.gameObject.SetActive(false);
 		}
 	}
 
 	private void ExpBonusOnStart()
 	{
-		foreach (Transform transform in this.m_BonusExperience.transform)
+		foreach (Transform child in this.m_BonusExperience.transform)
 		{
-			TextMeshHelper component = transform.GetComponent<TextMeshHelper>();
-			if (component != null)
+			TextMeshHelper label = child.GetComponent<TextMeshHelper>();
+			if (label != null)
 			{
-				component.SetAlpha(1f);
+				label.SetAlpha(1f);
 			}
-			exSprite component2 = transform.GetComponent<exSprite>();
-			if (component2 != null)
+			exSprite sprite = child.GetComponent<exSprite>();
+			if (sprite != null)
 			{
-				component2.color = Color.white;
+				sprite.color = Color.white;
 			}
-			transform.gameObject.SetActive(true);
+			child.gameObject.SetActive(true);
 		}
 	}
 
@@ -616,20 +609,20 @@ public class ShopOrderDialog : DialogBase
 	{
 		this.m_ExpTimer += Time.deltaTime;
 		// Same fade as the money bonus: 1 at 0.7 s, 0 at 1.0 s.
-		float num = (1f - this.m_ExpTimer) / 0.3f;
+		float alpha = (1f - this.m_ExpTimer) / 0.3f;
 		if (this.m_ExpTimer > 0.7f)
 		{
-			foreach (Transform transform in this.m_BonusExperience.transform)
+			foreach (Transform child in this.m_BonusExperience.transform)
 			{
-				TextMeshHelper component = transform.GetComponent<TextMeshHelper>();
-				if (component != null)
+				TextMeshHelper label = child.GetComponent<TextMeshHelper>();
+				if (label != null)
 				{
-					component.SetAlpha(num);
+					label.SetAlpha(alpha);
 				}
-				exSprite component2 = transform.GetComponent<exSprite>();
-				if (component2 != null)
+				exSprite sprite = child.GetComponent<exSprite>();
+				if (sprite != null)
 				{
-					component2.color = new Color(1f, 1f, 1f, num);
+					sprite.color = new Color(1f, 1f, 1f, alpha);
 				}
 			}
 		}
@@ -638,49 +631,49 @@ public class ShopOrderDialog : DialogBase
 	private void ExpBonusOnCompleate(List<float> expList)
 	{
 		UIController.SetCountText(this.m_ExpCount, 10f, expList[0], expList[1], null, null, 0f);
-		foreach (Transform transform in this.m_BonusExperience.transform)
+		foreach (Transform child in this.m_BonusExperience.transform)
 		{
-			transform.gameObject.SetActive(false);
+			child.gameObject.SetActive(false);
 		}
 	}
 
 	private void SetCatLooks(OrderShopCatManager cat)
 	{
-		foreach (Transform transform in this.m_VisitorCat)
+		foreach (Transform part in this.m_VisitorCat)
 		{
-			if (transform.name == "Options")
+			if (part.name == "Options")
 			{
-				foreach (Transform transform2 in transform)
+				foreach (Transform option in part)
 				{
-					if (cat.m_CatLooks.OptionList.Contains(transform2.name))
+					if (cat.m_CatLooks.OptionList.Contains(option.name))
 					{
-						transform2.gameObject.SetActive(true);
-						if (transform2.name == "MABUTA")
+						option.gameObject.SetActive(true);
+						if (option.name == "MABUTA")
 						{
-							transform2.GetComponent<exSprite>().color = cat.m_CatLooks.COROL;
+							option.GetComponent<exSprite>().color = cat.m_CatLooks.COROL;
 						}
-						else if (transform2.name == "FLOWER_BASE")
+						else if (option.name == "FLOWER_BASE")
 						{
-							transform2.GetComponent<exSprite>().color = cat.m_CatLooks.FlowerColor;
+							option.GetComponent<exSprite>().color = cat.m_CatLooks.FlowerColor;
 						}
 					}
 					else
 					{
-						transform2.gameObject.SetActive(false);
+						option.gameObject.SetActive(false);
 					}
 				}
 			}
-			else if (transform.name == "Head")
+			else if (part.name == "Head")
 			{
-				foreach (Transform transform3 in transform)
+				foreach (Transform headPart in part)
 				{
-					if (transform3.name == "Eye")
+					if (headPart.name == "Eye")
 					{
 						this.m_CuteEyeFlag = cat.m_CatLooks.OptionList.Contains("CUTEEYE");
 						// The CUTEEYE option switches to the "CatE" sprite set; m_CuteEyeFlag
 						// keeps that choice for SetVisitorCatFace.
-						int sprite2Id = (!this.m_CuteEyeFlag) ? transform3.GetComponent<exSprite>().atlas.GetIndexByName("order_catFaceNormal") : transform3.GetComponent<exSprite>().atlas.GetIndexByName("order_catFaceNormalCatE");
-						transform3.GetComponent<exSprite>().SetSprite(transform3.GetComponent<exSprite>().atlas, sprite2Id, false);
+						int eyeSpriteId = (!this.m_CuteEyeFlag) ? headPart.GetComponent<exSprite>().atlas.GetIndexByName("order_catFaceNormal") : headPart.GetComponent<exSprite>().atlas.GetIndexByName("order_catFaceNormalCatE");
+						headPart.GetComponent<exSprite>().SetSprite(headPart.GetComponent<exSprite>().atlas, eyeSpriteId, false);
 						// Only the first child named Eye is changed.
 						break;
 					}
@@ -698,37 +691,37 @@ public class ShopOrderDialog : DialogBase
 	{
 		if (parentanimation && parent.animation != null)
 		{
-			string text = parent.name + "_" + type + "Animation";
-			if (parent.animation[text] != null && parent.gameObject.activeSelf)
+			string clipName = parent.name + "_" + type + "Animation";
+			if (parent.animation[clipName] != null && parent.gameObject.activeSelf)
 			{
-				parent.animation.Play(text);
+				parent.animation.Play(clipName);
 			}
 		}
-		foreach (Transform transform in parent)
+		foreach (Transform child in parent)
 		{
-			if (transform.animation != null)
+			if (child.animation != null)
 			{
-				string text2 = transform.name + "_" + type + "Animation";
-				if (transform.animation[text2] != null && transform.gameObject.activeSelf)
+				string clipName = child.name + "_" + type + "Animation";
+				if (child.animation[clipName] != null && child.gameObject.activeSelf)
 				{
-					transform.animation.Play(text2);
+					child.animation.Play(clipName);
 				}
 				else if (type == "stop")
 				{
-					transform.animation.Stop();
-					if (transform.animation[transform.name + "_clearAnimation"] != null)
+					child.animation.Stop();
+					if (child.animation[child.name + "_clearAnimation"] != null)
 					{
-						transform.animation[transform.name + "_clearAnimation"].time = 0f;
+						child.animation[child.name + "_clearAnimation"].time = 0f;
 					}
-					else if (transform.animation[transform.name + "_clearCampaignAnimation"] != null)
+					else if (child.animation[child.name + "_clearCampaignAnimation"] != null)
 					{
-						transform.animation[transform.name + "_clearCampaignAnimation"].time = 0f;
+						child.animation[child.name + "_clearCampaignAnimation"].time = 0f;
 					}
 				}
 			}
 			// Recurses into every child, whether or not it has an Animation, so the whole subtree
 			// is walked.
-			this.UIAnimation(type, transform, false);
+			this.UIAnimation(type, child, false);
 		}
 	}
 
