@@ -525,7 +525,7 @@ public class OrderLineMenu : MonoBehaviour
 			wSpriteBorder.color = NORMAL_PAPER_COLOR;
 		}
 		// The normal memo border is used for every order type; only the paper tint differs.
-		wSpriteBorder.SetBorder(m_NormalMemoBorder, wSpriteBorder.atlas, (int)wSpriteBorder.atlas.GetIndexByName("order_paper"));
+		wSpriteBorder.SetBorder(m_NormalMemoBorder, wSpriteBorder.atlas, wSpriteBorder.atlas.GetIndexByName("order_paper"));
 		//▲ Memo か SpecialMemo の画像を選択
 
 		
@@ -645,8 +645,8 @@ public class OrderLineMenu : MonoBehaviour
 	{
 		child.gameObject.SetActive(true);
 		child.GetComponent<ItemIconSprite>().SetSprite(m_OrderItem[i]);
-		TextMeshHelper wCountText1 = child.FindChild("Count").GetComponent<TextMeshHelper>();
-		wCountText1.SetText(m_OrderItemCount[i].ToString());
+		TextMeshHelper wCountText = child.FindChild("Count").GetComponent<TextMeshHelper>();
+		wCountText.SetText(m_OrderItemCount[i].ToString());
 		// The check mark shows when the player holds at least the requested amount.
 		child.FindChild("Check").gameObject.SetActive(PlayerController.GetItemCount(m_OrderItem[i]) >= m_OrderItemCount[i]);
 	}
