@@ -179,11 +179,11 @@ public class ShopAkindo : ShopIconHelper
 			// 1.5.
 			if (this.m_IconTexture.width - this.m_IconTexture.height < 0f)
 			{
-				size = (float)this.m_IconTexture.height;
+				size = this.m_IconTexture.height;
 			}
 			else
 			{
-				size = (float)this.m_IconTexture.width;
+				size = this.m_IconTexture.width;
 			}
 			scale = 180f / size;
 			this.m_IconTexture.scale = new Vector2(scale, scale);
@@ -310,11 +310,11 @@ public class ShopAkindo : ShopIconHelper
 			float scale = 0f;
 			if (this.m_IconTexture.width - this.m_IconTexture.height < 0f)
 			{
-				size = (float)this.m_IconTexture.height;
+				size = this.m_IconTexture.height;
 			}
 			else
 			{
-				size = (float)this.m_IconTexture.width;
+				size = this.m_IconTexture.width;
 			}
 			scale = 180f / size;
 			this.m_IconTexture.scale = new Vector2(scale, scale);
