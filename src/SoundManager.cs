@@ -358,13 +358,13 @@ public class SoundManager : EL_Singleton<SoundManager> {
     {
         // The slot is cleared before destroying, so after this call IsPlayingSE is false whether
         // or not an object was there.
-        GameObject obj = playingSEList[(int)index];
+        GameObject se_obj = playingSEList[(int)index];
         playingSEList[(int)index] = null;
 
-        if (obj == null)
+        if (se_obj == null)
             return;
 
-        Destroy(obj);      			//オブジェクトを破棄
+        Destroy(se_obj);      			//オブジェクトを破棄
     }
 
     /// <summary>
@@ -386,38 +386,38 @@ public class SoundManager : EL_Singleton<SoundManager> {
     /// <param name="index"></param>
     public void MuteSE(SE index)
     {
-        GameObject obj = playingSEList[(int)index];
+        GameObject se_obj = playingSEList[(int)index];
 
-        if (obj == null)
+        if (se_obj == null)
             return;
 
-        obj.audio.volume = 0f;
+        se_obj.audio.volume = 0f;
     }
 
     public void DefaultVolumeSE(SE index)
     {
-        GameObject obj = playingSEList[(int)index];
+        GameObject se_obj = playingSEList[(int)index];
 
-        if (obj == null)
+        if (se_obj == null)
             return;
 
-        obj.audio.volume = DefaultSEVolume;
+        se_obj.audio.volume = DefaultSEVolume;
     }
     
 
     public List<string> GetSEListName()
     {
-        List<string> ret = new List<string>();
+        List<string> names = new List<string>();
         
         for (int i = 0; i < playingSEList.Length; i++)
         {
             if (playingSEList[i] != null)
             {
-                ret .Add (playingSEList[i].name);
+                names .Add (playingSEList[i].name);
             }
         }
 
-        return ret;
+        return names;
     }
 
 
@@ -442,7 +442,7 @@ public class SoundManager : EL_Singleton<SoundManager> {
     {
         //２段がけ
         
-        string check_str = string.Format("SE{0,0:D3}", (int)id);
+        string name_prefix = string.Format("SE{0,0:D3}", (int)id);
 
 
         foreach (Transform child_transform in this.transform)
@@ -450,7 +450,7 @@ public class SoundManager : EL_Singleton<SoundManager> {
             OneShotSE oneshot = child_transform.GetComponent<OneShotSE>();
             if (oneshot != null)
             {
-                if( oneshot.SE.name.IndexOf( check_str ) == 0 )
+                if( oneshot.SE.name.IndexOf( name_prefix ) == 0 )
                 {
                     return true;
                 }
@@ -462,9 +462,9 @@ public class SoundManager : EL_Singleton<SoundManager> {
 
     public bool IsPlayingSE(SE id , int sub_index )
     {
-        GameObject obj = playingSEList[(int)id];
+        GameObject se_obj = playingSEList[(int)id];
 
-        return ( (obj!= null) && (_GetSEObjName(sub_index) == obj.name) );                                   
+        return ( (se_obj!= null) && (_GetSEObjName(sub_index) == se_obj.name) );                                   
     }
     
     /// <summary>
@@ -623,39 +623,39 @@ public class SoundManager : EL_Singleton<SoundManager> {
             return null;
         }
 
-        GameObject obj = ((GameObject)Instantiate(Resources.Load("Prefabs/Sound/SE"))) ;
-        obj.gameObject.transform.parent = this.transform;	//親を設定
-        obj.GetComponent<OneShotSE>().SE = se;
+        GameObject se_obj = ((GameObject)Instantiate(Resources.Load("Prefabs/Sound/SE"))) ;
+        se_obj.gameObject.transform.parent = this.transform;	//親を設定
+        se_obj.GetComponent<OneShotSE>().SE = se;
 
         // The suffix lets StopSE(int) and IsPlayingSE(id, sub) find this object by name, e.g.
         // "SE(Clone)_5". That name matching assumes the prefab is named "SE".
         if (sub_index >= 0)
         {
-            obj.transform.name += "_" + sub_index;
+            se_obj.transform.name += "_" + sub_index;
         }
 
         //ループ設定
-        obj.audio.loop = loop;
+        se_obj.audio.loop = loop;
 
-        AudioSource buf = obj.GetComponent<AudioSource>();
-        if (buf != null)
+        AudioSource audio_source = se_obj.GetComponent<AudioSource>();
+        if (audio_source != null)
         {
-            buf.volume = volume;
+            audio_source.volume = volume;
         }
 
         // The mute state follows the SE setting at the moment of play, so changing the setting
         // later does not affect sounds already playing.
-        SE_Config_Controll(obj);
+        SE_Config_Controll(se_obj);
 
         //ピッチを戻す
-        SE_Pitch_Reset( obj );
+        SE_Pitch_Reset( se_obj );
 
         if (PitchChange)
         {
-            SE_RandomPitch_Controll(obj);
+            SE_RandomPitch_Controll(se_obj);
         }
 
-        return obj;
+        return se_obj;
     }
 
     /// <summary>
@@ -727,9 +727,9 @@ public class SoundManager : EL_Singleton<SoundManager> {
     {
         if (in_obj != null)
         {
-            float floatval = UnityEngine.Random.Range(0.95f,1.15f);
-            Debug.Log("floatval:"+floatval);
-            in_obj.audio.pitch = floatval;
+            float pitch = UnityEngine.Random.Range(0.95f,1.15f);
+            Debug.Log("floatval:"+pitch);
+            in_obj.audio.pitch = pitch;
         }
     }
     
@@ -839,15 +839,15 @@ public class SoundManager : EL_Singleton<SoundManager> {
         
         // Reads the raw SE path with no _DL suffix and no fallback, and returns -1 when no clip is
         // found.
-        string str_index = string.Format("Sound/SE/SE{0,0:D3}", (int)index);
-        AudioClip _tmp = Resources.Load(str_index) as AudioClip;
+        string path = string.Format("Sound/SE/SE{0,0:D3}", (int)index);
+        AudioClip clip = Resources.Load(path) as AudioClip;
 
-        if (_tmp == null)
+        if (clip == null)
         {
             return -1.0f;
         }
 
-        return _tmp.length;
+        return clip.length;
     }
 
     public void PrepareUIBGM(bool firstFlag, System.Action oncomplete) {
@@ -856,13 +856,13 @@ public class SoundManager : EL_Singleton<SoundManager> {
 
     public void UnloadUIBGM() {
         foreach (BGMClips bgm in m_UIBGMList) {
-            UnLoadBGM( (BGMClips)bgm );
+            UnLoadBGM( bgm );
         }
         foreach (SEClips se in m_UISEList) {
-            UnLoadSE((SEClips)se);
+            UnLoadSE(se);
         }
         foreach (JingleClips jingle in m_UIJingleList) {
-            UnLoadJingle((JingleClips)jingle);
+            UnLoadJingle(jingle);
         }
     }
     
@@ -932,11 +932,11 @@ public class SoundManager : EL_Singleton<SoundManager> {
             return;
         }
         
-        string bgm_name = clipindex.ToString();
-        if(prepared_bgm.ContainsKey(bgm_name)) {
+        string se_name = clipindex.ToString();
+        if(prepared_bgm.ContainsKey(se_name)) {
             // AssetBundleだとResourceManagerで
             // HolderをremoveしてGCしてくれる
-            prepared_bgm.Remove(bgm_name);
+            prepared_bgm.Remove(se_name);
         }
     }
 
@@ -945,11 +945,11 @@ public class SoundManager : EL_Singleton<SoundManager> {
             return;
         }
         
-        string bgm_name = clipindex.ToString();
-        if(prepared_bgm.ContainsKey(bgm_name)) {
+        string jingle_name = clipindex.ToString();
+        if(prepared_bgm.ContainsKey(jingle_name)) {
             // AssetBundleだとResourceManagerで
             // HolderをremoveしてGCしてくれる
-            prepared_bgm.Remove(bgm_name);
+            prepared_bgm.Remove(jingle_name);
         }
     }
 
@@ -1287,17 +1287,17 @@ public class SoundManager : EL_Singleton<SoundManager> {
     /// </summary>
     static public void SetStreamingAssetList()
     {
-        AssetBundleModel win;
+        AssetBundleModel asset;
         Singleton<ResourceManager>.I.DownloadAssetBundleList = new List<AssetBundleModel>();
         for (int i = 0; i < 13; ++i)
         {
             BGMClipPair pair = BGMClipPair.TABLE[i];
             if (!pair.is_builtin)
             {
-                win = new AssetBundleModel();
-                win.name = ((BGMClips)i).ToString();
-                win.version = 0;
-                Singleton<ResourceManager>.I.DownloadAssetBundleList.Add(win);
+                asset = new AssetBundleModel();
+                asset.name = ((BGMClips)i).ToString();
+                asset.version = 0;
+                Singleton<ResourceManager>.I.DownloadAssetBundleList.Add(asset);
             }
         }
 
@@ -1306,10 +1306,10 @@ public class SoundManager : EL_Singleton<SoundManager> {
             SEClipPair pair = SEClipPair.TABLE[i];
             if (!pair.is_builtin)
             {
-                win = new AssetBundleModel();
-                win.name = ((SEClips)i).ToString();
-                win.version = 0;
-                Singleton<ResourceManager>.I.DownloadAssetBundleList.Add(win);
+                asset = new AssetBundleModel();
+                asset.name = ((SEClips)i).ToString();
+                asset.version = 0;
+                Singleton<ResourceManager>.I.DownloadAssetBundleList.Add(asset);
             }
         }
 
@@ -1318,10 +1318,10 @@ public class SoundManager : EL_Singleton<SoundManager> {
             JingleClipPair pair = JingleClipPair.TABLE[i];
             if (!pair.is_builtin)
             {
-                win = new AssetBundleModel();
-                win.name = ((JingleClips)i).ToString();
-                win.version = 0;
-                Singleton<ResourceManager>.I.DownloadAssetBundleList.Add(win);
+                asset = new AssetBundleModel();
+                asset.name = ((JingleClips)i).ToString();
+                asset.version = 0;
+                Singleton<ResourceManager>.I.DownloadAssetBundleList.Add(asset);
             }
         }
         
@@ -1329,9 +1329,9 @@ public class SoundManager : EL_Singleton<SoundManager> {
 
     static public bool CheckStreamingAssetList()
     {
-        foreach (AssetBundleModel win in Singleton<ResourceManager>.I.DownloadAssetBundleList)
+        foreach (AssetBundleModel asset in Singleton<ResourceManager>.I.DownloadAssetBundleList)
         {
-            if (Singleton<ResourceManager>.I.CheckResource(win.name))
+            if (Singleton<ResourceManager>.I.CheckResource(asset.name))
             {
                 return false;
             }
