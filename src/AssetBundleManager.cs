@@ -11,7 +11,7 @@ public static class AssetBundleManager
     private static bool m_DiscFull = false;
 
     /// <summary> アセットバンドル読み込み処理開始 </summary>
-    public static void LoadAssetBundle(List<AssetVersion> nameList, WWWRequestIndexChanged wwwRequestIndexChanged, WWWMultiRequestProgress wwwMultiRequestProgress, AssetBundleLoadComplete AssetBundleLoadComplete, float time_out_time = 15, LoadAssetBundleDownloadMode downloadMode = LoadAssetBundleDownloadMode.ALL)
+    public static void LoadAssetBundle(List<AssetVersion> nameList, WWWRequestIndexChanged wwwRequestIndexChanged, WWWMultiRequestProgress wwwMultiRequestProgress, AssetBundleLoadComplete assetBundleLoadComplete, float time_out_time = 15, LoadAssetBundleDownloadMode downloadMode = LoadAssetBundleDownloadMode.ALL)
     {
         //ダウンロードリスト
         List<string> downloadList = new List<string>();
@@ -62,7 +62,7 @@ public static class AssetBundleManager
         if (downloadList.Count == 0) 
         {
             // アセットバンドル管理メソッド実行
-            AssetBundleLoadComplete(assetBundles, ErrorCode.NON_ERROR);
+            assetBundleLoadComplete(assetBundles, ErrorCode.NON_ERROR);
             return;
         }
 
@@ -77,7 +77,7 @@ public static class AssetBundleManager
                 // 通信エラーチェック
                 if (error_code != ErrorCode.NON_ERROR)
                 {
-                    AssetBundleLoadComplete(assetBundles, error_code);
+                    assetBundleLoadComplete(assetBundles, error_code);
                     return;
                 }
                 try
@@ -101,10 +101,10 @@ public static class AssetBundleManager
                             // ユーザーデフォルト記録
                             PlayerPrefs.SetFloat(key, nameVersion[key]);
 
-                            string director = ImageCache.CACHE_PATH + "/assets";
-                            if (!System.IO.Directory.Exists(director))
+                            string directory = ImageCache.CACHE_PATH + "/assets";
+                            if (!System.IO.Directory.Exists(directory))
                             {
-                                System.IO.Directory.CreateDirectory(director);
+                                System.IO.Directory.CreateDirectory(directory);
                             }
 
                             // 書き出し
@@ -138,7 +138,7 @@ public static class AssetBundleManager
                     PlayerPrefs.Save();
 
                     //アセットバンドル管理メソッド実行
-                    AssetBundleLoadComplete(assetBundles, error_code);
+                    assetBundleLoadComplete(assetBundles, error_code);
                 }
             },
             time_out_time);
