@@ -165,20 +165,20 @@ public class NewsDialog : DialogBase
         Debug.Log("*** WebView OnEvent : " + msg);
 
         // 引数のフォーマットは "メソッド名::引数" で渡ってくる
-        string[] strs = msg.Split(new[] { "::" }, System.StringSplitOptions.None);
-        // Split never returns an empty array, and a message without "::" makes strs[1] throw on
+        string[] parts = msg.Split(new[] { "::" }, System.StringSplitOptions.None);
+        // Split never returns an empty array, and a message without "::" makes parts[1] throw on
         // OpenURL.
-        if (strs.Length == 0)
+        if (parts.Length == 0)
         {
             return;
         }
 
-        switch (strs[0])
+        switch (parts[0])
         {
             /// URLを開く
             case "OpenURL":
-                Debug.Log("OpenURL:" + strs[1]);
-                Application.OpenURL(strs[1]);
+                Debug.Log("OpenURL:" + parts[1]);
+                Application.OpenURL(parts[1]);
                 break;
         }
     }
@@ -395,8 +395,8 @@ public class NewsDialog : DialogBase
     /// </summary>
     private void PlayStarParticles()
     {
-        var res = Resources.Load("Prefabs/DialogNewsStarParticles", typeof(ParticleSystem));
-        var particles = (ParticleSystem)Instantiate(res);
+        var prefab = Resources.Load("Prefabs/DialogNewsStarParticles", typeof(ParticleSystem));
+        var particles = (ParticleSystem)Instantiate(prefab);
         particles.Play();
         Destroy(particles.gameObject, 2.0f);
     }

@@ -40,14 +40,14 @@ public class SEParameter : ScriptableObject {
                 path
         );
 
-        AudioClip rslt_clip = Resources.Load(new_path) as AudioClip;
+        AudioClip clip = Resources.Load(new_path) as AudioClip;
         
-        if (rslt_clip == null)
+        if (clip == null)
         {
             Debug.LogError("Audioclip is not found. path : " + new_path);
             return null;
         }
-        return rslt_clip;
+        return clip;
     }
     #endregion
 }
