@@ -62,16 +62,16 @@ public class ShopLevelController : MonoBehaviour
 	{
 		var items = sInstance.yetCountItems;
 
-		int num;
+		int count;
 		// A key is added on first sight and accumulated afterwards, so n is summed per item rather
 		// than replacing the stored count.
-		if( !items.TryGetValue( key, out num ) )
+		if( !items.TryGetValue( key, out count ) )
 		{
 			items.Add( key, n );
 		}
 		else
 		{
-			items[ key ] = num + n;
+			items[ key ] = count + n;
 		}
 	}
 
@@ -95,21 +95,21 @@ public class ShopLevelController : MonoBehaviour
 	{
 		var items = sInstance.yetCountItems;
 
-		int num;
-		if( !items.TryGetValue( key, out num ) )
+		int count;
+		if( !items.TryGetValue( key, out count ) )
 		{
 			return false;
 		}
 
 		// Entries reaching zero are removed, so the dictionary never holds a zero or negative
 		// count from this path.
-		if( --num <= 0 )
+		if( --count <= 0 )
 		{
 			items.Remove( key );
 		}
 		else
 		{
-			items[ key ] = num;
+			items[ key ] = count;
 		}
 
 		return true;
@@ -122,10 +122,10 @@ public class ShopLevelController : MonoBehaviour
 	/// <param name="item">Item.</param>
 	public static int GetExperiencePointByItem( ItemList item )
 	{
-		var array = GameController.sInstance.m_ItemList.Param;
+		var itemParams = GameController.sInstance.m_ItemList.Param;
 		var id = (int)item;
 		// Items outside the parameter table are worth 0 experience instead of throwing.
-		return (id < 0 || array.Length <= id) ? 0 : (int)array[id].ShopExperiencePoint;
+		return (id < 0 || itemParams.Length <= id) ? 0 : itemParams[id].ShopExperiencePoint;
 	}
 
 	/// <summary>
@@ -227,7 +227,7 @@ public class ShopLevelController : MonoBehaviour
 	/// <summary>
 	/// 初期化
 	/// </summary>
-	public static void Initialize( int maxLevel, bool opened, int totalExp, Dictionary<int, int> yetCount, Dictionary<string, int> yetCount2 )
+	public static void Initialize( int maxLevel, bool opened, int totalExp, Dictionary<int, int> yetCount, Dictionary<string, int> yetCountByName )
 	{
 		
 		sInstance.maxShopLevel = maxLevel;
@@ -242,8 +242,8 @@ public class ShopLevelController : MonoBehaviour
 			{
 				sInstance.yetCountItems.Add( (ItemList)kvp.Key, kvp.Value );
 			}
-		} else if (yetCount2 != null && yetCount2.Count > 0) {				// テーブルの方がなければ。
-			foreach (var kvp in yetCount2) {
+		} else if (yetCountByName != null && yetCountByName.Count > 0) {				// テーブルの方がなければ。
+			foreach (var kvp in yetCountByName) {
 				try
 				{
 					// Names that no longer parse as an ItemList, or duplicates, are skipped one by
@@ -324,13 +324,13 @@ public class ShopLevelController : MonoBehaviour
 			return;
 		}
 
-		int tmpLv = dummyMaxShopLevel;
+		int prevMaxLv = dummyMaxShopLevel;
 		// The displayed maximum only grows, so dropping back below it and rising again does not
 		// fire the level-up a second time.
 		dummyMaxShopLevel = Mathf.Max( dummyMaxShopLevel, lv );
 		dummyShopLevel = lv;
 
-		if( lv > tmpLv )
+		if( lv > prevMaxLv )
 		{
 			_OnDummyLevelUp( lv );
 		}
@@ -372,8 +372,7 @@ public class ShopLevelController : MonoBehaviour
 		// missing; e.g. needs 10, 20, level 1, total 25 gives 5.
 		for( int i = 0; i <= level; ++i )
 		{
-			int needPoint = param.GetNeedLevelUpExperience ( i );
-			total -= needPoint;
+			total -= param.GetNeedLevelUpExperience ( i );
 		}
 
 		return -total;
@@ -408,8 +407,7 @@ public class ShopLevelController : MonoBehaviour
 
 		foreach( var grid in MapController.m_MapGrid )
 		{
-			var objType = grid.m_ObjectType;
-			sum += GetExperiencePointByItem( (ItemList)objType );
+			sum += GetExperiencePointByItem( (ItemList)grid.m_ObjectType );
 		}
 	
 		return sum;
