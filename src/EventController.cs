@@ -162,13 +162,13 @@ public class EventController : EL_Singleton<EventController>
     public static void ConvertRecord()
     {
         //int型keyをstring型に変換して新規の辞書に詰め込む
-        foreach (KeyValuePair<int,int> value in sInstance.m_CurrencyData)
+        foreach (KeyValuePair<int,int> entry in sInstance.m_CurrencyData)
         {
             // Entries already under the string key win over old int-keyed values, so converting
             // twice never overwrites newer data.
-            if (!sInstance.m_NewCurrencyData.ContainsKey(value.Key.ToString()))
+            if (!sInstance.m_NewCurrencyData.ContainsKey(entry.Key.ToString()))
             {
-                sInstance.m_NewCurrencyData.Add(value.Key.ToString(), value.Value);
+                sInstance.m_NewCurrencyData.Add(entry.Key.ToString(), entry.Value);
             }
         }
 
@@ -482,7 +482,6 @@ public class EventController : EL_Singleton<EventController>
 
         // orderId must be a valid index into m_OrderList.Param; no bounds check is made.
         OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[orderId];
-        ItemListParam item_list = GameController.sInstance.m_ItemList;
 
         foreach (OrderItemModel item in ORDER_REWARD_BONUS_TARGET_ITEMS)
         {
@@ -530,11 +529,11 @@ public class EventController : EL_Singleton<EventController>
         
     }
 
-    public static bool isFishSushiOrder(int OrderId)
+    public static bool isFishSushiOrder(int orderId)
     {
         
-        // OrderId is used as a direct index; an out-of-range id throws.
-        OrderList.InnerClass order = GameController. sInstance.m_OrderList.Param [OrderId];
+        // orderId is used as a direct index; an out-of-range id throws.
+        OrderList.InnerClass order = GameController. sInstance.m_OrderList.Param [orderId];
         // An order counts when any of its six slots holds a fish or sushi item.
         if(CheckFishSushiOrder(order.Order_0) || 
            CheckFishSushiOrder(order.Order_1) ||
@@ -549,7 +548,7 @@ public class EventController : EL_Singleton<EventController>
     }
     public static bool CheckFishSushiOrder(ItemList item)
     {
-        bool IsFishOrder = false;
+        bool isFishOrder = false;
        
         Debug.Log("Check FIsh or Sushi:" + item);
        switch(item)
@@ -632,13 +631,13 @@ public class EventController : EL_Singleton<EventController>
                 case ItemList.SUSHIBURI:
                 // Every listed fish, plus the four sushi items, counts; any other item falls to
                 // false.
-                IsFishOrder=true;
+                isFishOrder=true;
                 break;
             default:
-                IsFishOrder=false;
+                isFishOrder=false;
                 break;
         }
-        return IsFishOrder;
+        return isFishOrder;
     }
     
     public static bool IsFlowerPointEventEnable()
