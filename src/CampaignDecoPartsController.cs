@@ -117,8 +117,7 @@ public class CampaignDecoPartsController : MonoBehaviour {
 			// The table is rebuilt from the event list each time, so items dropped from the event
 			// no longer count as Snoopy parts.
 			snoopyDecoPartsTable = new HashSet<ItemList>();
-			foreach(var d in EventController.SNOOPY_DECOPARTS_ITEM_LIST) {
-				var model = d;
+			foreach(var model in EventController.SNOOPY_DECOPARTS_ITEM_LIST) {
 				// Any Param entry whose ObjectId matches the event id is added, and the set keeps
 				// out duplicates.
 				foreach(var item in itemList.Param.Where(c => c != null && c.ObjectId == model.id).Select(c => c.ObjectName)) {

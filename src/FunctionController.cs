@@ -53,8 +53,7 @@ public class FunctionController : EL_Singleton<FunctionController> {
             string jsonData = PrefsAccessor.GetFunctionNote();
             if (!string.IsNullOrEmpty(jsonData)) {
                 m_CacheFunctionNote = new Dictionary<string, bool>();
-                FunctionNotePrefsModel JsonToModel = JsonToElement(jsonData);
-                foreach(var element in JsonToModel.data) {
+                foreach(var element in JsonToElement(jsonData).data) {
                     m_CacheFunctionNote.Add(element.Key, element.Value);
                 }
             } 
@@ -88,8 +87,8 @@ public class FunctionController : EL_Singleton<FunctionController> {
 
     private string ElementToJSon(List<FunctionNoteElementModel> elements) {
         FunctionNotePrefsModel model = new FunctionNotePrefsModel();
-        elements.ForEach(obj => {
-            model.data.Add(obj.functionKey, obj.isEnable);
+        elements.ForEach(element => {
+            model.data.Add(element.functionKey, element.isEnable);
         });
         return Nyanko.JSONSerializer.Serialize(model);
     }

@@ -313,7 +313,7 @@ public abstract class TutorialBase : MonoBehaviour
     }
 
     // オブジェクトを購入した
-    public virtual void OnPurchaseObject(ObjectManager name)
+    public virtual void OnPurchaseObject(ObjectManager target)
     {
     }
 
