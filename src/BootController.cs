@@ -267,11 +267,11 @@ public class BootController : MonoBehaviour
 		
 		// ゲーム開始
 		float fallTime = firstPlay ? gameCameraMoveTime : gameCameraMoveTime2;
-		bool flag = false;
+		bool immediateUIEnable = false;
 		if (m_InLineMatching) {
-			flag = true;
+			immediateUIEnable = true;
 		}
-		StartCoroutine( StartGame( fallTime, flag ) );
+		StartCoroutine( StartGame( fallTime, immediateUIEnable ) );
 
 		// 二週目以降のタイトル消去について
 		if( ! firstPlay ){
