@@ -141,12 +141,12 @@ public class ResourceManager : Singleton<ResourceManager>
 
 	public ResourceHolder GetResource(string path) {
 		if(!cached_resource.ContainsKey(path)) {
-			UnityEngine.Object obj = Resources.Load(path);
-			if(obj != null) {
+			UnityEngine.Object loaded = Resources.Load(path);
+			if(loaded != null) {
 				// Objects from Resources.Load get a fresh counter and are never added to
 				// cached_resource, so Update never frees them.
 				ReferenceCountingAsset asset = new ReferenceCountingAsset();
-                asset.SetResource(obj);
+                asset.SetResource(loaded);
                 return new ResourceHolder(asset);
 			}else {
 				return null;
@@ -204,8 +204,7 @@ public class ResourceManager : Singleton<ResourceManager>
                 load_progress(complete_num);
             }
             if (file_progress != null) {
-                int downloading_index = commands.IndexOf(downloading_command);
-                if (downloading_index >= 0) {
+                if (commands.IndexOf(downloading_command) >= 0) {
                     file_progress(downloading_command.Progress);
                 }
             }
@@ -213,16 +212,16 @@ public class ResourceManager : Singleton<ResourceManager>
 			// Failed downloads are also marked COMPLETE, so the holder dictionary can contain a
 			// holder that is null or empty for a failed path.
 			if (complete_num == commands.Count) {
-                Dictionary<string, ResourceHolder> holder = new Dictionary<string, ResourceHolder>();
+                Dictionary<string, ResourceHolder> holders = new Dictionary<string, ResourceHolder>();
                 foreach(LoadCommand command in commands) {
-                    // Duplicate paths keep only the first command's holder.
-                    if (!holder.ContainsKey(command.Path)) {
-                        holder.Add(command.Path, command.ResourceHolder);
+                    // Duplicate paths keep only the first command's holders.
+                    if (!holders.ContainsKey(command.Path)) {
+                        holders.Add(command.Path, command.ResourceHolder);
                     }
                 }
 				if(oncomplete != null) {
 
-				    oncomplete(holder);
+				    oncomplete(holders);
 			    }
 				yield break;
 			}
@@ -294,9 +293,9 @@ public class ResourceManager : Singleton<ResourceManager>
 			
 			downloading_command.Status = LoadCommand.LoadStatus.DOWNLOADING;
             Debug.Log("[ResourceManager] Start DownLoad from server : " + path + " downloading_command.Version "+downloading_command.Version);
-            List<String> lsUrl = new List<string>();
-            lsUrl.Add(path);
-			HTTP.RequestAssetBundles2(lsUrl,(index) => {
+            List<String> urls = new List<string>();
+            urls.Add(path);
+			HTTP.RequestAssetBundles2(urls,(index) => {
 
 			}, (progress) => {
                 downloading_command.Progress = progress;
@@ -327,15 +326,15 @@ public class ResourceManager : Singleton<ResourceManager>
 		// Keys are collected first because the dictionary cannot be changed while it is being
 		// enumerated.
 		List<string> delete_keys = new List<string>();
-		foreach(KeyValuePair<string, ReferenceCountingAsset> dat in cached_resource) {
-			if (dat.Value.IsZeroRefCount ()) {
-				delete_keys.Add(dat.Key);
+		foreach(KeyValuePair<string, ReferenceCountingAsset> entry in cached_resource) {
+			if (entry.Value.IsZeroRefCount ()) {
+				delete_keys.Add(entry.Key);
 			}
 		}
 
-		foreach (string item in delete_keys) {
-			cached_resource[item].Unload();
-			cached_resource.Remove(item);
+		foreach (string key in delete_keys) {
+			cached_resource[key].Unload();
+			cached_resource.Remove(key);
 		}
 	}
 
