@@ -137,17 +137,17 @@ public class HTTP : Singleton<HTTP>
 
     public float ListSum(ref List<HTTPRequest> list)
     {
-        float f = 0;
+        float sum = 0;
         for (int i = 0; i < list.Count; i++)
         {
             if (list[i] != null)
             {
 
-                f += list[i].getProgerssValue();
+                sum += list[i].getProgerssValue();
             }
         }
 
-        return f;
+        return sum;
     }
 
     IEnumerator CheckNodeStatus()
@@ -260,8 +260,7 @@ public class HTTP : Singleton<HTTP>
         if (apiName.StartsWith("http:"))
             return apiName;
 
-        string protocol = CreateHost(isSecure);
-        return protocol + HTTP.GetInstance().Prefix + apiName;
+        return CreateHost(isSecure) + HTTP.GetInstance().Prefix + apiName;
     }
     public static string CreateNonAjaxURL(bool isSecure, string pageName)
     {
@@ -270,8 +269,7 @@ public class HTTP : Singleton<HTTP>
         if (pageName.StartsWith("http:"))
             return pageName;
 
-        string protocol = CreateHost(isSecure);
-        return protocol + pageName;
+        return CreateHost(isSecure) + pageName;
     }
 
     public static string CreateAssetBundleURL(string assetName, float version)

@@ -147,7 +147,7 @@ public class HTTPRequest
 
                     errorMessage = "timeout";
 
-                    yield return new WaitForSeconds(0.5f);
+                    yield return new WaitForSeconds(m_RetryWait);
                 }
                 else
                 {
@@ -169,7 +169,7 @@ public class HTTPRequest
                         // UNKNOWN
                         errorMessage = www.error;
                         this.Status = RequestStatus.ERROR_UNKNOWN;
-                        yield return new WaitForSeconds(0.5f);
+                        yield return new WaitForSeconds(m_RetryWait);
 
                     }
                 }
@@ -251,8 +251,7 @@ public class HTTPRequest
         {
             foreach (DictionaryEntry item in (Hashtable)postData)
             {
-                string str = System.Convert.ToString(item.Value);
-                wwwForm.AddField(item.Key.ToString(), str);
+                wwwForm.AddField(item.Key.ToString(), System.Convert.ToString(item.Value));
             }
         }
         else
