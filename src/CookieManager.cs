@@ -83,10 +83,10 @@ public class CookieManager : Singleton<CookieManager>
 
     public static string ExtractMainToken()
     {
-        MatchCollection mc = Regex.Matches(Singleton<CookieManager>.I.Cookie, @"=(?<mainToken>.+)%3A");
-        foreach (Match m in mc)
+        MatchCollection matches = Regex.Matches(Singleton<CookieManager>.I.Cookie, @"=(?<mainToken>.+)%3A");
+        foreach (Match match in matches)
         {
-            string value = m.Groups["mainToken"].Value;
+            string value = match.Groups["mainToken"].Value;
             if (!string.IsNullOrEmpty(value))
                 Singleton<CookieManager>.I.MainToken = value;
         }
