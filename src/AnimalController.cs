@@ -165,7 +165,7 @@ public class AnimalController : MonoBehaviour {
 		List<ObjectManager> flowerBeds = new List<ObjectManager>();
 		
 		foreach(Transform tr in m_FlowerBedBox.transform){
-			flowerBeds.Add((ObjectManager)tr.GetComponent<ObjectManager>());
+			flowerBeds.Add(tr.GetComponent<ObjectManager>());
 		}
 		
 		if(flowerBeds.Count == 0)
@@ -188,7 +188,7 @@ public class AnimalController : MonoBehaviour {
 		List<ObjectManager> flowerBeds = new List<ObjectManager>();
 		
 		foreach(Transform tr in m_FlowerBedBox.transform){
-			flowerBeds.Add((ObjectManager)tr.GetComponent<ObjectManager>());
+			flowerBeds.Add(tr.GetComponent<ObjectManager>());
 		}
 		
 		if(flowerBeds.Count == 0)
@@ -208,11 +208,11 @@ public class AnimalController : MonoBehaviour {
 	
 	public ButterflyAnimationManager AppearButterflyForTutorial(FlowerBedManager flowerbed){
 		
-		ObjectManager obj = flowerbed.GetComponent<ObjectManager>();
+		ObjectManager objManager = flowerbed.GetComponent<ObjectManager>();
 		ButterflyAnimationManager butterfly = (ButterflyAnimationManager)Instantiate(m_Butterfly);
 		butterfly.transform.parent = m_ButterflyBox;
-		butterfly.m_MapId = obj.m_MapId;
-		butterfly.transform.position = obj.transform.position + Vector3.up * 2.5f; 
+		butterfly.m_MapId = objManager.m_MapId;
+		butterfly.transform.position = objManager.transform.position + Vector3.up * 2.5f; 
 		// 延々と飛び続ける
 		butterfly.SetMinMoveCount(int.MaxValue);
 		
