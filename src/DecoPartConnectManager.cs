@@ -16,15 +16,13 @@ public class DecoPartConnectManager : MonoBehaviour
             return null;
         }
 
-        GameObject t = TouchController.sInstance.GetMovingObject();
-        if (t == null)
+        GameObject movingObject = TouchController.sInstance.GetMovingObject();
+        if (movingObject == null)
         {
             return null;
         }
         
-        DecoPartConnect part = t.GetComponent<DecoPartConnect>();
-        
-        return part;
+        return movingObject.GetComponent<DecoPartConnect>();
     }
 
     void Update()
