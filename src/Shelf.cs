@@ -26,9 +26,9 @@ public class Shelf : MonoBehaviour
 	{
 		// Uses only the parent's local y plus this object's local y, so it assumes the parent is
 		// the scrolled container and the camera sits at its origin.
-		float parent = this.transform.parent.localPosition.y;
-		float child = this.transform.localPosition.y;
-		float y = parent + child;
+		float parentY = this.transform.parent.localPosition.y;
+		float childY = this.transform.localPosition.y;
+		float y = parentY + childY;
 		return Mathf.Abs(y) < this.inCameraSize;
 	}
 
@@ -45,9 +45,8 @@ public class Shelf : MonoBehaviour
 		foreach (Transform child in this.transform)
 		{
 			GameObject instance = child.gameObject;
-			bool flag = instance.activeSelf;
 			// Calls SetActive only on children whose state differs from the target.
-			if ((flag ^ active))
+			if ((instance.activeSelf ^ active))
 			{
 				instance.SetActive(active);
 			}
