@@ -18,9 +18,9 @@ public class FishAnimalPath : MonoBehaviour {
     {
         // The extra 0.2 adds one more loop when the distance is close to a whole number of loops,
         // for example 2.9 / 1 + 0.2 gives 4.
-        int num = Mathf.CeilToInt(moveLength / pathLength + 0.2f);
+        int loopCount = Mathf.CeilToInt(moveLength / pathLength + 0.2f);
 
-        Vector3[] ret = new Vector3[paths.Length * num];
+        Vector3[] ret = new Vector3[paths.Length * loopCount];
 
         // A random start point and random direction make each fish's route differ.
         int startID = UnityEngine.Random.Range(0, paths.Length);
