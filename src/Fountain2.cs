@@ -98,18 +98,18 @@ public class Fountain2 : DecopartsManager {
 		GameObject go = (GameObject)Instantiate(this.touchRipple);
 		go.transform.parent = this.transform;
 
-		var offset = chara.transform.position;
+		var position = chara.transform.position;
 		// The ripple offset is mirrored in x when the character stands right of the fountain.
 		if(chara.transform.localPosition.x < this.transform.localPosition.x)
 		{
-			offset += this.touchRippleOffset;
+			position += this.touchRippleOffset;
 		}
 		else
 		{
-			offset += Vector3.Scale(new Vector3(-1,1,1), this.touchRippleOffset);
+			position += Vector3.Scale(new Vector3(-1,1,1), this.touchRippleOffset);
 		}
 
-		go.transform.position = offset;
+		go.transform.position = position;
 		EL_Singleton<SoundManager>.GetInstance().Play(SoundManager.SE.Ripple, -1);
 	}
 
