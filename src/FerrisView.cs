@@ -113,27 +113,27 @@ public class FerrisView : MonoBehaviour {
 			(isTurned ? Quaternion.Euler(0, 45, 0) : Quaternion.Euler(0, -45, 0));
 		
 		// Spin direction flips with the turned state so the wheel looks the same when mirrored.
-		Quaternion qr = this.eyeRotate * Quaternion.AngleAxis(angle, isTurned ? new Vector3(0, 0, -1) : new Vector3(0, 0, 1));
-		this.ringMeshObject.transform.localRotation = qr;
+		Quaternion ringRotation = this.eyeRotate * Quaternion.AngleAxis(angle, isTurned ? new Vector3(0, 0, -1) : new Vector3(0, 0, 1));
+		this.ringMeshObject.transform.localRotation = ringRotation;
 
 		// コレ以降角度の数値じゃづらいので、ラジアンに
 		Vector3 myOffset = this.ferris.RevisionTurn(this.gondolaOffset) + this.ringMeshObject.transform.localPosition;
 		for (int i = 0; i < this.gondolaPositionAngle.Length; ++i) {
 			this.ferrisGondola[i].Angle = (angle + this.gondolaPositionAngle[i]);
 
-			float ga = this.gondolaPositionAngle[i] * Mathf.Deg2Rad;
+			float radian = this.gondolaPositionAngle[i] * Mathf.Deg2Rad;
 			
 			// Mirrors gondola x when turned, matching the reversed spin axis.
-			float x = Mathf.Cos(ga) * (isTurned ? -this.ringRadius : this.ringRadius);
-			float y = Mathf.Sin(ga) * this.ringRadius;
+			float x = Mathf.Cos(radian) * (isTurned ? -this.ringRadius : this.ringRadius);
+			float y = Mathf.Sin(radian) * this.ringRadius;
 			
 			// Positions pass through the same rotation as the ring mesh, so gondolas stay on the
 			// drawn rim.
-			Vector3 rqpos = qr*new Vector3(x, y, 0) + myOffset;
+			Vector3 gondolaPosition = ringRotation*new Vector3(x, y, 0) + myOffset;
 			
 			// 表示優先度調整
-			rqpos.z = gondolaZ;
-			this.gondolas[i].transform.localPosition = rqpos;
+			gondolaPosition.z = gondolaZ;
+			this.gondolas[i].transform.localPosition = gondolaPosition;
 		}
 	}
 
