@@ -156,9 +156,9 @@ public class OrderShopCatManager : MonoBehaviour
 	public void SetCatParam(int orderId, OrderShopCatManager.CatState state, List<Vector3> positions, OrderShopCatManager.CatLooks looks, List<OrderShopModel.SpecialPresent> specialPresents = null)
 	{
 		this.m_OrderId = orderId;
-		OrderList.InnerClass innerClass = GameController.sInstance.m_OrderList.Param[this.m_OrderId];
-		this.m_IsFishOrder = this._IsFishOrder(innerClass);
-		this.m_IsFlowerOrder = this._IsFlowerOrder(innerClass);
+		OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[this.m_OrderId];
+		this.m_IsFishOrder = this._IsFishOrder(order);
+		this.m_IsFlowerOrder = this._IsFlowerOrder(order);
 		if (looks != null)
 		{
 			this.m_CatLooks = looks;
@@ -251,13 +251,13 @@ public class OrderShopCatManager : MonoBehaviour
 		SpecialPresentRateParam specialPresentRateList = GameController.sInstance.m_SpecialPresentRateList;
 		// Expects at most one rate row per item, because SingleOrDefault throws on duplicates. A
 		// missing row becomes null and fails when it is indexed.
-		SpecialPresentRateParam.InnerClass innerClass = specialPresentRateList.Param.SingleOrDefault((SpecialPresentRateParam.InnerClass c) => c.ItemName == item);
+		SpecialPresentRateParam.InnerClass rateRow = specialPresentRateList.Param.SingleOrDefault((SpecialPresentRateParam.InnerClass c) => c.ItemName == item);
 		int shopLevel = ShopLevelController.GetShopLevel();
 		if (shopLevel < 0)
 		{
 			return 0f;
 		}
-		return innerClass.RateList[shopLevel];
+		return rateRow.RateList[shopLevel];
 	}
 
 	private float _GetSpecialItemGetCount(ItemList item)
@@ -272,7 +272,7 @@ public class OrderShopCatManager : MonoBehaviour
 	private float GetItemCount(ItemList item)
 	{
 		SpecialPresentRateParam specialPresentRateList = GameController.sInstance.m_SpecialPresentRateList;
-		SpecialPresentRateParam.InnerClass innerClass = specialPresentRateList.Param.SingleOrDefault((SpecialPresentRateParam.InnerClass c) => c.ItemName == item);
+		SpecialPresentRateParam.InnerClass rateRow = specialPresentRateList.Param.SingleOrDefault((SpecialPresentRateParam.InnerClass c) => c.ItemName == item);
 		int shopLevel = ShopLevelController.GetShopLevel();
 		if (shopLevel < 0)
 		{
@@ -280,7 +280,7 @@ public class OrderShopCatManager : MonoBehaviour
 		}
 		// The int Range excludes the max, so the count runs from MinCount to MaxCount-1. If min
 		// and max are equal, the count is exactly that value.
-		return (float)UnityEngine.Random.Range(innerClass.MinCountList[shopLevel], innerClass.MaxCountList[shopLevel]);
+		return (float)UnityEngine.Random.Range(rateRow.MinCountList[shopLevel], rateRow.MaxCountList[shopLevel]);
 	}
 
 	private void MoveStart()
@@ -369,7 +369,7 @@ public class OrderShopCatManager : MonoBehaviour
 		}
 	}
 
-	private void SetCatAnimationVector(Vector3 pos1, Vector3 pos2, OrderShopCatManager.CatAnimationType type)
+	private void SetCatAnimationVector(Vector3 fromPos, Vector3 toPos, OrderShopCatManager.CatAnimationType type)
 	{
 		// A new clip or facing is chosen only once the current clip has finished, so facing
 		// changes take effect after the clip ends.
@@ -377,18 +377,18 @@ public class OrderShopCatManager : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
+		bool headWaitingAtShop = false;
 		if (ShopLineManager.sInstance.m_VisitCatList.Count > 0)
 		{
 			// The cat at the head of the line, while waiting at the shop, always faces left
 			// whatever its target.
-			flag = (ShopLineManager.sInstance.m_VisitCatList[0] == base.gameObject && this.m_CatState == OrderShopCatManager.CatState.WAITSHOP);
+			headWaitingAtShop = (ShopLineManager.sInstance.m_VisitCatList[0] == base.gameObject && this.m_CatState == OrderShopCatManager.CatState.WAITSHOP);
 		}
-		bool turnRight = pos1.x < pos2.x && !flag;
+		bool turnRight = fromPos.x < toPos.x && !headWaitingAtShop;
 		// A negative x scale mirrors the sprite to face left. The option sprites get the same
 		// scale so they stay aligned.
 		this.m_CatSprite.scale = ((!turnRight) ? new Vector2(-0.01062f, 0.01062f) : new Vector2(0.01062f, 0.01062f));
-		bool isFront = pos1.y > pos2.y;
+		bool isFront = fromPos.y > toPos.y;
 		string animationName = string.Empty;
 		switch (type)
 		{
@@ -416,22 +416,22 @@ public class OrderShopCatManager : MonoBehaviour
 	{
 		// Only parts chosen for this cat are posed. SPECIAL parts are posed only once they have
 		// been made visible. Chosen parts with no option component are hidden.
-		foreach (Transform transform in this.m_OptionList)
+		foreach (Transform child in this.m_OptionList)
 		{
-			if (this.m_CatLooks.OptionList.Contains(transform.name))
+			if (this.m_CatLooks.OptionList.Contains(child.name))
 			{
-				CatOptionManager component = transform.GetComponent<CatOptionManager>();
-				if (component != null)
+				CatOptionManager part = child.GetComponent<CatOptionManager>();
+				if (part != null)
 				{
-					if (component.m_OptionType != CatOptionManager.PartType.SPECIAL || component.m_ViewSpecialFlag)
+					if (part.m_OptionType != CatOptionManager.PartType.SPECIAL || part.m_ViewSpecialFlag)
 					{
-						component.SetAnimation(isFront, animationName);
-						transform.GetComponent<exSprite>().scale = ((!isRight) ? new Vector2(-0.01062f, 0.01062f) : new Vector2(0.01062f, 0.01062f));
+						part.SetAnimation(isFront, animationName);
+						child.GetComponent<exSprite>().scale = ((!isRight) ? new Vector2(-0.01062f, 0.01062f) : new Vector2(0.01062f, 0.01062f));
 					}
 				}
 				else
 				{
-					transform.gameObject.SetActive(false);
+					child.gameObject.SetActive(false);
 				}
 			}
 		}
@@ -456,15 +456,15 @@ public class OrderShopCatManager : MonoBehaviour
 		{
 			if (presentInfo.LotItemList != null)
 			{
-				List<ServerParameterModel.LotItem> list = new List<ServerParameterModel.LotItem>();
+				List<ServerParameterModel.LotItem> lotItems = new List<ServerParameterModel.LotItem>();
 				foreach (ServerParameterModel.LotItem lotItem in presentInfo.LotItemList)
 				{
 					if (ItemUtility.GetItemListById(lotItem.itemId) != ItemList.NONE)
 					{
-						list.Add(lotItem);
+						lotItems.Add(lotItem);
 					}
 				}
-				OrderShopCatManager.LotItemList = list;
+				OrderShopCatManager.LotItemList = lotItems;
 			}
 			OrderShopCatManager.LOT_1_WHEIGHT = presentInfo.LotRate_1;
 			OrderShopCatManager.LOT_2_WHEIGHT = presentInfo.LotRate_2;
@@ -473,12 +473,12 @@ public class OrderShopCatManager : MonoBehaviour
 
 	private void SetSpecialItem()
 	{
-		OrderList.InnerClass innerClass = GameController.sInstance.m_OrderList.Param[this.m_OrderId];
+		OrderList.InnerClass order = GameController.sInstance.m_OrderList.Param[this.m_OrderId];
 		if (UnityEngine.Random.value < this._GetAxRate())
 		{
 			this.m_SpecialItemList.Add(new OrderShopModel.SpecialPresent
 			{
-				ItemId = 36,
+				ItemId = (int)ItemList.AX,
 				ItemCount = 1
 			});
 		}
@@ -486,49 +486,43 @@ public class OrderShopCatManager : MonoBehaviour
 		{
 			this.m_SpecialItemList.Add(new OrderShopModel.SpecialPresent
 			{
-				ItemId = 37,
+				ItemId = (int)ItemList.PICKAX,
 				ItemCount = 1
 			});
 		}
 		// The event currency, seed and scoop rolls each need a free slot under the two-gift cap.
 		// The axe and pickaxe rolls above do not check the cap, so up to two gifts may already be
 		// present here.
-		if (EventController.IS_SNOOPY_COIN_CAMPAIGN && this.m_SpecialItemList.Count < 2 && UnityEngine.Random.value < this._GetEventCurrencyRate())
+		if (EventController.IS_SNOOPY_COIN_CAMPAIGN && this.m_SpecialItemList.Count < OrderShopCatManager.SPECIAL_ITEM_MAX_COUNT && UnityEngine.Random.value < this._GetEventCurrencyRate())
 		{
 			this.m_SpecialItemList.Add(new OrderShopModel.SpecialPresent
 			{
-				ItemId = 1134,
+				ItemId = (int)ItemList.SNOOPYCOIN,
 				ItemCount = (int)this._GetEventCurrencyCount()
 			});
 		}
-		if (this.m_SpecialItemList.Count < 2 && TutorialController.IsTutorialEnd("LetsFlower") && UnityEngine.Random.value < this._GetFlowerSeedRate())
+		if (this.m_SpecialItemList.Count < OrderShopCatManager.SPECIAL_ITEM_MAX_COUNT && TutorialController.IsTutorialEnd("LetsFlower") && UnityEngine.Random.value < this._GetFlowerSeedRate())
 		{
-			Pair<ItemList, int> pair = FlowerBedSettingsUtil.I.LotOrderSeed();
+			Pair<ItemList, int> seed = FlowerBedSettingsUtil.I.LotOrderSeed();
 			this.m_SpecialItemList.Add(new OrderShopModel.SpecialPresent
 			{
-				ItemId = (int)pair.Key,
-				ItemCount = pair.Value
+				ItemId = (int)seed.Key,
+				ItemCount = seed.Value
 			});
 		}
-		if (FunctionController.I.IsFunctionUnlocked(FunctionType.EXPLORER) && this.m_SpecialItemList.Count < 2 && TutorialController.IsTutorialEnd("LetsExplorer") && UnityEngine.Random.value < this._GetExplorerScoopRate())
+		if (FunctionController.I.IsFunctionUnlocked(FunctionType.EXPLORER) && this.m_SpecialItemList.Count < OrderShopCatManager.SPECIAL_ITEM_MAX_COUNT && TutorialController.IsTutorialEnd("LetsExplorer") && UnityEngine.Random.value < this._GetExplorerScoopRate())
 		{
-			Pair<ItemList, int> pair2 = ExplorerParameterSettingsUtil.I.LotOrderScoop();
+			Pair<ItemList, int> scoop = ExplorerParameterSettingsUtil.I.LotOrderScoop();
 			this.m_SpecialItemList.Add(new OrderShopModel.SpecialPresent
 			{
-				ItemId = (int)pair2.Key,
-				ItemCount = pair2.Value
+				ItemId = (int)scoop.Key,
+				ItemCount = scoop.Value
 			});
-		}
-		int num = 1000;
-		// Order 0 and missing orders give 1000. num is not used after this point.
-		if (this.m_OrderId > 0)
-		{
-			num = innerClass.Money;
 		}
 		int shopLevel = ShopLevelController.GetShopLevel();
 		// A negative shop level means there is no rate row to read, so only fish orders at a valid
 		// level enter the lottery.
-		if (shopLevel > -1 && this._IsFishOrder(innerClass))
+		if (shopLevel > -1 && this._IsFishOrder(order))
 		{
 			// The lot list is filled lazily with the defaults when no server parameters have been
 			// applied yet.
@@ -536,62 +530,62 @@ public class OrderShopCatManager : MonoBehaviour
 			{
 				OrderShopCatManager.SetLotItemList(null);
 			}
-			List<ServerParameterModel.LotItem> list = (from lot in OrderShopCatManager.LotItemList
+			List<ServerParameterModel.LotItem> lotItems = (from lot in OrderShopCatManager.LotItemList
 			where GameController.sInstance.m_ItemList.Param[GameController.GetEnumCountByObjectId(lot.itemId)] != null
 			where GameController.sInstance.m_ItemList.Param[GameController.GetEnumCountByObjectId(lot.itemId)].IsUnlocked()
 			select lot).ToList<ServerParameterModel.LotItem>();
-			float num2 = 0f;
-			using (List<ServerParameterModel.LotItem>.Enumerator enumerator = list.GetEnumerator())
+			float totalRate = 0f;
+			using (List<ServerParameterModel.LotItem>.Enumerator enumerator = lotItems.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					ServerParameterModel.LotItem lotItem = enumerator.Current;
-					num2 += lotItem.rate;
+					totalRate += lotItem.rate;
 				}
 			}
 			// Two-draw lottery over the summed weights of unlocked lot items. For example, with
 			// rates summing to 10 and LOT_1_WHEIGHT 0.5, the first draw falls in [0, 20), so it
 			// lands on an item about half the time. A weight of zero or less forces the draw to
 			// twice the sum, so that draw never hits.
-			float num3 = (OrderShopCatManager.LOT_1_WHEIGHT <= 0f) ? (num2 * 2f) : UnityEngine.Random.Range(0f, num2 / OrderShopCatManager.LOT_1_WHEIGHT);
+			float firstDraw = (OrderShopCatManager.LOT_1_WHEIGHT <= 0f) ? (totalRate * 2f) : UnityEngine.Random.Range(0f, totalRate / OrderShopCatManager.LOT_1_WHEIGHT);
 			// The second draw starts at the first draw's value, so it never lands on an earlier
 			// item than the first. For example, with a sum of 10, a first draw of 3 and
 			// LOT_2_WHEIGHT 0.25, the second draw falls in [3, 40).
-			float num4 = (OrderShopCatManager.LOT_2_WHEIGHT <= 0f) ? (num2 * 2f) : UnityEngine.Random.Range(num3, num2 / OrderShopCatManager.LOT_2_WHEIGHT);
+			float secondDraw = (OrderShopCatManager.LOT_2_WHEIGHT <= 0f) ? (totalRate * 2f) : UnityEngine.Random.Range(firstDraw, totalRate / OrderShopCatManager.LOT_2_WHEIGHT);
 			// If both draws are at or past the total, neither can fall inside any item's
 			// cumulative range, so the walk below is skipped.
-			if (num3 < num2 || num4 < num2)
+			if (firstDraw < totalRate || secondDraw < totalRate)
 			{
-				float num5 = 0f;
-				bool flag = false;
-				using (List<ServerParameterModel.LotItem>.Enumerator enumerator = list.GetEnumerator())
+				float cumulativeRate = 0f;
+				bool firstPicked = false;
+				using (List<ServerParameterModel.LotItem>.Enumerator enumerator = lotItems.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
-						ServerParameterModel.LotItem lotItem2 = enumerator.Current;
-						num5 += lotItem2.rate;
-						if (this.m_SpecialItemList.Count >= 2)
+						ServerParameterModel.LotItem lotItem = enumerator.Current;
+						cumulativeRate += lotItem.rate;
+						if (this.m_SpecialItemList.Count >= OrderShopCatManager.SPECIAL_ITEM_MAX_COUNT)
 						{
 							break;
 						}
-						if (this.m_SpecialItemList.Count < 2 && num3 < num5 && !flag)
+						if (this.m_SpecialItemList.Count < OrderShopCatManager.SPECIAL_ITEM_MAX_COUNT && firstDraw < cumulativeRate && !firstPicked)
 						{
 							this.m_SpecialItemList.Add(new OrderShopModel.SpecialPresent
 							{
-								ItemId = GameController.GetEnumCountByObjectId(lotItem2.itemId),
-								ItemCount = lotItem2.count,
+								ItemId = GameController.GetEnumCountByObjectId(lotItem.itemId),
+								ItemCount = lotItem.count,
 								HideIcon = true
 							});
-							flag = true;
+							firstPicked = true;
 						}
 						// This runs on the same step as the first pick, so both draws can add the
 						// same item when they fall in one range.
-						if (this.m_SpecialItemList.Count < 2 && num4 < num5 && flag)
+						if (this.m_SpecialItemList.Count < OrderShopCatManager.SPECIAL_ITEM_MAX_COUNT && secondDraw < cumulativeRate && firstPicked)
 						{
 							this.m_SpecialItemList.Add(new OrderShopModel.SpecialPresent
 							{
-								ItemId = GameController.GetEnumCountByObjectId(lotItem2.itemId),
-								ItemCount = lotItem2.count,
+								ItemId = GameController.GetEnumCountByObjectId(lotItem.itemId),
+								ItemCount = lotItem.count,
 								HideIcon = true
 							});
 						}
@@ -621,8 +615,8 @@ public class OrderShopCatManager : MonoBehaviour
 		list.Add(order.Order_5);
 		foreach (ItemList itemName in list)
 		{
-			ItemListParam.InnerClass innerClass;
-			if (GameController.TryGetItemByName(itemName.ToString(), out innerClass) && innerClass.ShopType == ShopType.FISH)
+			ItemListParam.InnerClass item;
+			if (GameController.TryGetItemByName(itemName.ToString(), out item) && item.ShopType == ShopType.FISH)
 			{
 				return true;
 			}
@@ -641,8 +635,8 @@ public class OrderShopCatManager : MonoBehaviour
 		list.Add(order.Order_5);
 		foreach (ItemList itemName in list)
 		{
-			ItemListParam.InnerClass innerClass;
-			if (GameController.TryGetItemByName(itemName.ToString(), out innerClass) && innerClass.ShopType == ShopType.FLOWER)
+			ItemListParam.InnerClass item;
+			if (GameController.TryGetItemByName(itemName.ToString(), out item) && item.ShopType == ShopType.FLOWER)
 			{
 				return true;
 			}
@@ -723,57 +717,56 @@ public class OrderShopCatManager : MonoBehaviour
 			bool isFlowerOrder = cat.m_IsFlowerOrder;
 			// The int Range excludes its upper bound, and Length-1 is used as that bound, so the
 			// last color in each table is never picked.
-			int num = UnityEngine.Random.Range(0, OrderShopCatManager.CatLooks.m_CatColor.Length - 1);
-			this.COROL = OrderShopCatManager.CatLooks.m_CatColor[num];
+			this.COROL = OrderShopCatManager.CatLooks.m_CatColor[UnityEngine.Random.Range(0, OrderShopCatManager.CatLooks.m_CatColor.Length - 1)];
 			this.FlowerColor = this.m_FlowerColor[UnityEngine.Random.Range(0, this.m_FlowerColor.Length - 1)];
 			this.OptionList = new List<string>();
-			List<CatOptionManager> list = new List<CatOptionManager>();
-			foreach (Transform transform in optionList)
+			List<CatOptionManager> parts = new List<CatOptionManager>();
+			foreach (Transform child in optionList)
 			{
-				CatOptionManager component = transform.GetComponent<CatOptionManager>();
-				if (component != null)
+				CatOptionManager part = child.GetComponent<CatOptionManager>();
+				if (part != null)
 				{
-					component.gameObject.SetActive(false);
-					list.Add(component);
+					part.gameObject.SetActive(false);
+					parts.Add(part);
 				}
 			}
-			string name = "HACHIMAKI";
+			string hachimakiName = "HACHIMAKI";
 			// Draws 1 or 2 and compares it with the part's SexType value. Fish orders always use
 			// 1.
-			int num2 = UnityEngine.Random.Range(1, 3);
+			int sexType = UnityEngine.Random.Range(1, 3);
 			if (isFishOrder)
 			{
-				num2 = 1;
+				sexType = 1;
 			}
-			float value = UnityEngine.Random.value;
-			float num3 = 0f;
-			foreach (CatOptionManager catOptionManager in from i in list
+			float headRoll = UnityEngine.Random.value;
+			float headRate = 0f;
+			foreach (CatOptionManager catOptionManager in from i in parts
 			where i.m_OptionType == CatOptionManager.PartType.HEAD
 			select i)
 			{
-				num3 += catOptionManager.m_PartRate;
+				headRate += catOptionManager.m_PartRate;
 				// A fish order always wears the HACHIMAKI head part and skips the weighted head
 				// roll.
-				if (isFishOrder && catOptionManager.name == name)
+				if (isFishOrder && catOptionManager.name == hachimakiName)
 				{
-					using (IEnumerator<GameObject> enumerator2 = (from c in list
+					using (IEnumerator<GameObject> enumerator = (from c in parts
 					where c.name == catOptionManager.name
 					select c).Select((CatOptionManager c) => c.gameObject).GetEnumerator())
 					{
-						while (enumerator2.MoveNext())
+						while (enumerator.MoveNext())
 						{
-							GameObject gameObject = enumerator2.Current;
-							this.OptionList.Add(gameObject.name);
-							gameObject.SetActive(true);
+							GameObject partObject = enumerator.Current;
+							this.OptionList.Add(partObject.name);
+							partObject.SetActive(true);
 						}
 					}
 					break;
 				}
-				if (!isFishOrder && value < num3)
+				if (!isFishOrder && headRoll < headRate)
 				{
 					// If the rolled part does not match the chosen sex, the loop stops and no part
 					// of that kind is worn. It does not fall through to the next candidate.
-					if (catOptionManager.m_PartSexType != CatOptionManager.SexType.FREE && (int)catOptionManager.m_PartSexType != num2)
+					if (catOptionManager.m_PartSexType != CatOptionManager.SexType.FREE && (int)catOptionManager.m_PartSexType != sexType)
 					{
 						break;
 					}
@@ -782,86 +775,86 @@ public class OrderShopCatManager : MonoBehaviour
 					if (catOptionManager.name == "FLOWER_BASE")
 					{
 						catOptionManager.GetComponent<exSprite>().color = this.FlowerColor;
-						using (IEnumerator<GameObject> enumerator3 = (from c in list
+						using (IEnumerator<GameObject> enumerator = (from c in parts
 						where c.name == catOptionManager.name || c.name == "FLOWER_INNER"
 						select c).Select((CatOptionManager c) => c.gameObject).GetEnumerator())
 						{
-							while (enumerator3.MoveNext())
+							while (enumerator.MoveNext())
 							{
-								GameObject gameObject2 = enumerator3.Current;
-								this.OptionList.Add(gameObject2.name);
-								gameObject2.SetActive(true);
+								GameObject partObject = enumerator.Current;
+								this.OptionList.Add(partObject.name);
+								partObject.SetActive(true);
 							}
 						}
 					}
 					else
 					{
-						using (IEnumerator<GameObject> enumerator4 = (from c in list
+						using (IEnumerator<GameObject> enumerator = (from c in parts
 						where c.name == catOptionManager.name
 						select c).Select((CatOptionManager c) => c.gameObject).GetEnumerator())
 						{
-							while (enumerator4.MoveNext())
+							while (enumerator.MoveNext())
 							{
-								GameObject gameObject3 = enumerator4.Current;
-								this.OptionList.Add(gameObject3.name);
-								gameObject3.SetActive(true);
+								GameObject partObject = enumerator.Current;
+								this.OptionList.Add(partObject.name);
+								partObject.SetActive(true);
 							}
 						}
 					}
 					break;
 				}
 			}
-			float value2 = UnityEngine.Random.value;
-			float num4 = 0f;
-			foreach (CatOptionManager catOptionManager2 in from i in list
+			float eyeRoll = UnityEngine.Random.value;
+			float eyeRate = 0f;
+			foreach (CatOptionManager catOptionManager in from i in parts
 			where i.m_OptionType == CatOptionManager.PartType.EYE
 			select i)
 			{
-				num4 += catOptionManager2.m_PartRate;
+				eyeRate += catOptionManager.m_PartRate;
 				// Eyes and mouths skip HACHIMAKI by name. If a roll lands on it, the search goes
 				// on, so it can land on a later part.
-				if (value2 < num4 && catOptionManager2.name != name)
+				if (eyeRoll < eyeRate && catOptionManager.name != hachimakiName)
 				{
-					if (catOptionManager2.m_PartSexType != CatOptionManager.SexType.FREE && (int)catOptionManager2.m_PartSexType != num2)
+					if (catOptionManager.m_PartSexType != CatOptionManager.SexType.FREE && (int)catOptionManager.m_PartSexType != sexType)
 					{
 						break;
 					}
-					using (IEnumerator<GameObject> enumerator5 = (from c in list
-					where c.name == catOptionManager2.name
+					using (IEnumerator<GameObject> enumerator = (from c in parts
+					where c.name == catOptionManager.name
 					select c).Select((CatOptionManager c) => c.gameObject).GetEnumerator())
 					{
-						while (enumerator5.MoveNext())
+						while (enumerator.MoveNext())
 						{
-							GameObject gameObject4 = enumerator5.Current;
-							this.OptionList.Add(gameObject4.name);
-							gameObject4.SetActive(true);
+							GameObject partObject = enumerator.Current;
+							this.OptionList.Add(partObject.name);
+							partObject.SetActive(true);
 						}
 					}
 					break;
 				}
 			}
-			float value3 = UnityEngine.Random.value;
-			float num5 = 0f;
-			foreach (CatOptionManager catOptionManager3 in from i in list
+			float mouthRoll = UnityEngine.Random.value;
+			float mouthRate = 0f;
+			foreach (CatOptionManager catOptionManager in from i in parts
 			where i.m_OptionType == CatOptionManager.PartType.MOUTH
 			select i)
 			{
-				num5 += catOptionManager3.m_PartRate;
-				if (value3 < num5 && catOptionManager3.name != name)
+				mouthRate += catOptionManager.m_PartRate;
+				if (mouthRoll < mouthRate && catOptionManager.name != hachimakiName)
 				{
-					if (catOptionManager3.m_PartSexType != CatOptionManager.SexType.FREE && (int)catOptionManager3.m_PartSexType != num2)
+					if (catOptionManager.m_PartSexType != CatOptionManager.SexType.FREE && (int)catOptionManager.m_PartSexType != sexType)
 					{
 						break;
 					}
-					using (IEnumerator<GameObject> enumerator6 = (from c in list
-					where c.name == catOptionManager3.name
+					using (IEnumerator<GameObject> enumerator = (from c in parts
+					where c.name == catOptionManager.name
 					select c).Select((CatOptionManager c) => c.gameObject).GetEnumerator())
 					{
-						while (enumerator6.MoveNext())
+						while (enumerator.MoveNext())
 						{
-							GameObject gameObject5 = enumerator6.Current;
-							this.OptionList.Add(gameObject5.name);
-							gameObject5.SetActive(true);
+							GameObject partObject = enumerator.Current;
+							this.OptionList.Add(partObject.name);
+							partObject.SetActive(true);
 						}
 					}
 					break;
@@ -869,13 +862,13 @@ public class OrderShopCatManager : MonoBehaviour
 			}
 			// Special parts are always listed but start hidden. They are shown only when the cat
 			// is leaving.
-			foreach (CatOptionManager catOptionManager4 in from i in list
+			foreach (CatOptionManager catOptionManager in from i in parts
 			where i.m_OptionType == CatOptionManager.PartType.SPECIAL
 			select i)
 			{
-				this.OptionList.Add(catOptionManager4.name);
-				catOptionManager4.gameObject.SetActive(false);
-				catOptionManager4.m_ViewSpecialFlag = false;
+				this.OptionList.Add(catOptionManager.name);
+				catOptionManager.gameObject.SetActive(false);
+				catOptionManager.m_ViewSpecialFlag = false;
 			}
 		}
 
@@ -892,22 +885,22 @@ public class OrderShopCatManager : MonoBehaviour
 		{
 			if (this.OptionList != null)
 			{
-				foreach (Transform transform in option)
+				foreach (Transform child in option)
 				{
-					CatOptionManager component = transform.GetComponent<CatOptionManager>();
-					if (component != null)
+					CatOptionManager part = child.GetComponent<CatOptionManager>();
+					if (part != null)
 					{
-						if (component.name != "MABUTA")
+						if (part.name != "MABUTA")
 						{
-							component.gameObject.SetActive(this.OptionList.Contains(component.name));
-							if (component.name == "FLOWER_BASE")
+							part.gameObject.SetActive(this.OptionList.Contains(part.name));
+							if (part.name == "FLOWER_BASE")
 							{
-								component.GetComponent<exSprite>().color = this.FlowerColor;
+								part.GetComponent<exSprite>().color = this.FlowerColor;
 							}
 						}
 						else
 						{
-							transform.gameObject.SetActive(false);
+							child.gameObject.SetActive(false);
 						}
 					}
 				}
