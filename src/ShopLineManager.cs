@@ -84,10 +84,10 @@ public class ShopLineManager : MonoBehaviour
        {
             if (_UnlockVisitor () && m_VisitCatList.Count < MaxVisitorCount()) //買い物予約猫判定
             {
-				int spawnCat = MaxVisitorCount () - m_VisitCatList.Count;
+				int spawnCount = MaxVisitorCount () - m_VisitCatList.Count;
 				// When each free slot already has a timer, at most one cat is admitted per check,
 				// the first one whose time has passed.
-				if (spawnCat == m_WaitTimeList.Count)
+				if (spawnCount == m_WaitTimeList.Count)
 				{ //時間待ち配列を
 					for (int i = 0; i < m_WaitTimeList.Count; i++)
 					{ //修正する
@@ -97,9 +97,9 @@ public class ShopLineManager : MonoBehaviour
 							break;
 						}
 					}
-				} else if (spawnCat > m_WaitTimeList.Count)
+				} else if (spawnCount > m_WaitTimeList.Count)
 				{ //至急 待ち時間判定
-					for (int x = m_WaitTimeList.Count; x < spawnCat; x++)
+					for (int x = m_WaitTimeList.Count; x < spawnCount; x++)
 					{
 						// Missing timers are staggered 3 apart per slot, so several empty slots
 						// fill one after another, not all at once.
@@ -110,7 +110,7 @@ public class ShopLineManager : MonoBehaviour
 					int errorCount = 0;
 					// Extra timers are trimmed from the end; the counter caps iterations at the
 					// pool size plus one.
-					while (spawnCat < m_WaitTimeList.Count)
+					while (spawnCount < m_WaitTimeList.Count)
 					{
 						m_WaitTimeList.RemoveAt(m_WaitTimeList.Count - 1);
 						errorCount++;
@@ -136,25 +136,25 @@ public class ShopLineManager : MonoBehaviour
 			return null;
         }
 
-		foreach (var obj in m_WaitCatList)
+		foreach (var catObject in m_WaitCatList)
 		{
-			var cat = obj.GetComponent<OrderShopCatManager>();
+			var cat = catObject.GetComponent<OrderShopCatManager>();
 			//設定情報を調べて空いてるかどうか調べる
 			if (cat != null && cat.GetCatParam() == OrderShopCatManager.CatState.WAITDEFAULT)
 			{
 				//空いてたら設定して来る
-				m_VisitCatList.Add (obj);
+				m_VisitCatList.Add (catObject);
 				// Returning right after this removal keeps the foreach from continuing over the
 				// changed list.
-				m_WaitCatList.Remove (obj);
+				m_WaitCatList.Remove (catObject);
 
 				if( startPos != null )
 				{
-					obj.transform.localPosition = startPos.Value;
+					catObject.transform.localPosition = startPos.Value;
 				}
 
 				var wayPoints = new List<Vector3> ();
-				wayPoints.Add (obj.transform.localPosition);
+				wayPoints.Add (catObject.transform.localPosition);
 				if( !skipLineStart )
 				{
 					wayPoints.Add( m_LineStartBox.localPosition );
@@ -225,20 +225,20 @@ public class ShopLineManager : MonoBehaviour
 	//オーダークリア時
 	public void SetClearCat (int expNum, int orderId)
 	{
-		OrderShopCatManager numCat = null;
+		OrderShopCatManager shopCat = null;
 		GameObject cat = null;
 
 		//選んだオーダーを探す
-		foreach (var obj in m_CatList) 
+		foreach (var poolCat in m_CatList) 
 		{
-			if (obj == m_SelectCat) 
+			if (poolCat == m_SelectCat) 
 			{
-				numCat = obj;
-				cat = obj.gameObject;
+				shopCat = poolCat;
+				cat = poolCat.gameObject;
 			}
 		}
 		//見つけた場合設定
-		if (numCat != null) 
+		if (shopCat != null) 
 		{
 			//場所をすらす
 			cat.transform.localPosition = new Vector3 (
@@ -249,7 +249,7 @@ public class ShopLineManager : MonoBehaviour
 			wayPoints.Add ( cat.transform.localPosition );
 			wayPoints.Add ( m_LineStartBox.localPosition );
 			wayPoints.Add ( m_SpownerBox.localPosition );
-			numCat.SetCatParam( OrderShopCatManager.CatState.CLEARMOTION, wayPoints );
+			shopCat.SetCatParam( OrderShopCatManager.CatState.CLEARMOTION, wayPoints );
 			m_ClearOrderId = orderId;
 			CreateExp ( expNum, cat.transform);
 		}
@@ -259,16 +259,14 @@ public class ShopLineManager : MonoBehaviour
 
 	public void ClearCat()
 	{
-		OrderShopCatManager numCat = null;
 		GameObject cat = null;
 
 		//選んだオーダーを探す
-		foreach( var obj in m_CatList )
+		foreach( var poolCat in m_CatList )
 		{
-			if( obj == m_SelectCat )
+			if( poolCat == m_SelectCat )
 			{
-				numCat = obj;
-				cat = obj.gameObject;
+				cat = poolCat.gameObject;
 			}
 		}
 
@@ -283,21 +281,21 @@ public class ShopLineManager : MonoBehaviour
 	}
 
 	public void SetByeByeCat( OrderShopCatManager mng ) {
-		OrderShopCatManager numCat = null;
+		OrderShopCatManager shopCat = null;
 		GameObject cat = null;
 
 		//選んだオーダーを探す
-		foreach( OrderShopCatManager obj in m_CatList )
+		foreach( OrderShopCatManager poolCat in m_CatList )
 		{
 			// Matched by object name, so pool cats need distinct names.
-			if( obj.name == mng.name )
+			if( poolCat.name == mng.name )
 			{
-				numCat = obj;
-				cat = obj.gameObject;
+				shopCat = poolCat;
+				cat = poolCat.gameObject;
 			}
 		}
 		//見つけた場合設定
-		if( numCat != null )
+		if( shopCat != null )
 		{
 			m_WaitCatList.Add(cat);
 			m_VisitCatList.Remove(cat);
@@ -310,7 +308,7 @@ public class ShopLineManager : MonoBehaviour
 			wayPoints.Add ( cat.transform.localPosition );
 			wayPoints.Add ( m_LineStartBox.localPosition );
 			wayPoints.Add ( m_SpownerBox.localPosition );
-			numCat.SetCatParam( OrderShopCatManager.CatState.BYEBYEMOTION, wayPoints );
+			shopCat.SetCatParam( OrderShopCatManager.CatState.BYEBYEMOTION, wayPoints );
 		}
 
 		UpformLine ();
@@ -326,8 +324,7 @@ public class ShopLineManager : MonoBehaviour
 		// cat whose name has no match in m_CatList would never be removed.
 		while (m_VisitCatList.Count > 0)
 		{
-			var data = m_VisitCatList [0];
-			SetByeByeCat(data.GetComponent<OrderShopCatManager>());
+			SetByeByeCat(m_VisitCatList [0].GetComponent<OrderShopCatManager>());
 		}
 	}
 
@@ -336,27 +333,27 @@ public class ShopLineManager : MonoBehaviour
 	/// </summary>
 	public void UpformLine ()
 	{
-		for( int num=0;num<m_VisitCatList.Count;num++ )
+		for( int i=0;i<m_VisitCatList.Count;i++ )
 		{
 			var wayPoints = new List<Vector3> ();
-			OrderShopCatManager mng = m_VisitCatList [num].GetComponent<OrderShopCatManager> ();
+			OrderShopCatManager mng = m_VisitCatList [i].GetComponent<OrderShopCatManager> ();
 			// Standing cats walk to their new slot; cats already moving get the slot appended as a
 			// target instead.
 			if (mng.GetCatParam () == OrderShopCatManager.CatState.WAITSHOP)
 			{
-				if( mng.transform.localPosition != m_VisitorPosition[num] )
+				if( mng.transform.localPosition != m_VisitorPosition[i] )
 				{
 					wayPoints.Add( mng.transform.localPosition );
-					wayPoints.Add ( m_VisitorPosition [num] );
+					wayPoints.Add ( m_VisitorPosition [i] );
 					mng.SetCatParam (OrderShopCatManager.CatState.MOVESTART, wayPoints);
 				}
 			} else {
-				mng.AddTargetPos (m_VisitorPosition [num], true);
+				mng.AddTargetPos (m_VisitorPosition [i], true);
 			}
 		}
 	}
 
-	public void CreateExp(int num,Transform cat)
+	public void CreateExp(int expPoint,Transform cat)
 	{
 		var exp = (GameObject)Instantiate (m_ExpObj);
 		var camera = GameController.sInstance.m_MainCamera;
@@ -365,7 +362,7 @@ public class ShopLineManager : MonoBehaviour
 		exp.transform.position = UIController.sInstance.m_UICamera.ScreenToWorldPoint (new Vector3 (pos.x, pos.y, 0));
 		// Fixed z of -6 places the star on its layer in front of the gauge.
 		exp.transform.localPosition = new Vector3 (exp.transform.localPosition.x, exp.transform.localPosition.y, -6);
-		exp.GetComponent<UIExpStarAnimation> ().m_AddExpPoint = num;
+		exp.GetComponent<UIExpStarAnimation> ().m_AddExpPoint = expPoint;
 		exp.GetComponent<UIExpStarAnimation> ().m_OrderFlag = true;
 		exp.GetComponent<UIExpStarAnimation> ().m_OrderId = m_ClearOrderId;
 	}
