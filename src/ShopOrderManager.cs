@@ -152,8 +152,7 @@ public class ShopOrderManager : MonoBehaviour {
             return orders[number].OrderId;
         }
 
-	    int number2 = UnityEngine.Random.Range(0, notSameOrders.Count);
-	    return notSameOrders[number2].OrderId;
+	    return notSameOrders[UnityEngine.Random.Range(0, notSameOrders.Count)].OrderId;
 
     }
 
@@ -266,10 +265,10 @@ public class ShopOrderManager : MonoBehaviour {
 			return specialOrder;
 		}
 		// 花壇の受付で扱うオーダーを抽出する
-		var order = ExtractionFlowerBedOrder();
+		var flowerBedOrders = ExtractionFlowerBedOrder();
 		var acceptableOrder = new List<OrderList.InnerClass>();
 
-		foreach(var o in order) {
+		foreach(var o in flowerBedOrders) {
 
 			int itemCount = 0;
 			int acceptableCount = 0;
@@ -306,7 +305,7 @@ public class ShopOrderManager : MonoBehaviour {
 
 		if (acceptableOrder.Count == 0) {
 			// あつめられそうな花壇オーダーが見つからなかったらランダムで返せるオーダーを返す
-			return order[UnityEngine.Random.Range(0, order.Count)].OrderId;
+			return flowerBedOrders[UnityEngine.Random.Range(0, flowerBedOrders.Count)].OrderId;
 		}
 
 		// あつめられそうな花壇オーダーからランダムで返す
