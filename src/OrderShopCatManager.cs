@@ -52,9 +52,9 @@ public class OrderShopCatManager : MonoBehaviour
 
 	public static List<ServerParameterModel.LotItem> LotItemList;
 
-	public static float LOT_1_WHEIGHT;
+	public static float LOT_1_WEIGHT;
 
-	public static float LOT_2_WHEIGHT;
+	public static float LOT_2_WEIGHT;
 
 	public static bool m_certainlyGetSpecialItem = false;
 
@@ -466,8 +466,8 @@ public class OrderShopCatManager : MonoBehaviour
 				}
 				OrderShopCatManager.LotItemList = lotItems;
 			}
-			OrderShopCatManager.LOT_1_WHEIGHT = presentInfo.LotRate_1;
-			OrderShopCatManager.LOT_2_WHEIGHT = presentInfo.LotRate_2;
+			OrderShopCatManager.LOT_1_WEIGHT = presentInfo.LotRate_1;
+			OrderShopCatManager.LOT_2_WEIGHT = presentInfo.LotRate_2;
 		}
 	}
 
@@ -544,14 +544,14 @@ public class OrderShopCatManager : MonoBehaviour
 				}
 			}
 			// Two-draw lottery over the summed weights of unlocked lot items. For example, with
-			// rates summing to 10 and LOT_1_WHEIGHT 0.5, the first draw falls in [0, 20), so it
+			// rates summing to 10 and LOT_1_WEIGHT 0.5, the first draw falls in [0, 20), so it
 			// lands on an item about half the time. A weight of zero or less forces the draw to
 			// twice the sum, so that draw never hits.
-			float firstDraw = (OrderShopCatManager.LOT_1_WHEIGHT <= 0f) ? (totalRate * 2f) : UnityEngine.Random.Range(0f, totalRate / OrderShopCatManager.LOT_1_WHEIGHT);
+			float firstDraw = (OrderShopCatManager.LOT_1_WEIGHT <= 0f) ? (totalRate * 2f) : UnityEngine.Random.Range(0f, totalRate / OrderShopCatManager.LOT_1_WEIGHT);
 			// The second draw starts at the first draw's value, so it never lands on an earlier
 			// item than the first. For example, with a sum of 10, a first draw of 3 and
-			// LOT_2_WHEIGHT 0.25, the second draw falls in [3, 40).
-			float secondDraw = (OrderShopCatManager.LOT_2_WHEIGHT <= 0f) ? (totalRate * 2f) : UnityEngine.Random.Range(firstDraw, totalRate / OrderShopCatManager.LOT_2_WHEIGHT);
+			// LOT_2_WEIGHT 0.25, the second draw falls in [3, 40).
+			float secondDraw = (OrderShopCatManager.LOT_2_WEIGHT <= 0f) ? (totalRate * 2f) : UnityEngine.Random.Range(firstDraw, totalRate / OrderShopCatManager.LOT_2_WEIGHT);
 			// If both draws are at or past the total, neither can fall inside any item's
 			// cumulative range, so the walk below is skipped.
 			if (firstDraw < totalRate || secondDraw < totalRate)
