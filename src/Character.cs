@@ -109,8 +109,8 @@ public class Character : MonoBehaviour {
 		yield return StartCoroutine(this._MoveTo(param.middlePoint, this.m_Speed));
 		yield return new WaitForSeconds(param.actionStartTiming);
 		// The jump to the action point takes actionTime.
-		float jump = Vector3.Distance(param.middlePoint, param.actionPoint) / Mathf.Max(param.actionTime, Time.deltaTime);
-		yield return StartCoroutine(this._MoveTo(param.actionPoint, jump));
+		float jumpSpeed = Vector3.Distance(param.middlePoint, param.actionPoint) / Mathf.Max(param.actionTime, Time.deltaTime);
+		yield return StartCoroutine(this._MoveTo(param.actionPoint, jumpSpeed));
 		GameObject ripple = null;
 		if (param.actionType == Fountain3.ActionType.PlayInPool && param.ripple != null) {
 			ripple = (GameObject)Instantiate(param.ripple, this.transform.position, Quaternion.identity);
@@ -120,7 +120,7 @@ public class Character : MonoBehaviour {
 		if (ripple != null) {
 			Destroy(ripple);
 		}
-		yield return StartCoroutine(this._MoveTo(param.middlePoint, jump));
+		yield return StartCoroutine(this._MoveTo(param.middlePoint, jumpSpeed));
 		yield return StartCoroutine(this._MoveTo(param.entryPoint, this.m_Speed));
 		deco.Finish(param.useFlag);
 	}
