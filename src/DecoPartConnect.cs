@@ -18,17 +18,17 @@ public class DecoPartConnect : MonoBehaviour {
 		int mask = 0;
 		if (movingTarget != this) {
 			int id = this.objManager.m_MapId;
-			int w = MapController.m_Width;
+			int width = MapController.m_Width;
 			foreach (Transform child in this.transform.parent) {
 				DecoPartConnect part = child.GetComponent<DecoPartConnect>();
 				if (part == null || part == this || part == movingTarget) {
 					continue;
 				}
-				int other = part.objManager.m_MapId;
-				if (other == id + w) mask |= 1;
-				if (other == id + 1 && other % w != 0) mask |= 2;
-				if (other == id - w) mask |= 4;
-				if (other == id - 1 && id % w != 0) mask |= 8;
+				int otherId = part.objManager.m_MapId;
+				if (otherId == id + width) mask |= 1;
+				if (otherId == id + 1 && otherId % width != 0) mask |= 2;
+				if (otherId == id - width) mask |= 4;
+				if (otherId == id - 1 && id % width != 0) mask |= 8;
 			}
 		}
 		this.m_ConnectMask = mask;
