@@ -25,8 +25,8 @@ public class MapController : MonoBehaviour {
 		for (int i = 0; i < m_Width * m_Height; i++) {
 			ids.Add(i);
 		}
-		foreach (ObjectManager obj in m_MapGrid) {
-			ids.Remove(obj.m_MapId);
+		foreach (ObjectManager placed in m_MapGrid) {
+			ids.Remove(placed.m_MapId);
 		}
 		return ids;
 	}

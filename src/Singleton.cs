@@ -17,9 +17,9 @@ public class Singleton<T> : MonoBehaviour where T : Singleton<T>
 			sInstance = (T)FindObjectOfType(typeof(T));
 			if (sInstance == null)
 			{
-				GameObject obj = new GameObject(typeof(T).Name);
-				DontDestroyOnLoad(obj);
-				sInstance = obj.AddComponent<T>();
+				GameObject owner = new GameObject(typeof(T).Name);
+				DontDestroyOnLoad(owner);
+				sInstance = owner.AddComponent<T>();
 			}
 		}
 		return sInstance;

@@ -14,10 +14,10 @@ public class Title : MonoBehaviour
 	public GameObject m_UI;
 	public ParticleSystem m_ShootingStar;
 
-	public void SetEnabledObject(bool flag)
+	public void SetEnabledObject(bool enabled)
 	{
-		foreach (GameObject obj in m_TitleObjects)
-			obj.SetActive(flag);
+		foreach (GameObject titleObject in m_TitleObjects)
+			titleObject.SetActive(enabled);
 	}
 
 	public void OpenUI()

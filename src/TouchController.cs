@@ -28,11 +28,11 @@ public class TouchController : MonoBehaviour
 		return m_MovingObject;
 	}
 
-	/// <summary>Move mode holds obj while it is moved on the map; null ends it.</summary>
-	public void SetMovingObject(GameObject obj)
+	/// <summary>Move mode holds movingObject while it is moved on the map; null ends it.</summary>
+	public void SetMovingObject(GameObject movingObject)
 	{
-		m_MovingObject = obj;
-		m_MovingModeFlag = obj != null;
+		m_MovingObject = movingObject;
+		m_MovingModeFlag = movingObject != null;
 	}
 
 	/// <summary>Lets taps through again after a dialog took them.</summary>
