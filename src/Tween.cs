@@ -18,8 +18,8 @@ public static class Tween
 
 	public static EasingFunctionVector3 GetEasingFunctionVector3(iTween.EaseType type)
 	{
-		EasingFunction f = GetEasingFunction(type);
-		return (start, end, value) => new Vector3(f(start.x, end.x, value), f(start.y, end.y, value), f(start.z, end.z, value));
+		EasingFunction easing = GetEasingFunction(type);
+		return (start, end, value) => new Vector3(easing(start.x, end.x, value), easing(start.y, end.y, value), easing(start.z, end.z, value));
 	}
 
 	public static float easeOutElastic(float start, float end, float value)

@@ -115,10 +115,10 @@ public class UIController : MonoBehaviour
 	/// <summary>A copy of particle under parent, destroyed after lifeTime seconds.</summary>
 	public static void InstantiateParticle(GameObject particle, Transform parent, Vector3 localPosition, float lifeTime)
 	{
-		GameObject go = (GameObject)Instantiate(particle);
-		go.transform.parent = parent;
-		go.transform.localPosition = localPosition;
-		Destroy(go, lifeTime);
+		GameObject copy = (GameObject)Instantiate(particle);
+		copy.transform.parent = parent;
+		copy.transform.localPosition = localPosition;
+		Destroy(copy, lifeTime);
 	}
 
 	public void ShowClackerParticle(Transform parent = null)
