@@ -154,10 +154,10 @@ public static class BootScene
 			if (line.Length == 0 || line[0] == '#')
 				continue;
 			string[] cols = line.Split('\t');
-			GameString.LocalStrings s = new GameString.LocalStrings { ID = cols[0], IsWord = cols[1] == "1" };
+			GameString.LocalStrings entry = new GameString.LocalStrings { ID = cols[0], IsWord = cols[1] == "1" };
 			for (int i = 2; i < cols.Length; i++)
-				s.Strings[i - 2] = cols[i];
-			strings.Add(s);
+				entry.Strings[i - 2] = cols[i];
+			strings.Add(entry);
 		}
 		return strings.ToArray();
 	}

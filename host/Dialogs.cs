@@ -112,8 +112,8 @@ public static class Dialogs
 		GameObject go = Dialog("DialogNekocanItem", uiRoot, typeof(NekocanItemDialog));
 		UnityEngine.Object.DestroyImmediate(go.animation);
 		AnimationClip open = new AnimationClip("OpenDialog", 2.5f);
-		foreach (var e in new[] { Tuple.Create("PlayDrumroll", 0.3f), Tuple.Create("ShowStarParticle", 1.5f), Tuple.Create("ShowClackerParticle", 1.5f), Tuple.Create("FinishEffects", 2.5f) })
-			open.AddEvent(new AnimationEvent { functionName = e.Item1, time = e.Item2 });
+		foreach (var clipEvent in new[] { Tuple.Create("PlayDrumroll", 0.3f), Tuple.Create("ShowStarParticle", 1.5f), Tuple.Create("ShowClackerParticle", 1.5f), Tuple.Create("FinishEffects", 2.5f) })
+			open.AddEvent(new AnimationEvent { functionName = clipEvent.Item1, time = clipEvent.Item2 });
 		Clips(go, "CloseNekocanItemDialog", 0.3f).AddClip(open, "OpenDialog");
 		NekocanItemDialog dialog = go.GetComponent<NekocanItemDialog>();
 		GameObject can = Node("NekocanBase", go.transform);

@@ -54,9 +54,9 @@ public static class Program
 	public static bool Command(string line)
 	{
 		line = line.Trim();
-		int sp = line.IndexOf(' ');
-		string verb = sp < 0 ? line : line.Substring(0, sp);
-		string arg = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+		int space = line.IndexOf(' ');
+		string verb = space < 0 ? line : line.Substring(0, space);
+		string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
 		switch (verb) {
 		case "": break;
 		case "tap":
