@@ -122,7 +122,6 @@ public static class OrderShop
 		}
 	}
 
-	/// <summary>A data table read from data/NAME.json.</summary>
 	/// <summary>A sprite of the order shop's atlas; with an item icon.</summary>
 	static GameObject Icon(string name, Transform parent)
 	{
