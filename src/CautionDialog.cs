@@ -157,11 +157,11 @@ public class CautionDialog : DialogBase
 				// matches, this dialog stays open.
 				for (int i = 0; i < shopItemSprite.Length; i++)
 				{
-					exSprite exSprite = shopItemSprite[i];
-					OrderUserItem component = exSprite.GetComponent<OrderUserItem>();
-					if (component != null && this.m_TargetItem == component.m_Item)
+					exSprite sprite = shopItemSprite[i];
+					OrderUserItem orderItem = sprite.GetComponent<OrderUserItem>();
+					if (orderItem != null && this.m_TargetItem == orderItem.m_Item)
 					{
-						UIController.OpenUseRubyDialog(this.m_RubyCount, component.gameObject, "shortage", 0);
+						UIController.OpenUseRubyDialog(this.m_RubyCount, orderItem.gameObject, "shortage", 0);
 						UIController.CloseDialog(base.name, null);
 						break;
 					}
@@ -213,7 +213,7 @@ public class CautionDialog : DialogBase
 
 	public void SetDialogType(CautionDialog.CautionType type, Dictionary<string, int> data = null, Action callback = null)
 	{
-		string text = string.Empty;
+		string logText = string.Empty;
 		// The log text joins each pair as "key:value". When there is more than one entry, every
 		// pair, including the last, ends with a slash, so {A:1,B:2} logs as "A:1/B:2/".
 		if (data != null && data.Count > 0)
@@ -222,22 +222,22 @@ public class CautionDialog : DialogBase
 			{
 				if (data.Count > 1)
 				{
-					text += string.Format("{0}:{1}/", keyValuePair.Key, keyValuePair.Value);
+					logText += string.Format("{0}:{1}/", keyValuePair.Key, keyValuePair.Value);
 				}
 				else
 				{
-					text += string.Format("{0}:{1}", keyValuePair.Key, keyValuePair.Value);
+					logText += string.Format("{0}:{1}", keyValuePair.Key, keyValuePair.Value);
 				}
 			}
 		}
 		// A log entry is sent each time a caution is configured, including when the data turns out
 		// to be missing further down.
-		WebRequest.sInstance.sendLogData("[" + LogController.GenerateLogDataJson(5, (int)type, 0, text, null) + "]");
+		WebRequest.sInstance.sendLogData("[" + LogController.GenerateLogDataJson(5, (int)type, 0, logText, null) + "]");
 		this.m_CautionType = type;
 		this.m_DataList = data;
 		this.m_Callback = callback;
 		ItemListParam itemList = GameController.sInstance.m_ItemList;
-		int num = 0;
+		int spriteIndex = 0;
 		// Every information panel is hidden, and the ruby buttons and hint widgets are reset
 		// before the chosen case turns on what it needs. Without this, state from the previous
 		// caution would remain visible.
@@ -262,17 +262,17 @@ public class CautionDialog : DialogBase
 			this.SetTargetItem(true, ItemList.NYANKO, -1);
 			this.m_CautionText.SetTextByKeyString("CAUTION2", true, string.Empty);
 			this.m_HintText.SetTextByKeyString("HINT5", true, string.Empty);
-			num = this.m_UIAtlas.GetIndexByName("COMMON_SHOP");
+			spriteIndex = this.m_UIAtlas.GetIndexByName("COMMON_SHOP");
 			this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-			this.m_HintSprite.SetSprite(this.m_UIAtlas, num, false);
+			this.m_HintSprite.SetSprite(this.m_UIAtlas, spriteIndex, false);
 			break;
 		case CautionDialog.CautionType.EMPTY_CATS_WAIT:
 			this.SetTargetItem(true, ItemList.NYANKO, -1);
 			this.m_CautionText.SetTextByKeyString("CAUTION2", true, string.Empty);
 			this.m_HintText.SetTextByKeyString("HINT4", true, string.Empty);
-			num = this.m_UIAtlas.GetIndexByName("COMMON_TIME");
+			spriteIndex = this.m_UIAtlas.GetIndexByName("COMMON_TIME");
 			this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-			this.m_HintSprite.SetSprite(this.m_UIAtlas, num, false);
+			this.m_HintSprite.SetSprite(this.m_UIAtlas, spriteIndex, false);
 			break;
 		case CautionDialog.CautionType.EMPTY_MULTI_CATS_BUY:
 			// Every case that reads from data needs its keys present. A null dictionary is logged
@@ -285,9 +285,9 @@ public class CautionDialog : DialogBase
 					data["CatCount"].ToString()
 				});
 				this.m_HintText.SetTextByKeyString("HINT5", true, string.Empty);
-				num = this.m_UIAtlas.GetIndexByName("COMMON_SHOP");
+				spriteIndex = this.m_UIAtlas.GetIndexByName("COMMON_SHOP");
 				this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-				this.m_HintSprite.SetSprite(this.m_UIAtlas, num, false);
+				this.m_HintSprite.SetSprite(this.m_UIAtlas, spriteIndex, false);
 			}
 			else
 			{
@@ -303,9 +303,9 @@ public class CautionDialog : DialogBase
 					data["CatCount"].ToString()
 				});
 				this.m_HintText.SetTextByKeyString("HINT4", true, string.Empty);
-				num = this.m_UIAtlas.GetIndexByName("COMMON_TIME");
+				spriteIndex = this.m_UIAtlas.GetIndexByName("COMMON_TIME");
 				this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-				this.m_HintSprite.SetSprite(this.m_UIAtlas, num, false);
+				this.m_HintSprite.SetSprite(this.m_UIAtlas, spriteIndex, false);
 			}
 			else
 			{
@@ -327,16 +327,16 @@ public class CautionDialog : DialogBase
 					{
 						objectName.ToString()
 					});
-					num = this.m_UIAtlas.GetIndexByName("COMMON_TIME");
+					spriteIndex = this.m_UIAtlas.GetIndexByName("COMMON_TIME");
 					this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-					this.m_HintSprite.SetSprite(this.m_UIAtlas, num, false);
+					this.m_HintSprite.SetSprite(this.m_UIAtlas, spriteIndex, false);
 				}
 				else
 				{
 					this.m_HintText.SetTextByKeyString("HINT1", true, string.Empty);
-					num = this.m_UIAtlas.GetIndexByName("COMMON_SHOP");
+					spriteIndex = this.m_UIAtlas.GetIndexByName("COMMON_SHOP");
 					this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-					this.m_HintSprite.SetSprite(this.m_UIAtlas, num, false);
+					this.m_HintSprite.SetSprite(this.m_UIAtlas, spriteIndex, false);
 				}
 			}
 			else
@@ -347,15 +347,15 @@ public class CautionDialog : DialogBase
 		case CautionDialog.CautionType.EMPTY_FLOWER_SEED:
 			if (data != null)
 			{
-				ItemList objectName2 = itemList.Param[data["ItemId"]].ObjectName;
-				this.SetTargetItem(true, objectName2, 0);
+				ItemList seed = itemList.Param[data["ItemId"]].ObjectName;
+				this.SetTargetItem(true, seed, 0);
 				this.SetFormatText(this.m_CautionText, GameString.GetString("CAUTION14", false, true), new string[]
 				{
-					objectName2.ToString()
+					seed.ToString()
 				});
 				this.SetFormatText(this.m_HintText, GameString.GetString("HINT_FLOWER", false, true), new string[]
 				{
-					objectName2.ToString()
+					seed.ToString()
 				});
 				this.m_HintSprite.gameObject.SetActive(false);
 			}
@@ -432,25 +432,24 @@ public class CautionDialog : DialogBase
 							this.m_TargetItem.ToString(),
 							bait.ToString()
 						});
-						string str = string.Format(GameString.GetString("HINT_LURE", false, true), GameString.GetString("FISHBAITFACTORY", false, true));
-						this.m_HintText.SetText(str);
+						string lureHint = string.Format(GameString.GetString("HINT_LURE", false, true), GameString.GetString("FISHBAITFACTORY", false, true));
+						this.m_HintText.SetText(lureHint);
 						this.m_TargetItemSprite.SetSprite(bait, null);
 					}
 					else if (itemList.Param[(int)this.m_TargetItem].ShopType == ShopType.NONE)
 					{
-						num = this.m_UIAtlas.GetIndexByName("COMMON_FIELD");
+						spriteIndex = this.m_UIAtlas.GetIndexByName("COMMON_FIELD");
 						this.m_HintSprite.gameObject.SetActive(false);
 					}
 					else if (itemList.Param[(int)this.m_TargetItem].ShopType == ShopType.FLOWER)
 					{
-						num = this.m_UIAtlas.GetIndexByName("COMMON_FIELD");
+						spriteIndex = this.m_UIAtlas.GetIndexByName("COMMON_FIELD");
 						this.m_HintSprite.gameObject.SetActive(false);
 					}
 					else if (itemList.Param[(int)this.m_TargetItem].FacilityId > -1)
 					{
 						int facilityId = itemList.Param[(int)this.m_TargetItem].FacilityId;
 						GetFacilityInfoInFacilityId getFacilityInfoInFacilityId = new GetFacilityInfoInFacilityId(facilityId);
-						ItemList itemList2 = getFacilityInfoInFacilityId.GetItemList();
 						this.m_HintSprite.gameObject.SetActive(false);
 					}
 					break;
@@ -458,8 +457,8 @@ public class CautionDialog : DialogBase
 				// Ruby cost covers only the missing amount: needing 5 with 2 held at a unit price
 				// of 3 gives (5-2)*3 = 9 rubies. If the player already holds enough, the
 				// difference is zero or negative and the ruby button stays hidden.
-				int num2 = data["NeedCount"] - PlayerController.GetItemCount(this.m_TargetItem);
-				this.m_RubyCount = num2 * GameController.GetRubyPrice((ItemList)data["ItemId"]);
+				int shortageCount = data["NeedCount"] - PlayerController.GetItemCount(this.m_TargetItem);
+				this.m_RubyCount = shortageCount * GameController.GetRubyPrice((ItemList)data["ItemId"]);
 				this.m_RubyCountFont.SetText(this.m_RubyCount.ToString());
 				this.m_UseRubyButton.SetActive(this.m_RubyCount > 0);
 			}
@@ -472,20 +471,20 @@ public class CautionDialog : DialogBase
 		case CautionDialog.CautionType.EMPTY_ANIMAL_HOUSE:
 			if (data != null)
 			{
-				ItemList objectName3 = itemList.Param[data["HouseId"]].ObjectName;
-				ItemList objectName4 = itemList.Param[data["AnimalId"]].ObjectName;
-				this.SetTargetItem(true, objectName3, -1);
+				ItemList house = itemList.Param[data["HouseId"]].ObjectName;
+				ItemList animal = itemList.Param[data["AnimalId"]].ObjectName;
+				this.SetTargetItem(true, house, -1);
 				this.SetFormatText(this.m_CautionText, GameString.GetString("CAUTION1", false, true), new string[]
 				{
-					objectName3.ToString()
+					house.ToString()
 				});
 				this.SetFormatText(this.m_HintText, GameString.GetString("HINT10", false, true), new string[]
 				{
-					objectName4.ToString(),
-					objectName3.ToString()
+					animal.ToString(),
+					house.ToString()
 				});
 				this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-				SpriteUtility.SetItemSprite(this.m_HintSprite, objectName4, ItemMaterialType.Default);
+				SpriteUtility.SetItemSprite(this.m_HintSprite, animal, ItemMaterialType.Default);
 			}
 			else
 			{
@@ -496,16 +495,16 @@ public class CautionDialog : DialogBase
 			if (data != null)
 			{
 				// Fixed table index for the money icon shown in the target slot.
-				ItemList objectName5 = itemList.Param[34].ObjectName;
-				this.SetTargetItem(true, objectName5, data["LostMoney"]);
+				ItemList coin = itemList.Param[(int)ItemList.COIN].ObjectName;
+				this.SetTargetItem(true, coin, data["LostMoney"]);
 				this.SetFormatText(this.m_CautionText, GameString.GetString("CAUTION5", false, true), new string[]
 				{
 					data["LostMoney"].ToString()
 				});
 				this.m_HintText.SetTextByKeyString("HINT3", true, string.Empty);
-				num = this.m_UIAtlas.GetIndexByName(type.ToString());
+				spriteIndex = this.m_UIAtlas.GetIndexByName(type.ToString());
 				this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-				this.m_HintSprite.SetSprite(this.m_UIAtlas, num, false);
+				this.m_HintSprite.SetSprite(this.m_UIAtlas, spriteIndex, false);
 			}
 			else
 			{
@@ -521,8 +520,8 @@ public class CautionDialog : DialogBase
 				this.m_AddRubyButton.SetActive(true);
 				this.m_AddRubyButton.transform.FindChild("RubyText").GetComponent<TextMeshHelper>().SetTextByKeyString("RUBYSHOP", true, string.Empty);
 				// Fixed table index for the premium currency icon.
-				ItemList objectName6 = itemList.Param[33].ObjectName;
-				this.SetTargetItem(true, objectName6, data["LostRuby"]);
+				ItemList ruby = itemList.Param[(int)ItemList.RUBY].ObjectName;
+				this.SetTargetItem(true, ruby, data["LostRuby"]);
 				this.SetFormatText(this.m_CautionText, GameString.GetString("CAUTION6", false, true), new string[]
 				{
 					data["LostRuby"].ToString()
@@ -540,7 +539,7 @@ public class CautionDialog : DialogBase
 			{
 				this.SetTargetItem(false, ItemList.NONE, 0);
 				this.m_FacilityMaterialItems.gameObject.SetActive(true);
-				Vector3[] array = new Vector3[]
+				Vector3[] slotPositions = new Vector3[]
 				{
 					new Vector3(-250f, 130f, -1f),
 					new Vector3(-85f, 130f, -1f),
@@ -551,51 +550,52 @@ public class CautionDialog : DialogBase
 				// "ShortageCount" entry, so half the key count is the number of materials. With
 				// two materials and four keys this gives 2, and the first two slots are centred at
 				// -85 and 85.
-				int num3 = data.Count / 2;
-				if (num3 == 1)
+				int materialCount = data.Count / 2;
+				if (materialCount == 1)
 				{
-					array[0] = new Vector3(0f, 130f, -1f);
+					slotPositions[0] = new Vector3(0f, 130f, -1f);
 				}
-				else if (num3 == 2)
+				else if (materialCount == 2)
 				{
-					array[0] = new Vector3(-85f, 130f, -1f);
-					array[1] = new Vector3(85f, 130f, -1f);
+					slotPositions[0] = new Vector3(-85f, 130f, -1f);
+					slotPositions[1] = new Vector3(85f, 130f, -1f);
 				}
-				else if (num3 == 3)
+				else if (materialCount == 3)
 				{
-					array[0] = new Vector3(-120f, 130f, -1f);
-					array[1] = new Vector3(0f, 130f, -1f);
-					array[2] = new Vector3(120f, 130f, -1f);
+					slotPositions[0] = new Vector3(-120f, 130f, -1f);
+					slotPositions[1] = new Vector3(0f, 130f, -1f);
+					slotPositions[2] = new Vector3(120f, 130f, -1f);
 				}
-				int num4 = 0;
-				string text2 = string.Empty;
-				// Slots are placed in child order, so the visible icons take positions array[0],
-				// array[1] and so on. The number of icons shown is how many child names appear as
-				// keys in the data, and it must not exceed four or array[num4] runs past the end.
-				foreach (Transform transform3 in this.m_FacilityMaterialItems)
+				int shownCount = 0;
+				string hintText = string.Empty;
+				// Slots are placed in child order, so the visible icons take positions
+				// slotPositions[0], slotPositions[1] and so on. The number of icons shown is how many
+				// child names appear as keys in the data, and it must not exceed four or
+				// slotPositions[shownCount] runs past the end.
+				foreach (Transform slot in this.m_FacilityMaterialItems)
 				{
-					if (data.ContainsKey(transform3.name))
+					if (data.ContainsKey(slot.name))
 					{
-						ItemList objectName7 = itemList.Param[data[transform3.name]].ObjectName;
-						transform3.GetComponent<ItemIconSprite>().SetSprite(objectName7, null);
-						transform3.localPosition = array[num4];
-						transform3.gameObject.SetActive(true);
-						text2 = text2 + this.GetShortageItemHintText(objectName7, true) + "\n";
-						num4++;
-						if (data.ContainsKey("ShortageCount" + transform3.name))
+						ItemList material = itemList.Param[data[slot.name]].ObjectName;
+						slot.GetComponent<ItemIconSprite>().SetSprite(material, null);
+						slot.localPosition = slotPositions[shownCount];
+						slot.gameObject.SetActive(true);
+						hintText = hintText + this.GetShortageItemHintText(material, true) + "\n";
+						shownCount++;
+						if (data.ContainsKey("ShortageCount" + slot.name))
 						{
-							TextMeshHelper component = transform3.FindChild("CounterBorder/CounterText").GetComponent<TextMeshHelper>();
-							component.SetText(data["ShortageCount" + transform3.name].ToString());
+							TextMeshHelper counterText = slot.FindChild("CounterBorder/CounterText").GetComponent<TextMeshHelper>();
+							counterText.SetText(data["ShortageCount" + slot.name].ToString());
 						}
 					}
 					else
 					{
-						transform3.gameObject.SetActive(false);
+						slot.gameObject.SetActive(false);
 					}
 				}
 				// Four hint lines do not fit at the default spacing, so the lines are packed
 				// tighter and the block is shifted up slightly.
-				if (num4 == 4)
+				if (shownCount == 4)
 				{
 					this.m_HintText.GetComponent<TextMesh>().lineSpacing = 0.6f;
 					this.m_HintText.transform.localPosition = new Vector3(-280f, 5f, -0.1f);
@@ -605,11 +605,11 @@ public class CautionDialog : DialogBase
 					this.m_HintText.GetComponent<TextMesh>().lineSpacing = 0.8f;
 				}
 				// Each hint line was appended with a trailing newline, and only the last one is
-				// cut here. If no child name matched a key, text2 is empty, LastIndexOf returns -1
+				// cut here. If no child name matched a key, hintText is empty, LastIndexOf returns -1
 				// and Remove throws.
-				text2 = text2.Remove(text2.LastIndexOf("\n"));
+				hintText = hintText.Remove(hintText.LastIndexOf("\n"));
 				this.m_CautionText.SetTextByKeyString("CAUTION7", true, string.Empty);
-				this.m_HintText.SetText(text2);
+				this.m_HintText.SetText(hintText);
 				this.m_HintSprite.gameObject.SetActive(false);
 				// The ruby price is rebuilt from the facility's own recipe, not from the shortage
 				// counts in data, so it always matches what the player lacks right now.
@@ -617,20 +617,20 @@ public class CautionDialog : DialogBase
 				ItemList targetItem = ProcessingFacilityUI2.sInstance.m_TargetItem;
 				if (itemList.Param[(int)targetItem].AnyThingShopType == ShopType.NONE)
 				{
-					ItemList itemList3 = itemList.Param[(int)targetItem].Material_0;
-					int num5 = 0;
+					ItemList recipeMaterial = itemList.Param[(int)targetItem].Material_0;
+					int needCount = 0;
 					// The recipe holds at most four material slots, numbered 0 to 3. Empty slots
 					// are NONE and are skipped, and materials the player already has enough of add
 					// nothing to the cost.
 					for (int j = 0; j < 4; j++)
 					{
-						itemList3 = ((j != 0) ? ((j != 1) ? ((j != 2) ? itemList.Param[(int)targetItem].Material_3 : itemList.Param[(int)targetItem].Material_2) : itemList.Param[(int)targetItem].Material_1) : itemList.Param[(int)targetItem].Material_0);
-						num5 = ((j != 0) ? ((j != 1) ? ((j != 2) ? itemList.Param[(int)targetItem].MaterialCount_3 : itemList.Param[(int)targetItem].MaterialCount_2) : itemList.Param[(int)targetItem].MaterialCount_1) : itemList.Param[(int)targetItem].MaterialCount_0);
-						if (itemList3 != ItemList.NONE)
+						recipeMaterial = ((j != 0) ? ((j != 1) ? ((j != 2) ? itemList.Param[(int)targetItem].Material_3 : itemList.Param[(int)targetItem].Material_2) : itemList.Param[(int)targetItem].Material_1) : itemList.Param[(int)targetItem].Material_0);
+						needCount = ((j != 0) ? ((j != 1) ? ((j != 2) ? itemList.Param[(int)targetItem].MaterialCount_3 : itemList.Param[(int)targetItem].MaterialCount_2) : itemList.Param[(int)targetItem].MaterialCount_1) : itemList.Param[(int)targetItem].MaterialCount_0);
+						if (recipeMaterial != ItemList.NONE)
 						{
-							if (PlayerController.GetItemCount(itemList3) < num5)
+							if (PlayerController.GetItemCount(recipeMaterial) < needCount)
 							{
-								this.m_RubyCount += GameController.GetRubyPrice(itemList3) * (num5 - PlayerController.GetItemCount(itemList3));
+								this.m_RubyCount += GameController.GetRubyPrice(recipeMaterial) * (needCount - PlayerController.GetItemCount(recipeMaterial));
 							}
 						}
 					}
@@ -640,8 +640,8 @@ public class CautionDialog : DialogBase
 					// Flower goods read their materials from the flower bed settings instead of
 					// the four fixed recipe slots, and the cost is summed the same way as for
 					// other goods.
-					Dictionary<ItemList, int> dictionary = FlowerBedSettingsUtil.I.LoadLotFloristGoods(targetItem);
-					foreach (KeyValuePair<ItemList, int> keyValuePair in dictionary)
+					Dictionary<ItemList, int> flowerMaterials = FlowerBedSettingsUtil.I.LoadLotFloristGoods(targetItem);
+					foreach (KeyValuePair<ItemList, int> keyValuePair in flowerMaterials)
 					{
 						ItemList key = keyValuePair.Key;
 						int value = keyValuePair.Value;
@@ -665,22 +665,21 @@ public class CautionDialog : DialogBase
 		case CautionDialog.CautionType.FULL_FACILITY:
 			if (data != null)
 			{
-				int num6 = data["FacilityId"];
-				GetFacilityInfoInFacilityId getFacilityInfoInFacilityId2 = new GetFacilityInfoInFacilityId(num6);
-				ItemList itemList4 = getFacilityInfoInFacilityId2.GetItemList();
-				this.SetTargetItem(true, itemList4, -1);
+				GetFacilityInfoInFacilityId getFacilityInfoInFacilityId = new GetFacilityInfoInFacilityId(data["FacilityId"]);
+				ItemList facility = getFacilityInfoInFacilityId.GetItemList();
+				this.SetTargetItem(true, facility, -1);
 				this.SetFormatText(this.m_CautionText, GameString.GetString("CAUTION3", false, true), new string[]
 				{
-					itemList4.ToString()
+					facility.ToString()
 				});
 				// A value of 0 means the facility can still be extended, so the extension hint is
 				// shown. Any other value means it is fully extended.
 				if (data["isFullExtend"] == 0)
 				{
 					this.m_HintText.SetTextByKeyString("HINT6", true, string.Empty);
-					num = this.m_UIAtlas.GetIndexByName(type.ToString());
+					spriteIndex = this.m_UIAtlas.GetIndexByName(type.ToString());
 					this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-					this.m_HintSprite.SetSprite(this.m_UIAtlas, num, false);
+					this.m_HintSprite.SetSprite(this.m_UIAtlas, spriteIndex, false);
 				}
 				else
 				{
@@ -707,9 +706,9 @@ public class CautionDialog : DialogBase
 				{
 					this.m_TargetItem.ToString()
 				});
-				num = this.m_UIAtlas.GetIndexByName("SHORTAGE_MONEY");
+				spriteIndex = this.m_UIAtlas.GetIndexByName("SHORTAGE_MONEY");
 				this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-				this.m_HintSprite.SetSprite(this.m_UIAtlas, num, false);
+				this.m_HintSprite.SetSprite(this.m_UIAtlas, spriteIndex, false);
 				this.m_RubyCount = GameController.GetRubyPrice((ItemList)data["ItemId"]);
 				this.m_RubyCountFont.SetText(this.m_RubyCount.ToString());
 				this.m_UseRubyButton.SetActive(true);
@@ -722,16 +721,16 @@ public class CautionDialog : DialogBase
 		case CautionDialog.CautionType.EMPTY_BAIT:
 			if (data != null)
 			{
-				ItemList objectName8 = itemList.Param[data["ItemId"]].ObjectName;
-				this.SetTargetItem(true, objectName8, 0);
+				ItemList bait = itemList.Param[data["ItemId"]].ObjectName;
+				this.SetTargetItem(true, bait, 0);
 				this.SetFormatText(this.m_CautionText, GameString.GetString("CAUTION10", false, true), new string[]
 				{
-					objectName8.ToString()
+					bait.ToString()
 				});
 				this.m_HintText.SetTextByKeyString("HINT18", true, string.Empty);
-				num = this.m_MainAtlas.GetIndexByName("Item0930");
+				spriteIndex = this.m_MainAtlas.GetIndexByName("Item0930");
 				this.m_HintSprite.scale = new Vector2(1.5f, 1.5f);
-				this.m_HintSprite.SetSprite(this.m_MainAtlas, num, false);
+				this.m_HintSprite.SetSprite(this.m_MainAtlas, spriteIndex, false);
 				this.m_HintSprite.gameObject.SetActive(true);
 			}
 			else
@@ -742,18 +741,18 @@ public class CautionDialog : DialogBase
 		case CautionDialog.CautionType.BROKEN_ROD:
 			if (data != null)
 			{
-				ItemList objectName9 = itemList.Param[data["ItemId"]].ObjectName;
+				ItemList rod = itemList.Param[data["ItemId"]].ObjectName;
 				// A broken rod is shown by its image key instead of an item sprite, so the
 				// name-based setter is used.
-				this.SetTargetItemByName(true, FishingController.GetRodParam(objectName9).BreakImageKey, -1);
+				this.SetTargetItemByName(true, FishingController.GetRodParam(rod).BreakImageKey, -1);
 				this.SetFormatText(this.m_CautionText, GameString.GetString("CAUTION11", false, true), new string[]
 				{
-					objectName9.ToString()
+					rod.ToString()
 				});
 				this.m_HintText.SetTextByKeyString("HINT19", true, string.Empty);
-				num = this.m_MainAtlas3.GetIndexByName("poleBox");
+				spriteIndex = this.m_MainAtlas3.GetIndexByName("poleBox");
 				this.m_HintSprite.scale = new Vector2(1f, 1f);
-				this.m_HintSprite.SetSprite(this.m_MainAtlas3, num, false);
+				this.m_HintSprite.SetSprite(this.m_MainAtlas3, spriteIndex, false);
 				this.m_HintSprite.gameObject.SetActive(true);
 			}
 			else
@@ -764,16 +763,16 @@ public class CautionDialog : DialogBase
 		case CautionDialog.CautionType.EXIST_REPAIR_ROD:
 			if (data != null)
 			{
-				ItemList objectName10 = itemList.Param[data["ItemId"]].ObjectName;
-				ItemList objectName11 = itemList.Param[data["RepairingItemId"]].ObjectName;
-				this.SetTargetItemByName(true, FishingController.GetRodParam(objectName10).BreakImageKey, -1);
+				ItemList rod = itemList.Param[data["ItemId"]].ObjectName;
+				ItemList repairingRod = itemList.Param[data["RepairingItemId"]].ObjectName;
+				this.SetTargetItemByName(true, FishingController.GetRodParam(rod).BreakImageKey, -1);
 				this.SetFormatText(this.m_CautionText, GameString.GetString("CAUTION12", false, true), new string[]
 				{
-					objectName10.ToString()
+					rod.ToString()
 				});
 				this.SetFormatText(this.m_HintText, GameString.GetString("HINT20", false, true), new string[]
 				{
-					objectName11.ToString()
+					repairingRod.ToString()
 				});
 				this.m_HintSprite.gameObject.SetActive(false);
 			}
@@ -785,21 +784,21 @@ public class CautionDialog : DialogBase
 		case CautionDialog.CautionType.HINT_BUYABLE_ROD:
 			if (data != null)
 			{
-				ItemList objectName12 = itemList.Param[data["ItemId"]].ObjectName;
-				ItemList objectName13 = itemList.Param[data["FishId"]].ObjectName;
-				this.SetTargetItem(true, objectName13, -1);
+				ItemList rod = itemList.Param[data["ItemId"]].ObjectName;
+				ItemList fish = itemList.Param[data["FishId"]].ObjectName;
+				this.SetTargetItem(true, fish, -1);
 				// Rod hints show the fish as a black silhouette at a fixed size. SetTargetItem
 				// resets the colour to white, so it must run before this.
 				this.m_TargetItemSprite.SetColor(Color.black);
 				this.m_TargetItemSprite.SetScale(new Vector2(180f, 180f));
 				this.SetFormatText(this.m_CautionText, GameString.GetString("HINT_ROD_TITLE", false, true), new string[]
 				{
-					objectName13.ToString()
+					fish.ToString()
 				});
 				this.m_HintText.SetTextByKeyString("HINT_ROD2_COMMENT", true, string.Empty);
-				num = this.m_UIAtlas.GetIndexByName("COMMON_SHOP");
+				spriteIndex = this.m_UIAtlas.GetIndexByName("COMMON_SHOP");
 				this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-				this.m_HintSprite.SetSprite(this.m_UIAtlas, num, false);
+				this.m_HintSprite.SetSprite(this.m_UIAtlas, spriteIndex, false);
 				this.m_HintSprite.gameObject.SetActive(true);
 			}
 			else
@@ -810,19 +809,19 @@ public class CautionDialog : DialogBase
 		case CautionDialog.CautionType.HINT_EQUIPABLE_ROD:
 			if (data != null)
 			{
-				ItemList objectName14 = itemList.Param[data["ItemId"]].ObjectName;
-				ItemList objectName15 = itemList.Param[data["FishId"]].ObjectName;
-				this.SetTargetItem(true, objectName15, -1);
+				ItemList rod = itemList.Param[data["ItemId"]].ObjectName;
+				ItemList fish = itemList.Param[data["FishId"]].ObjectName;
+				this.SetTargetItem(true, fish, -1);
 				this.m_TargetItemSprite.SetColor(Color.black);
 				this.m_TargetItemSprite.SetScale(new Vector2(180f, 180f));
 				this.SetFormatText(this.m_CautionText, GameString.GetString("HINT_ROD_TITLE", false, true), new string[]
 				{
-					objectName15.ToString()
+					fish.ToString()
 				});
 				this.m_HintText.SetTextByKeyString("HINT_ROD1_COMMENT", true, string.Empty);
-				num = this.m_MainAtlas3.GetIndexByName("poleBox");
+				spriteIndex = this.m_MainAtlas3.GetIndexByName("poleBox");
 				this.m_HintSprite.scale = new Vector2(1f, 1f);
-				this.m_HintSprite.SetSprite(this.m_MainAtlas3, num, false);
+				this.m_HintSprite.SetSprite(this.m_MainAtlas3, spriteIndex, false);
 				this.m_HintSprite.gameObject.SetActive(true);
 			}
 			else
@@ -833,14 +832,14 @@ public class CautionDialog : DialogBase
 		case CautionDialog.CautionType.HINT_LOSE_FISHING:
 			if (data != null)
 			{
-				ItemList objectName16 = itemList.Param[data["ItemId"]].ObjectName;
-				ItemList objectName17 = itemList.Param[data["FishId"]].ObjectName;
-				this.SetTargetItem(true, objectName17, -1);
+				ItemList rod = itemList.Param[data["ItemId"]].ObjectName;
+				ItemList fish = itemList.Param[data["FishId"]].ObjectName;
+				this.SetTargetItem(true, fish, -1);
 				this.m_TargetItemSprite.SetColor(Color.black);
 				this.m_TargetItemSprite.SetScale(new Vector2(180f, 180f));
 				this.SetFormatText(this.m_CautionText, GameString.GetString("HINT_ROD_TITLE", false, true), new string[]
 				{
-					objectName17.ToString()
+					fish.ToString()
 				});
 				this.m_HintText.SetTextByKeyString("HINT_ROD3_COMMENT", true, string.Empty);
 				this.m_HintSprite.gameObject.SetActive(false);
@@ -854,19 +853,19 @@ public class CautionDialog : DialogBase
 			if (data != null)
 			{
 				// Fixed table index for the event currency icon.
-				ItemList objectName18 = itemList.Param[1134].ObjectName;
-				this.SetTargetItem(true, objectName18, data["LostMoney"]);
+				ItemList eventCurrency = itemList.Param[(int)ItemList.SNOOPYCOIN].ObjectName;
+				this.SetTargetItem(true, eventCurrency, data["LostMoney"]);
 				this.SetFormatText(this.m_CautionText, GameString.GetString("CAUTION5", false, true), new string[]
 				{
 					data["LostMoney"].ToString()
 				});
 				this.SetFormatText(this.m_HintText, GameString.GetString("HINT11", false, true), new string[]
 				{
-					objectName18.ToString()
+					eventCurrency.ToString()
 				});
-				num = this.m_UIAtlas.GetIndexByName("SHORTAGE_MONEY");
+				spriteIndex = this.m_UIAtlas.GetIndexByName("SHORTAGE_MONEY");
 				this.m_HintSprite.scale = this.m_DefaultHintSpriteSize;
-				this.m_HintSprite.SetSprite(this.m_UIAtlas, num, false);
+				this.m_HintSprite.SetSprite(this.m_UIAtlas, spriteIndex, false);
 			}
 			else
 			{
@@ -893,35 +892,35 @@ public class CautionDialog : DialogBase
 			if (dialog.name == "ANIMAL")
 			{
 				dialog.gameObject.SetActive(true);
-				foreach (Transform transform in dialog)
+				foreach (Transform child in dialog)
 				{
-					exSprite component = transform.GetComponent<exSprite>();
-					if (component != null && transform.name == "Animal")
+					exSprite sprite = child.GetComponent<exSprite>();
+					if (sprite != null && child.name == "Animal")
 					{
-						string text = string.Empty;
+						string animalName = string.Empty;
 						if (objectName == ItemList.EGG)
 						{
-							SpriteUtility.SetItemSprite(component, ItemList.CHICKEN, ItemMaterialType.Default);
-							transform.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.CHICKEN.ToString(), false, string.Empty);
-							text = ItemList.CHICKEN.ToString();
+							SpriteUtility.SetItemSprite(sprite, ItemList.CHICKEN, ItemMaterialType.Default);
+							child.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.CHICKEN.ToString(), false, string.Empty);
+							animalName = ItemList.CHICKEN.ToString();
 						}
 						else if (objectName == ItemList.MILK)
 						{
-							SpriteUtility.SetItemSprite(component, ItemList.COW, ItemMaterialType.Default);
-							transform.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.COW.ToString(), false, string.Empty);
-							text = ItemList.COW.ToString();
+							SpriteUtility.SetItemSprite(sprite, ItemList.COW, ItemMaterialType.Default);
+							child.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.COW.ToString(), false, string.Empty);
+							animalName = ItemList.COW.ToString();
 						}
 						else if (objectName == ItemList.HONEY)
 						{
-							SpriteUtility.SetItemSprite(component, ItemList.BEE, ItemMaterialType.Default);
-							transform.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.BEE.ToString(), false, string.Empty);
-							text = ItemList.BEE.ToString();
+							SpriteUtility.SetItemSprite(sprite, ItemList.BEE, ItemMaterialType.Default);
+							child.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.BEE.ToString(), false, string.Empty);
+							animalName = ItemList.BEE.ToString();
 						}
 						else if (objectName == ItemList.PORK)
 						{
-							SpriteUtility.SetItemSprite(component, ItemList.PIG, ItemMaterialType.Default);
-							transform.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.PIG.ToString(), false, string.Empty);
-							text = ItemList.PIG.ToString();
+							SpriteUtility.SetItemSprite(sprite, ItemList.PIG, ItemMaterialType.Default);
+							child.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.PIG.ToString(), false, string.Empty);
+							animalName = ItemList.PIG.ToString();
 						}
 						this.SetCautionText(string.Concat(new string[]
 						{
@@ -930,7 +929,7 @@ public class CautionDialog : DialogBase
 							"</color>",
 							GameString.GetString("CAUTION11_1", false, true),
 							"<color='#fa4c65'>",
-							GameString.GetString(text, false, true),
+							GameString.GetString(animalName, false, true),
 							"</color>",
 							GameString.GetString("CAUTION11_2", false, true)
 						}));
@@ -945,35 +944,35 @@ public class CautionDialog : DialogBase
 			if (dialog.name == "TREE")
 			{
 				dialog.gameObject.SetActive(true);
-				foreach (Transform transform5 in dialog)
+				foreach (Transform child in dialog)
 				{
-					exSprite component5 = transform5.GetComponent<exSprite>();
-					if (component5 != null && transform5.name == "Tree")
+					exSprite sprite = child.GetComponent<exSprite>();
+					if (sprite != null && child.name == "Tree")
 					{
-						string text2 = string.Empty;
+						string treeName = string.Empty;
 						if (objectName == ItemList.BANANA)
 						{
-							SpriteUtility.SetItemSprite(component5, ItemList.BANANATREE, ItemMaterialType.Default);
-							transform5.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.BANANATREE.ToString(), false, string.Empty);
-							text2 = ItemList.BANANATREE.ToString();
+							SpriteUtility.SetItemSprite(sprite, ItemList.BANANATREE, ItemMaterialType.Default);
+							child.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.BANANATREE.ToString(), false, string.Empty);
+							treeName = ItemList.BANANATREE.ToString();
 						}
 						else if (objectName == ItemList.APPLE)
 						{
-							SpriteUtility.SetItemSprite(component5, ItemList.APPLETREE, ItemMaterialType.Default);
-							transform5.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.APPLETREE.ToString(), false, string.Empty);
-							text2 = ItemList.APPLETREE.ToString();
+							SpriteUtility.SetItemSprite(sprite, ItemList.APPLETREE, ItemMaterialType.Default);
+							child.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.APPLETREE.ToString(), false, string.Empty);
+							treeName = ItemList.APPLETREE.ToString();
 						}
 						else if (objectName == ItemList.CACAO)
 						{
-							SpriteUtility.SetItemSprite(component5, ItemList.CACAOTREE, ItemMaterialType.Default);
-							transform5.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.CACAOTREE.ToString(), false, string.Empty);
-							text2 = ItemList.CACAOTREE.ToString();
+							SpriteUtility.SetItemSprite(sprite, ItemList.CACAOTREE, ItemMaterialType.Default);
+							child.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.CACAOTREE.ToString(), false, string.Empty);
+							treeName = ItemList.CACAOTREE.ToString();
 						}
 						else if (objectName == ItemList.COCONUT)
 						{
-							SpriteUtility.SetItemSprite(component5, ItemList.COCONUTTREE, ItemMaterialType.Default);
-							transform5.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.COCONUTTREE.ToString(), false, string.Empty);
-							text2 = ItemList.COCONUTTREE.ToString();
+							SpriteUtility.SetItemSprite(sprite, ItemList.COCONUTTREE, ItemMaterialType.Default);
+							child.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(ItemList.COCONUTTREE.ToString(), false, string.Empty);
+							treeName = ItemList.COCONUTTREE.ToString();
 						}
 						this.SetCautionText(string.Concat(new string[]
 						{
@@ -982,7 +981,7 @@ public class CautionDialog : DialogBase
 							"</color>",
 							GameString.GetString("CAUTION11_1", false, true),
 							"<color='#fa4c65'>",
-							GameString.GetString(text2, false, true),
+							GameString.GetString(treeName, false, true),
 							"</color>",
 							GameString.GetString("CAUTION11_2", false, true)
 						}));
@@ -996,13 +995,12 @@ public class CautionDialog : DialogBase
 				if (dialog.name == "CROPS")
 				{
 					dialog.gameObject.SetActive(true);
-					foreach (Transform transform2 in dialog)
+					foreach (Transform child in dialog)
 					{
-						if (transform2.name == "TargetItem")
+						if (child.name == "TargetItem")
 						{
-							exSprite component2 = transform2.GetComponent<exSprite>();
-							SpriteUtility.SetItemSprite(component2, (ItemList)itemId, ItemMaterialType.Default);
-							transform2.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(objectName.ToString(), false, string.Empty);
+							SpriteUtility.SetItemSprite(child.GetComponent<exSprite>(), (ItemList)itemId, ItemMaterialType.Default);
+							child.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(objectName.ToString(), false, string.Empty);
 						}
 					}
 					this.SetCautionText("<color='#fa4c65'>" + GameString.GetString(objectName.ToString(), false, true) + "</color>" + GameString.GetString("CAUTION10", false, true));
@@ -1013,13 +1011,12 @@ public class CautionDialog : DialogBase
 				if (dialog.name == "FLOWERS")
 				{
 					dialog.gameObject.SetActive(true);
-					foreach (Transform transform3 in dialog)
+					foreach (Transform child in dialog)
 					{
-						if (transform3.name == "TargetItem")
+						if (child.name == "TargetItem")
 						{
-							exSprite component3 = transform3.GetComponent<exSprite>();
-							SpriteUtility.SetItemSprite(component3, (ItemList)itemId, ItemMaterialType.Default);
-							transform3.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(objectName.ToString(), false, string.Empty);
+							SpriteUtility.SetItemSprite(child.GetComponent<exSprite>(), (ItemList)itemId, ItemMaterialType.Default);
+							child.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(objectName.ToString(), false, string.Empty);
 						}
 					}
 					this.SetCautionText("<color='#fa4c65'>" + GameString.GetString(objectName.ToString(), false, true) + "</color>" + GameString.GetString("CAUTION14", false, true));
@@ -1031,19 +1028,19 @@ public class CautionDialog : DialogBase
 				{
 					int facilityId = itemList.Param[itemId].FacilityId;
 					dialog.gameObject.SetActive(true);
-					foreach (Transform transform4 in dialog)
+					foreach (Transform child in dialog)
 					{
-						exSprite component4 = transform4.GetComponent<exSprite>();
-						if (transform4.name == "Facility")
+						exSprite sprite = child.GetComponent<exSprite>();
+						if (child.name == "Facility")
 						{
 							GetFacilityInfoInFacilityId getFacilityInfoInFacilityId = new GetFacilityInfoInFacilityId(facilityId);
 							ItemList facilityItem = getFacilityInfoInFacilityId.GetItemList();
 							int index = (int)facilityItem;
 							// The facility's item value is used directly as a sprite index in the
-							// component's own atlas.
-							component4.SetSprite(component4.atlas, index, false);
+							// sprite's own atlas.
+							sprite.SetSprite(sprite.atlas, index, false);
 							string facilityName = getFacilityInfoInFacilityId.GetName();
-							transform4.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(facilityName, false, string.Empty);
+							child.FindChild("ItemName").GetComponent<TextMeshHelper>().SetTextByKeyString(facilityName, false, string.Empty);
 							this.SetCautionText(string.Concat(new string[]
 							{
 								"<color='#fa4c65'>",
@@ -1313,11 +1310,11 @@ public class CautionDialog : DialogBase
 			{
 				int facilityId = itemList.Param[(int)targetItem].FacilityId;
 				GetFacilityInfoInFacilityId getFacilityInfoInFacilityId = new GetFacilityInfoInFacilityId(facilityId);
-				ItemList itemList2 = getFacilityInfoInFacilityId.GetItemList();
+				ItemList facilityItem = getFacilityInfoInFacilityId.GetItemList();
 				return string.Format(GameString.GetString("HINT7", false, true), new object[]
 				{
 					GameString.GetStringInSentence(targetItem.ToString(), true, true),
-					GameString.GetStringInSentence(itemList2.ToString(), true, true)
+					GameString.GetStringInSentence(facilityItem.ToString(), true, true)
 				});
 			}
 			else
