@@ -132,10 +132,8 @@ public class NetworkErrorDialog : DialogBase
     {
         // This splits on the literal backslash-r-backslash-n text that arrives escaped in the
         // message, not on real line breaks, and joins with real newlines.
-        string[] errorText = text.Split(new[] { "\\r\\n" }, StringSplitOptions.None);
-        string returnText = string.Empty;
-        returnText = string.Join("\n", errorText);
-        return returnText;
+        string[] lines = text.Split(new[] { "\\r\\n" }, StringSplitOptions.None);
+        return string.Join("\n", lines);
     }
     #endregion
     public override bool IsMoneyEnable ()
