@@ -214,7 +214,7 @@ public class ResourceManager : Singleton<ResourceManager>
 			if (complete_num == commands.Count) {
                 Dictionary<string, ResourceHolder> holders = new Dictionary<string, ResourceHolder>();
                 foreach(LoadCommand command in commands) {
-                    // Duplicate paths keep only the first command's holders.
+                    // Duplicate paths keep only the first command's holder.
                     if (!holders.ContainsKey(command.Path)) {
                         holders.Add(command.Path, command.ResourceHolder);
                     }

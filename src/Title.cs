@@ -14,10 +14,10 @@ public class Title : MonoBehaviour
 	public GameObject m_UI;
 	public ParticleSystem m_ShootingStar;
 
-	public void SetEnabledObject(bool enabled)
+	public void SetEnabledObject(bool active)
 	{
 		foreach (GameObject titleObject in m_TitleObjects)
-			titleObject.SetActive(enabled);
+			titleObject.SetActive(active);
 	}
 
 	public void OpenUI()
